@@ -1,0 +1,16 @@
+using System;
+using SolvoTix;
+using UnityEngine;
+
+namespace CraftingDead {
+    public class CNpcPoolId : CPoolIdBase {
+        [SerializeField]
+        ENpcType poolId;
+
+        /// <summary>
+        /// The pool id is the enum's value; GetPoolController is not supported here.
+        /// </summary>
+        public override int GetId()  => (int) poolId;
+        public override CPoolControllerBase GetPoolController() => throw new NotImplementedException();
+    }
+}

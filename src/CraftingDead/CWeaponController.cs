@@ -1,0 +1,65 @@
+using System.Collections.Generic;
+using SolvoTix;
+using UnityEngine;
+
+namespace CraftingDead
+{
+    /// <summary>
+    /// Keeps exactly one weapon model active, chosen by the weapon material of the held block.
+    /// </summary>
+    public class CWeaponController : CMonoBehaviour
+    {
+        [Tooltip("Povinne. Zbrane daneho typu")]
+        [SerializeField] private GameObject[] weapons;
+
+        /// <summary>
+        /// Never filled in the code shown, so a lookup misses and leaves newIndex at 0.
+        /// </summary>
+        private readonly Dictionary<EWeaponMaterial, int> indexTable;
+
+        /// <summary>
+        /// -1 means no weapon is active; GetAnimator then returns null.
+        /// </summary>
+        private int actualIndex;
+
+
+        private void Awake()
+        {
+            CAssert.AutoCheck(this);
+        }
+        #region PUBLIC_METHODS
+        public Animator GetAnimator()
+        {
+            return this.actualIndex == -1 ? null : this.weapons[this.actualIndex].GetComponent<Animator>();
+        }
+
+        public void SwitchType(EBlockType pWeaponType)
+        {
+            EWeaponMaterial newWeaponType = CConfigBlocks.GetWeaponType(pWeaponType);
+            int newIndex;
+            indexTable.TryGetValue(newWeaponType, out newIndex);
+
+            if (actualIndex != newIndex)
+            {
+
+                if (actualIndex != -1)
+                {
+                    // Hides the old model before showing the new one so only one weapon is ever
+                    // visible.
+                    weapons[actualIndex].SetActive(false);
+                }
+                weapons[newIndex].SetActive(true);
+                actualIndex = newIndex;
+            }
+
+            // Only bows carry material variants, so only they reapply the UV offset, even when the
+            // model did not change.
+            if (CConfigWeapons.IsWeaponType(pWeaponType, EWeaponType.Bow))
+            {
+                weapons[newIndex].GetComponent<CWeapon2>().Init(newWeaponType);
+            }
+                
+        }
+        #endregion
+    }
+}
