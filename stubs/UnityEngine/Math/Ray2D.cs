@@ -1,0 +1,50 @@
+// Stand-in for Unity's UnityEngine.Ray2D: the members the game calls, with Unity's maths.
+using System;
+using System.Globalization;
+
+namespace UnityEngine
+{
+    /// <summary>Origin and unit direction in 2D; the direction is normalized whenever it is set.</summary>
+    public struct Ray2D : IFormattable
+    {
+        private Vector2 m_Origin;
+        private Vector2 m_Direction;
+
+        public Ray2D(Vector2 origin, Vector2 direction)
+        {
+            m_Origin = origin;
+            m_Direction = direction.normalized;
+        }
+
+        public Vector2 origin { get { return m_Origin; } set { m_Origin = value; } }
+        public Vector2 direction { get { return m_Direction; } set { m_Direction = value.normalized; } }
+
+        public Vector2 GetPoint(float distance)
+        {
+            return m_Origin + m_Direction * distance;
+        }
+
+        public override string ToString()
+        {
+            return ToString(null, null);
+        }
+
+        public string ToString(string format)
+        {
+            return ToString(format, null);
+        }
+
+        public string ToString(string format, IFormatProvider formatProvider)
+        {
+            if (string.IsNullOrEmpty(format))
+            {
+                format = "F2";
+            }
+            if (formatProvider == null)
+            {
+                formatProvider = CultureInfo.InvariantCulture.NumberFormat;
+            }
+            return "Origin: " + m_Origin.ToString(format, formatProvider) + ", Dir: " + m_Direction.ToString(format, formatProvider);
+        }
+    }
+}

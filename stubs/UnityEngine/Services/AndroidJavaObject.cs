@@ -1,0 +1,26 @@
+// Stand-in for Unity's AndroidJavaObject: there is no Android Java runtime here, so making one fails as it does off a device.
+using System;
+
+namespace UnityEngine
+{
+    public class AndroidJavaObject : IDisposable
+    {
+        internal const string NotAvailable = "Android Java classes are available only on an Android device";
+
+        public AndroidJavaObject(string className, params object[] args)
+        {
+            throw new Exception(NotAvailable);
+        }
+
+        public void Call(string methodName, params object[] args) { throw new Exception(NotAvailable); }
+        public ReturnType Call<ReturnType>(string methodName, params object[] args) { throw new Exception(NotAvailable); }
+        public void CallStatic(string methodName, params object[] args) { throw new Exception(NotAvailable); }
+        public ReturnType CallStatic<ReturnType>(string methodName, params object[] args) { throw new Exception(NotAvailable); }
+        public FieldType Get<FieldType>(string fieldName) { throw new Exception(NotAvailable); }
+        public void Set<FieldType>(string fieldName, FieldType val) { throw new Exception(NotAvailable); }
+        public FieldType GetStatic<FieldType>(string fieldName) { throw new Exception(NotAvailable); }
+        public void SetStatic<FieldType>(string fieldName, FieldType val) { throw new Exception(NotAvailable); }
+
+        public void Dispose() { }
+    }
+}

@@ -1,0 +1,10 @@
+// Stand-in for Unity's FogMode.
+namespace UnityEngine
+{
+    public enum FogMode
+    {
+        Linear = 1,
+        Exponential = 2,
+        ExponentialSquared = 3
+    }
+}

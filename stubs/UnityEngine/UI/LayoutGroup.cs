@@ -1,0 +1,16 @@
+// Stand-in for Unity's UI.LayoutGroup: the base of the layout groups (plain values, no layout pass).
+using UnityEngine.EventSystems;
+
+namespace UnityEngine.UI
+{
+    [DisallowMultipleComponent]
+    [RequireComponent(typeof(RectTransform))]
+    public abstract class LayoutGroup : UIBehaviour
+    {
+        [SerializeField] protected RectOffset m_Padding = new RectOffset();
+        [SerializeField] protected TextAnchor m_ChildAlignment = TextAnchor.UpperLeft;
+
+        public RectOffset padding { get { return m_Padding; } set { m_Padding = value; } }
+        public TextAnchor childAlignment { get { return m_ChildAlignment; } set { m_ChildAlignment = value; } }
+    }
+}

@@ -1,0 +1,10 @@
+// Stand-in for Unity's UI.MaskableGraphic: a Graphic that a Mask may clip.
+namespace UnityEngine.UI
+{
+    public abstract class MaskableGraphic : Graphic
+    {
+        [SerializeField] private bool m_Maskable = true;
+
+        public bool maskable { get { return m_Maskable; } set { m_Maskable = value; } }
+    }
+}
