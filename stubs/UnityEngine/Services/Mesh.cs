@@ -79,6 +79,7 @@ namespace UnityEngine
             set
             {
                 m_SubMeshes = new List<SubMesh> { new SubMesh { triangles = Copy(value) } };
+                RecalculateBounds();
             }
         }
 
@@ -217,6 +218,10 @@ namespace UnityEngine
 
         private static T[] Copy<T>(T[] source) { return source == null ? new T[0] : (T[])source.Clone(); }
         private static T[] ToArray<T>(List<T> source) { return source == null ? new T[0] : source.ToArray(); }
+
+        /// <summary>The arrays themselves, without copies, for the physics stand-in's mesh colliders.</summary>
+        internal Vector3[] vertexData { get { return m_Vertices; } }
+        internal IEnumerable<int[]> triangleData { get { foreach (SubMesh sub in m_SubMeshes) yield return sub.triangles; } }
 
         [Serializable]
         private class SubMesh
