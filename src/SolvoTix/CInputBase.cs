@@ -223,7 +223,7 @@ namespace SolvoTix
         private string GetPathToConfigFile()
         {
             string path = null;
-            path = Path.Combine(Application.streamingAssetsPath, "Input.json");
+            path = Path.Combine(Application.persistentDataPath, "Input.json");
             if (!Directory.Exists(path))
             {
                 Directory.CreateDirectory(path);
@@ -301,6 +301,7 @@ namespace SolvoTix
                 {
                     UnityEngine.Debug.LogError("Nepodařilo se načíst config");
                     this.SetupDefaults();
+                    this.SaveDefaults();
                     return;
                 }
                 // Each dictionary is rebuilt only from the file, so bindings absent from the file

@@ -52,9 +52,9 @@ namespace SolvoTix
 
         private string GetPathToConfigFile()
         {
-            // The file lives under streamingAssetsPath. On platforms where that folder is
-            // read-only or packed, File.Exists and the write can fail.
-            string result = Path.Combine(Application.streamingAssetsPath, configFileName);
+            // The file lives under persistentDataPath, the folder the game may write on every
+            // platform.
+            string result = Path.Combine(Application.persistentDataPath, configFileName);
 
             return result;
         }

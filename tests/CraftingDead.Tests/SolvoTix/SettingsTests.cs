@@ -28,7 +28,7 @@ namespace CraftingDead.Tests.SolvoTix
         {
             var settings = new CSettings<TestGraphics>();
             settings.Init();
-            string file = Path.Combine(Application.streamingAssetsPath, "Graphics.json");
+            string file = Path.Combine(Application.persistentDataPath, "Graphics.json");
             Assert.True(File.Exists(file));
             Assert.Equal(2, TestGraphics.applied);
 
