@@ -40,7 +40,7 @@ namespace SolvoTix
         /// <summary>
         /// Pri startu aplikace se nacte a posledni cas odpalu eventu, prip. inicualizuje
         /// </summary>
-        private void Awake()
+        protected virtual void Awake()
         {
             // With no stored time, the start is now, so a fresh install waits a full interval.
             eventStartTime = ReadTimestamp(eventTimeData, UnbiasedTime.Instance.Now());
@@ -51,7 +51,7 @@ namespace SolvoTix
             SaveEventTime();
         }
 
-        private void OnDestroy()
+        protected virtual void OnDestroy()
         {
             SaveEventTime();
         }

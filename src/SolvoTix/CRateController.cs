@@ -10,8 +10,8 @@ namespace SolvoTix
     /// </summary>
     public class CRateController : CEventController
     {
-        string menuShownStringX;
-        string rateTimeDataX;
+        string menuShownStringX = "CRateControllerMenuShown";
+        string rateTimeDataX = "CRateControllerEventTime";
         public bool IsPaused = false;
 
         [HideInInspector]
@@ -29,19 +29,21 @@ namespace SolvoTix
 
         bool waitForMenuActionEnd;
 
-        void Awake()
+        protected override void Awake()
         {
             CAssert.AutoCheck(this);
 
             waitForMenuActionEnd = false;
 
-            // Taken from a field that this class never assigns.
+            // Its own key, set before the base reads the stored time under it.
             eventTimeData = rateTimeDataX;
+            base.Awake();
         }
 
-        private void OnDestroy()
+        protected override void OnDestroy()
         {
             waitForMenuActionEnd = false;
+            base.OnDestroy();
         }
 
         /// <summary>
@@ -52,9 +54,9 @@ namespace SolvoTix
         {
             if (!IsPaused)
             {
-                // The menu counts as used up one show early: with MaxMenuShow 3 it opens at most
-                // twice, since a stored count of 2 makes 2 + 1 >= 3.
-                if (CPlayerPrefsX.GetInt(menuShownStringX, 0) + 1 >= MaxMenuShow)
+                // The menu opens at most MaxMenuShow times: with MaxMenuShow 3 a stored count of 3
+                // stops it.
+                if (CPlayerPrefsX.GetInt(menuShownStringX, 0) >= MaxMenuShow)
                 {
                     return false;
                 }

@@ -13,13 +13,14 @@ namespace SolvoTix {
         private int timeToCountdown;
 
         private DateTime timerEndTimestamp;
+        private IEnumerator tick;
 
         protected virtual void Awake() {
             // A stored end time takes priority. Only with no stored record does the countdown end
             // at now + timeToCountdown. That fresh end is not saved until pause, quit or
             // ResetTimer.
             timerEndTimestamp = ReadTimestamp(key, UnbiasedTime.Instance.Now().AddSeconds(timeToCountdown));
-            StartCoroutine(OneSecondTick());
+            StartCoroutine(tick = OneSecondTick());
         }
         // vrací jestli doběhlo časování
         public bool CountdownFinished() {
@@ -32,7 +33,8 @@ namespace SolvoTix {
             // The new end time is saved first and then read back, so memory and storage agree.
             WriteTimestamp(key, UnbiasedTime.Instance.Now().AddSeconds(timeToCountdown));
             timerEndTimestamp = ReadTimestamp(key, UnbiasedTime.Instance.Now().AddSeconds(timeToCountdown));
-            StartCoroutine(OneSecondTick());
+            StopCoroutine(tick);
+            StartCoroutine(tick = OneSecondTick());
         }
 
         // vrací zbývající čas
