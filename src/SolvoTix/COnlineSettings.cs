@@ -77,7 +77,7 @@ namespace SolvoTix
         }
 
         /// <summary>
-        /// Only top-level keys are looked up, and the stored value is cast directly to string.
+        /// Only top-level keys are looked up. A number or bool is given as its invariant text.
         /// </summary>
         public bool StringSetting(string key, out string value)
         {
@@ -91,7 +91,7 @@ namespace SolvoTix
             bool success = settings.TryGetValue(key, out temp);
             if (success)
             {
-                value = (string)temp;
+                value = System.Convert.ToString(temp, System.Globalization.CultureInfo.InvariantCulture);
                 return true;
             }
 
