@@ -17,7 +17,7 @@ namespace SolvoTix
         protected float increaseSpeed;
         [Tooltip("Maximální povolený rozptyl"), SerializeField]
         protected float maxRecoil;
-        private Dictionary<int, CCrosshairBase> crosshairsDb;
+        private Dictionary<int, CCrosshairBase> crosshairsDb = new Dictionary<int, CCrosshairBase>();
         private bool isInited;
         private float targetSize;
         private float currentSize;
