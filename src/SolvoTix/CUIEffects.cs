@@ -435,8 +435,9 @@ namespace SolvoTix {
             yield return new WaitForSeconds(time);
             particleSystemEffect.gameObject.SetActive(true);
             // Simulate fast-forwards the system by particleSimulationTime and leaves it paused
-            // there.
+            // there, so Play runs it on from that point.
             particleSystemEffect.Simulate(particleSimulationTime);
+            particleSystemEffect.Play();
         }
 
         private void PauseParticleSimulation()
