@@ -1,0 +1,62 @@
+using System;
+using System.Collections.Generic;
+using SolvoTix;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+using Object = UnityEngine.Object;
+
+namespace CraftingDead.Tests.SolvoTix
+{
+    public class HelperTests : EngineTest
+    {
+        [Fact]
+        public void ComponentHelpersFindAddAndWantEnabledComponents()
+        {
+            var thing = new GameObject("Thing");
+            Light light = thing.GetOrAddComponent<Light>();
+            Assert.Same(light, thing.transform.GetOrAddComponent<Light>());
+            Button button = thing.AddComponent<Button>();
+            Assert.True(CExtensionOther.TryGetObjectComponent(thing, out Button found));
+            Assert.Same(button, found);
+            button.enabled = false;
+            Assert.False(CExtensionOther.TryGetObjectComponent(thing, out found));
+            Assert.Null(found);
+            Assert.False(CExtensionOther.TryGetObjectComponent(null, out found));
+            Assert.True(5.IsWithin(1, 5));
+            Assert.False(0.IsWithin(1, 5));
+        }
+
+        [Fact]
+        public void AssertLogsMissingReferencesAndTakesDestroyedObjectsForNull()
+        {
+            var errors = new List<string>();
+            Application.LogCallback log = (condition, stack, type) => { if (type == LogType.Error) errors.Add(condition); };
+            Application.logMessageReceived += log;
+            try
+            {
+                var thing = new GameObject("Thing");
+                CAssert.IsAssigned(thing);
+                Assert.Empty(errors);
+                CAssert.IsAssigned((Object)null);
+                CAssert.IsAssigned((Object[])null);
+                Assert.Equal(2, errors.Count);
+
+                Assert.False(CAssert.IsNull(thing));
+                Object.Destroy(thing);
+                Host.Frame();
+                Assert.True(CAssert.IsNull(thing));
+                Assert.True(CAssert.IsNull(null));
+            }
+            finally { Application.logMessageReceived -= log; }
+        }
+
+        [Fact]
+        public void RootCheckFailsHereAsOffAnAndroidDevice()
+        {
+            Exception e = Assert.ThrowsAny<Exception>(() => CHacker.IsDeviceHacked());
+            Assert.Equal("Android Java classes are available only on an Android device", e.Message);
+            Assert.False(CJBDetect.hasJailbreak);
+        }
+    }
+}
