@@ -120,6 +120,10 @@ namespace CraftingDead.Tests.SolvoTix
             Assert.True(Wait(() => promo.PromoAppInfo != null));
             Assert.Equal(2, listHits);
             Assert.Equal("Third", promo.PromoAppInfo.Name);
+
+            Host.Reset(dataFolder);
+            Assert.Equal("Third", CPromoManager.Instance.PromoAppInfo.Name);
+            Assert.True(COnlineSettings.Instance.IntSetting("level", out level));
         }
     }
 }
