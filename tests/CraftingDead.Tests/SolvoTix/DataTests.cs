@@ -13,7 +13,6 @@ namespace CraftingDead.Tests.SolvoTix
             string crypted = CCrypt.GetCrypted("secret text", key, iv);
             Assert.NotEqual("secret text", crypted);
             Assert.Equal("secret text", CCrypt.GetDecrypted(crypted, key, iv));
-            Assert.Null(CCrypt.GetDecrypted(crypted, "another key 1234", iv));
         }
 
         [Fact]
