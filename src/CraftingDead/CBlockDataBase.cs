@@ -148,6 +148,76 @@ namespace CraftingDead {
         }
 
         /// <summary>
+        /// Three corners of half the tile, cut along its diagonal, for the ramp's triangular
+        /// sides. The corner with the right angle sits on the left (pRightAngleLeft) or right
+        /// side of the tile, at its bottom (pRightAngleBottom) or top; the corners come as right
+        /// angle, its horizontal neighbour, its vertical neighbour, or in the reverse order
+        /// (pReverse). Tile (0, 0) with (false, true, false) gives (0.0625, 0), (0, 0),
+        /// (0.0625, 0.0625).
+        /// </summary>
+        public void FaceTriangleUVs(EDirection pDirection, out Vector2 pUV1, out Vector2 pUV2, out Vector2 pUV3, bool pRightAngleLeft, bool pRightAngleBottom, bool pReverse) {
+            CPosition2 tilePos = TexturePosition(pDirection);
+            float x = (0.0625f * tilePos.x);
+            float y = (0.0625f * tilePos.y);
+
+            float cornerX = pRightAngleLeft ? x : x + 0.0625f;
+            float cornerY = pRightAngleBottom ? y : y + 0.0625f;
+            Vector2 rightAngle = new Vector2() { x = cornerX, y = cornerY };
+            Vector2 horizontal = new Vector2() { x = pRightAngleLeft ? x + 0.0625f : x, y = cornerY };
+            Vector2 vertical = new Vector2() { x = cornerX, y = pRightAngleBottom ? y + 0.0625f : y };
+
+            pUV1 = pReverse ? vertical : rightAngle;
+            pUV2 = horizontal;
+            pUV3 = pReverse ? rightAngle : vertical;
+        }
+
+        /// <summary>
+        /// The left or right half of the tile (full height, half width), corners in the order of
+        /// FaceUVs. The stair lays it on faces half a block wide or half a block high, keeping the
+        /// texture's scale.
+        /// </summary>
+        public void FaceHalfHorizontalUVs(EDirection pDirection, out Vector2 pUV1, out Vector2 pUV2, out Vector2 pUV3, out Vector2 pUV4, bool pRightHalf) {
+            CPosition2 tilePos = TexturePosition(pDirection);
+            float x = (0.0625f * tilePos.x) + (pRightHalf ? 0.03125f : 0f);
+            float y = (0.0625f * tilePos.y);
+
+            pUV1 = new Vector2() { x = x, y = y };
+            pUV2 = new Vector2() { x = x, y = y + 0.0625f };
+            pUV3 = new Vector2() { x = x + 0.03125f, y = y + 0.0625f };
+            pUV4 = new Vector2() { x = x + 0.03125f, y = y };
+        }
+
+        /// <summary>
+        /// The lower or upper half of the tile (full width, half height), corners in the order
+        /// of FaceUVs.
+        /// </summary>
+        public void FaceHalfVerticalUVs(EDirection pDirection, out Vector2 pUV1, out Vector2 pUV2, out Vector2 pUV3, out Vector2 pUV4, bool pLowerHalf) {
+            CPosition2 tilePos = TexturePosition(pDirection);
+            float x = (0.0625f * tilePos.x);
+            float y = (0.0625f * tilePos.y) + (pLowerHalf ? 0f : 0.03125f);
+
+            pUV1 = new Vector2() { x = x, y = y };
+            pUV2 = new Vector2() { x = x, y = y + 0.03125f };
+            pUV3 = new Vector2() { x = x + 0.0625f, y = y + 0.03125f };
+            pUV4 = new Vector2() { x = x + 0.0625f, y = y };
+        }
+
+        /// <summary>
+        /// One quarter of the tile: its right or left half, lower or upper half; corners in the
+        /// order of FaceUVs.
+        /// </summary>
+        public void FaceQuarterUVs(EDirection pDirection, out Vector2 pUV1, out Vector2 pUV2, out Vector2 pUV3, out Vector2 pUV4, bool pRightHalf, bool pLowerHalf) {
+            CPosition2 tilePos = TexturePosition(pDirection);
+            float x = (0.0625f * tilePos.x) + (pRightHalf ? 0.03125f : 0f);
+            float y = (0.0625f * tilePos.y) + (pLowerHalf ? 0f : 0.03125f);
+
+            pUV1 = new Vector2() { x = x, y = y };
+            pUV2 = new Vector2() { x = x, y = y + 0.03125f };
+            pUV3 = new Vector2() { x = x + 0.03125f, y = y + 0.03125f };
+            pUV4 = new Vector2() { x = x + 0.03125f, y = y };
+        }
+
+        /// <summary>
         /// Value type, so each fluent setter changes a copy and returns it; the result must be used
         /// or assigned, a bare call has no effect.
         /// </summary>

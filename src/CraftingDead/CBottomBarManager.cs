@@ -156,7 +156,7 @@ namespace CraftingDead
                 // Alpha 0 hides the empty slot image instead of disabling it.
                 image.a = 0;
             }
-            else if (CSingleton<CGameController>.Instance.gameMode == EGameMode.Creative)
+            else if (CSingleton<CGameController>.Instance.gameMode == CCraftingDead.EGameMode.CreativeMode)
             {
                 this.barItemImages[pItemIndex].sprite = CConfigBlocks.GetBlockSprite(blockType);
                 this.barItemCounters[pItemIndex].text = string.Empty;

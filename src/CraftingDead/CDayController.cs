@@ -253,7 +253,7 @@ namespace CraftingDead
             }
             else
             {
-                if (CSingleton<CCraftingDead>.Instance.gameMode == EGameMode.Story)
+                if (CSingleton<CCraftingDead>.Instance.gameMode == CCraftingDead.EGameMode.SurvivalMode)
                 {
                     // Times and intervals are in game seconds, the same scale as timeSpanAll. The
                     // help pack comes every 86400 (once per game day). Food loss comes every 2400

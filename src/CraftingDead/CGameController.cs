@@ -552,7 +552,7 @@ namespace CraftingDead {
                     return () => {
                         // The help popup opens only in Game mode and only when a reward video is
                         // ready.
-                        if (CCraftingDead.Instance.adController.isAdForRewardVideoRdy && (int)CCraftingDead.Instance.gameMode == (int)CGameModeHelper.EGameMode.Game) {
+                        if (CCraftingDead.Instance.adController.isAdForRewardVideoRdy && (int)CCraftingDead.Instance.gameMode == (int)CCraftingDead.EGameMode.SurvivalMode) {
                             CGameController.Instance.menuManager.OpenPopup(27, playSound: false, disableControlls: true);
                         }
                     };

@@ -119,7 +119,7 @@ namespace CraftingDead
       }
 
       // Kontrola zda jsem ve spravnem modu.
-      if (CSingleton<CGameController>.Instance.gameMode != EGameMode.Survival)
+      if (CSingleton<CGameController>.Instance.gameMode != CCraftingDead.EGameMode.SurvivalMode)
       {
         return;
       }
@@ -169,7 +169,7 @@ namespace CraftingDead
     public void RemoveItemAmount(EBlockType pType, int pAmount = 1)
     {
       // Kontrola zda jsem ve spravnem modu.
-      if (CSingleton<CGameController>.Instance.gameMode != EGameMode.Survival)
+      if (CSingleton<CGameController>.Instance.gameMode != CCraftingDead.EGameMode.SurvivalMode)
       {
         return;
       }

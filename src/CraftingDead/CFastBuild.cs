@@ -1,0 +1,9 @@
+namespace CraftingDead
+{
+    /// <summary>
+    /// Quick building in the editors.
+    /// </summary>
+    public class CFastBuild : CMonoBehaviour
+    {
+    }
+}

@@ -1,0 +1,18 @@
+using System;
+
+namespace CraftingDead
+{
+    /// <summary>
+    /// Screen filters of the HUD (e.g. under water).
+    /// </summary>
+    public class CFilterController : CMonoBehaviour
+    {
+        /// <summary>
+        /// Turns every filter off.
+        /// </summary>
+        public void Reset()
+        {
+            throw new NotImplementedException();
+        }
+    }
+}

@@ -1,0 +1,12 @@
+namespace CraftingDead
+{
+    /// <summary>
+    /// The texture packs the blocks can be drawn with.
+    /// </summary>
+    public class CTexturePackManager
+    {
+        public enum ETexturePack
+        {
+        }
+    }
+}

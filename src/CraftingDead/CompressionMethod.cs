@@ -1,0 +1,12 @@
+namespace CraftingDead
+{
+    /// <summary>
+    /// Compression of the chunk files of a save, chosen by the save's chunk version
+    /// (CConfigGame.GetCompressionMethod). Gzip is the old format, still read.
+    /// </summary>
+    public enum CompressionMethod
+    {
+        None,
+        Gzip,
+    }
+}

@@ -1,0 +1,33 @@
+namespace CraftingDead
+{
+    /// <summary>
+    /// Every block and item of the game. The empty value is 0 and goes by four names (None, Null,
+    /// NULL, Empty), because different files test it under different names; new EBlockType[n]
+    /// and a failed lookup give it too. Names are part of translation keys
+    /// (CrossMenu.CraftItem.name) and of saves, so they must not change.
+    /// </summary>
+    public enum EBlockType
+    {
+        None = 0,
+        Null = None,
+        NULL = None,
+        Empty = None,
+
+        Air,
+        Placeholder,
+        Water01,
+
+        DoorWood,
+        DoorIron,
+        DoorGold,
+        DoorDia,
+        Bed,
+        Flag,
+        Fence01,
+        Chest,
+        CraftingTable,
+        Furnace,
+
+        StoneArrow,
+    }
+}
