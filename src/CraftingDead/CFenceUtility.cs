@@ -1,5 +1,6 @@
 namespace CraftingDead {
     using UnityEngine;
+    using SolvoTix;
 
     /// <summary>
     /// Keeps fence models and facing in step when a fence is placed or removed, by updating the
