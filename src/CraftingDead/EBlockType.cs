@@ -3,8 +3,8 @@ namespace CraftingDead
     /// <summary>
     /// Every block and item of the game. The empty value is 0 and goes by four names (None, Null,
     /// NULL, Empty), because different files test it under different names; new EBlockType[n]
-    /// and a failed lookup give it too. Names are part of translation keys
-    /// (CrossMenu.CraftItem.name) and of saves, so they must not change.
+    /// and a failed lookup give it too. The names are part of translation keys
+    /// (CrossMenu.CraftItem.name).
     /// </summary>
     public enum EBlockType
     {
