@@ -340,7 +340,7 @@ namespace CraftingDead
 		{
 			// A zero-distance sweep reports overlap with existing colliders; overlapping NPCs are
 			// removed right away.
-			if (npc.GetComponent<Rigidbody>().SweepTest(CVector3.zero, 0, QueryTriggerInteraction.Ignore))
+			if (npc.GetComponent<Rigidbody>().SweepTest(CVector3.zero, out _, 0, QueryTriggerInteraction.Ignore))
 			{
 				// at this place NPC will be never present as an active object
 				CDebug.LogWarning("Cannot generate " + npc + " in occupied space", npc.gameObject);

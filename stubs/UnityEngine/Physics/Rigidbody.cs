@@ -86,15 +86,6 @@ namespace UnityEngine
             return false;
         }
 
-        /// <summary>
-        /// The same sweep without the hit (CNpcManager calls this form, which Unity's Rigidbody lacks).
-        /// </summary>
-        public bool SweepTest(Vector3 direction, float maxDistance, QueryTriggerInteraction queryTriggerInteraction)
-        {
-            RaycastHit hitInfo;
-            return SweepTest(direction, out hitInfo, maxDistance, queryTriggerInteraction);
-        }
-
         private static void StepAll()
         {
             float dt = Time.fixedDeltaTime;
