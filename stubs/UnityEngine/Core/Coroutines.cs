@@ -29,31 +29,24 @@ namespace UnityEngine
     public sealed class WaitForSecondsRealtime : CustomYieldInstruction
     {
         private readonly float until;
-        public float waitTime { get; set; }
-        public WaitForSecondsRealtime(float time) { waitTime = time; until = Time.realtimeSinceStartup + time; }
         public override bool keepWaiting { get { return Time.realtimeSinceStartup < until; } }
     }
 
     public sealed class WaitUntil : CustomYieldInstruction
     {
         private readonly Func<bool> predicate;
-        public WaitUntil(Func<bool> predicate) { this.predicate = predicate; }
         public override bool keepWaiting { get { return !predicate(); } }
     }
 
     public sealed class WaitWhile : CustomYieldInstruction
     {
         private readonly Func<bool> predicate;
-        public WaitWhile(Func<bool> predicate) { this.predicate = predicate; }
         public override bool keepWaiting { get { return predicate(); } }
     }
 
     public class AsyncOperation : YieldInstruction
     {
         public bool isDone { get; internal set; }
-        public float progress { get { return isDone ? 1f : 0f; } }
-        public bool allowSceneActivation { get; set; } = true;
-        public int priority { get; set; }
         public event Action<AsyncOperation> completed;
         internal void Complete() { isDone = true; completed?.Invoke(this); }
     }
@@ -92,11 +85,6 @@ namespace UnityEngine
         internal static void Stop(MonoBehaviour owner, Func<Coroutine, bool> which)
         {
             foreach (Coroutine c in running.Where(c => c.owner == (object)owner && !c.done && which(c)).ToArray()) Finish(c);
-        }
-
-        internal static bool Any(MonoBehaviour owner, Func<Coroutine, bool> which)
-        {
-            return running.Any(c => c.owner == (object)owner && !c.done && which(c));
         }
 
         /// <summary>Stops the coroutines of behaviours on this object; called when it is deactivated or destroyed.</summary>

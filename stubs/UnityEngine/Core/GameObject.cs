@@ -34,19 +34,7 @@ namespace UnityEngine
             Attach(transformComponent);
         }
 
-        /// <summary>
-        /// A prefab asset: it lives outside the scene, never becomes active in the hierarchy and so gets no
-        /// messages; Instantiate makes live copies of it. (The scene builder's stand-in for a prefab file.)
-        /// </summary>
-        public static GameObject CreatePrefab(string name, params Type[] components)
-        {
-            var go = new GameObject(name, components);
-            go.isAsset = true;
-            return go;
-        }
-
         public Transform transform { get { return transformComponent; } }
-        public GameObject gameObject { get { return this; } }
         public bool activeSelf { get { return active; } }
         public bool activeInHierarchy
         {
@@ -57,9 +45,6 @@ namespace UnityEngine
                 return parent == null ? !isAsset : parent.gameObject.activeInHierarchy;
             }
         }
-        public SceneManagement.Scene scene { get { return isAsset ? default(SceneManagement.Scene) : UnityEngine.SceneManagement.SceneManager.GetActiveScene(); } }
-
-        public bool CompareTag(string tagName) { return tag == tagName; }
 
         public void SetActive(bool value)
         {
@@ -111,11 +96,7 @@ namespace UnityEngine
 
         public T GetComponent<T>() { return components.OfType<T>().FirstOrDefault(c => !(c as Object).destroyed); }
         public Component GetComponent(Type type) { return components.FirstOrDefault(c => type.IsInstanceOfType(c) && !c.destroyed); }
-        public Component GetComponent(string type) { return components.FirstOrDefault(c => c.GetType().Name == type && !c.destroyed); }
-        public bool TryGetComponent<T>(out T component) { component = GetComponent<T>(); return component != null; }
         public T[] GetComponents<T>() { return components.Where(c => !c.destroyed).OfType<T>().ToArray(); }
-        public void GetComponents<T>(List<T> results) { results.Clear(); results.AddRange(GetComponents<T>()); }
-        public Component[] GetComponents(Type type) { return components.Where(c => type.IsInstanceOfType(c) && !c.destroyed).ToArray(); }
 
         internal IEnumerable<GameObject> SelfAndDescendants()
         {
@@ -124,19 +105,10 @@ namespace UnityEngine
                 foreach (GameObject go in child.gameObject.SelfAndDescendants())
                     yield return go;
         }
-
-        public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
-        public T GetComponentInChildren<T>(bool includeInactive) { return GetComponentsInChildren<T>(includeInactive).FirstOrDefault(); }
         public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
         public T[] GetComponentsInChildren<T>(bool includeInactive)
         {
             return SelfAndDescendants().Where(go => includeInactive || go.activeInHierarchy).SelectMany(go => go.GetComponents<T>()).ToArray();
-        }
-        public void GetComponentsInChildren<T>(bool includeInactive, List<T> results) { results.Clear(); results.AddRange(GetComponentsInChildren<T>(includeInactive)); }
-        public Component GetComponentInChildren(Type type) { return SelfAndDescendants().Where(go => go.activeInHierarchy).Select(go => go.GetComponent(type)).FirstOrDefault(c => c != null); }
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive = false)
-        {
-            return SelfAndDescendants().Where(go => includeInactive || go.activeInHierarchy).SelectMany(go => go.GetComponents(type)).ToArray();
         }
 
         public T GetComponentInParent<T>() { return GetComponentsInParent<T>().FirstOrDefault(); }
@@ -147,51 +119,11 @@ namespace UnityEngine
                 if (includeInactive || t.gameObject.activeInHierarchy) result.AddRange(t.gameObject.GetComponents<T>());
             return result.ToArray();
         }
-        #endregion
 
+        #endregion
         #region Messages
-        public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-        public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
-        public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
-        public void SendMessage(string methodName, object value, SendMessageOptions options)
-        {
-            bool received = false;
-            foreach (var behaviour in GetComponents<MonoBehaviour>())
-                received |= Host.Invoke(behaviour, methodName, value);
-            if (!received && options == SendMessageOptions.RequireReceiver)
-                Debug.LogError("SendMessage " + methodName + " has no receiver!");
-        }
-        public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            foreach (GameObject go in SelfAndDescendants().ToArray())
-                if (go.activeInHierarchy) go.SendMessage(methodName, parameter, SendMessageOptions.DontRequireReceiver);
-        }
         #endregion
-
         #region Find
-        public static GameObject Find(string name)
-        {
-            if (name.Contains('/'))
-            {
-                string[] parts = name.Trim('/').Split('/');
-                foreach (GameObject root in Host.Roots().Where(r => r.name == parts[0] && r.activeInHierarchy))
-                {
-                    Transform found = parts.Length == 1 ? root.transform : root.transform.Find(string.Join("/", parts.Skip(1)));
-                    if (found != null && found.gameObject.activeInHierarchy) return found.gameObject;
-                }
-                return null;
-            }
-            return Host.LiveObjects().OfType<GameObject>().FirstOrDefault(g => g.name == name && g.activeInHierarchy);
-        }
-
-        public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
-        public static GameObject FindGameObjectWithTag(string tag) { return FindGameObjectsWithTag(tag).FirstOrDefault(); }
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            return Host.LiveObjects().OfType<GameObject>().Where(g => g.tag == tag && g.activeInHierarchy).ToArray();
-        }
         #endregion
     }
-
-    public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 }

@@ -24,8 +24,6 @@ namespace UnityEngine
             set { objectName = value; }
         }
 
-        public int GetInstanceID() { return instanceId; }
-
         /// <summary>A copy of every field, as a new object (Instantiate of an object that is not in a GameObject).</summary>
         internal Object ShallowCopy()
         {
@@ -63,16 +61,8 @@ namespace UnityEngine
         public static implicit operator bool(Object exists) { return !IsNullOrDestroyed(exists); }
 
         #region Instantiate
-        public static Object Instantiate(Object original) { return Clone(original, null, false, null, null); }
-        public static Object Instantiate(Object original, Transform parent) { return Clone(original, parent, false, null, null); }
-        public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace) { return Clone(original, parent, instantiateInWorldSpace, null, null); }
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Clone(original, null, true, position, rotation); }
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent) { return Clone(original, parent, true, position, rotation); }
         public static T Instantiate<T>(T original) where T : Object { return (T)Clone(original, null, false, null, null); }
         public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Clone(original, parent, false, null, null); }
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object { return (T)Clone(original, parent, worldPositionStays, null, null); }
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Clone(original, null, true, position, rotation); }
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object { return (T)Clone(original, parent, true, position, rotation); }
 
         private static Object Clone(Object original, Transform parent, bool worldSpace, Vector3? position, Quaternion? rotation)
         {
@@ -111,14 +101,6 @@ namespace UnityEngine
             Host.QueueDestroy(obj);
         }
 
-        public static void DestroyImmediate(Object obj) { DestroyImmediate(obj, false); }
-
-        public static void DestroyImmediate(Object obj, bool allowDestroyingAssets)
-        {
-            if (obj == null) return;
-            Host.DestroyNow(obj);
-        }
-
         public static void DontDestroyOnLoad(Object target)
         {
             GameObject go = target as GameObject ?? (target as Component)?.gameObject;
@@ -129,14 +111,11 @@ namespace UnityEngine
 
         #region Find
         public static T FindObjectOfType<T>() where T : Object { return FindObjectsOfType<T>().FirstOrDefault(); }
-        public static T FindObjectOfType<T>(bool includeInactive) where T : Object { return FindObjectsOfType<T>(includeInactive).FirstOrDefault(); }
         public static T[] FindObjectsOfType<T>() where T : Object { return FindObjectsOfType<T>(false); }
         public static T[] FindObjectsOfType<T>(bool includeInactive) where T : Object
         {
             return FindObjectsOfType(typeof(T), includeInactive).Cast<T>().ToArray();
         }
-        public static Object FindObjectOfType(Type type) { return FindObjectsOfType(type).FirstOrDefault(); }
-        public static Object[] FindObjectsOfType(Type type) { return FindObjectsOfType(type, false); }
         public static Object[] FindObjectsOfType(Type type, bool includeInactive)
         {
             return Host.LiveObjects().Where(o => type.IsInstanceOfType(o) && Host.IsFindable(o, includeInactive)).ToArray();

@@ -14,12 +14,6 @@ namespace UnityEngine.SceneManagement
         internal int index;
 
         public string name { get { return sceneName; } }
-        public int buildIndex { get { return index; } }
-        public bool isLoaded { get { return sceneName != null; } }
-        public string path { get { return sceneName == null ? null : "Assets/Scenes/" + sceneName + ".unity"; } }
-        public bool IsValid() { return sceneName != null; }
-        public int rootCount { get { return GetRootGameObjects().Length; } }
-        public GameObject[] GetRootGameObjects() { return Host.Roots().Where(g => !g.dontDestroyOnLoad && !g.isAsset).ToArray(); }
         public static bool operator ==(Scene a, Scene b) { return a.sceneName == b.sceneName; }
         public static bool operator !=(Scene a, Scene b) { return !(a == b); }
         public override bool Equals(object obj) { return obj is Scene s && s == this; }
@@ -35,26 +29,7 @@ namespace UnityEngine.SceneManagement
         public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
         public static event UnityAction<Scene> sceneUnloaded;
 
-        public static int sceneCount { get { return 1; } }
-        public static int sceneCountInBuildSettings { get { return registered.Count; } }
-
         public static Scene GetActiveScene() { return active; }
-        public static Scene GetSceneByName(string name) { return active.name == name ? active : default(Scene); }
-
-        /// <summary>As in Unity, the scene changes at the start of the next frame.</summary>
-        public static void LoadScene(string sceneName) { pending = sceneName; }
-        public static void LoadScene(string sceneName, LoadSceneMode mode) { pending = sceneName; }
-        public static void LoadScene(int sceneBuildIndex) { pending = sceneBuildIndex >= 0 && sceneBuildIndex < registered.Count ? registered[sceneBuildIndex].Key : "#" + sceneBuildIndex; }
-
-        public static AsyncOperation LoadSceneAsync(string sceneName)
-        {
-            pending = sceneName;
-            var operation = new AsyncOperation();
-            pendingOperation = operation;
-            return operation;
-        }
-
-        public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode) { return LoadSceneAsync(sceneName); }
         internal static AsyncOperation pendingOperation;
 
         /// <summary>Unloads the current scene's objects (not those kept with DontDestroyOnLoad) and builds the named one; an unknown name leaves it empty.</summary>

@@ -10,20 +10,13 @@ namespace UnityEngine
         public static float time { get; internal set; }
         public static float unscaledTime { get; internal set; }
         public static float realtimeSinceStartup { get { return unscaledTime; } }
-        public static double realtimeSinceStartupAsDouble { get { return unscaledTime; } }
-        public static float timeSinceLevelLoad { get { return time - levelLoadTime; } }
         internal static float levelLoadTime;
         public static float deltaTime { get { return inFixed ? fixedDeltaTime : scaledDelta; } }
         public static float unscaledDeltaTime { get { return frameTime; } }
-        public static float smoothDeltaTime { get { return scaledDelta; } }
         public static float fixedDeltaTime { get; set; } = 0.02f;
-        public static float fixedUnscaledDeltaTime { get { return fixedDeltaTime; } }
         public static float fixedTime { get; internal set; }
         public static float maximumDeltaTime { get; set; } = 0.3333333f;
         public static float timeScale { get; set; } = 1f;
         public static int frameCount { get; internal set; }
-        public static bool inFixedTimeStep { get { return inFixed; } }
-        public static float captureDeltaTime { get; set; }
-        public static int captureFramerate { get; set; }
     }
 }

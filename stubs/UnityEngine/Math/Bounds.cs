@@ -40,18 +40,6 @@ namespace UnityEngine
             Encapsulate(bounds.m_Center + bounds.m_Extents);
         }
 
-        /// <summary>Grows the size (not the extents) by 'amount' on every axis.</summary>
-        public void Expand(float amount)
-        {
-            amount *= 0.5f;
-            m_Extents += new Vector3(amount, amount, amount);
-        }
-
-        public void Expand(Vector3 amount)
-        {
-            m_Extents += amount * 0.5f;
-        }
-
         /// <summary>Inclusive on every face.</summary>
         public bool Contains(Vector3 point)
         {
@@ -76,17 +64,6 @@ namespace UnityEngine
         public Vector3 ClosestPoint(Vector3 point)
         {
             return Vector3.Min(Vector3.Max(point, min), max);
-        }
-
-        public float SqrDistance(Vector3 point)
-        {
-            return (ClosestPoint(point) - point).sqrMagnitude;
-        }
-
-        public bool IntersectRay(Ray ray)
-        {
-            float distance;
-            return IntersectRay(ray, out distance);
         }
 
         /// <summary>
@@ -148,11 +125,7 @@ namespace UnityEngine
         {
             return lhs.m_Center == rhs.m_Center && lhs.m_Extents == rhs.m_Extents;
         }
-
-        public static bool operator !=(Bounds lhs, Bounds rhs)
-        {
-            return !(lhs == rhs);
-        }
+        public static bool operator !=(Bounds lhs, Bounds rhs) { return !(lhs == rhs); }
 
         public override bool Equals(object other)
         {

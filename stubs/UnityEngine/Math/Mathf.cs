@@ -15,26 +15,15 @@ namespace UnityEngine
         public static readonly float Epsilon = float.Epsilon;
 
         public static float Sin(float f) { return (float)Math.Sin(f); }
-        public static float Cos(float f) { return (float)Math.Cos(f); }
         public static float Tan(float f) { return (float)Math.Tan(f); }
-        public static float Asin(float f) { return (float)Math.Asin(f); }
-        public static float Acos(float f) { return (float)Math.Acos(f); }
         public static float Atan(float f) { return (float)Math.Atan(f); }
-        public static float Atan2(float y, float x) { return (float)Math.Atan2(y, x); }
         public static float Sqrt(float f) { return (float)Math.Sqrt(f); }
         public static float Abs(float f) { return Math.Abs(f); }
         public static int Abs(int value) { return Math.Abs(value); }
-        public static float Pow(float f, float p) { return (float)Math.Pow(f, p); }
         public static float Exp(float power) { return (float)Math.Exp(power); }
-        public static float Log(float f, float p) { return (float)Math.Log(f, p); }
-        public static float Log(float f) { return (float)Math.Log(f); }
-        public static float Log10(float f) { return (float)Math.Log10(f); }
-        public static float Ceil(float f) { return (float)Math.Ceiling(f); }
-        public static float Floor(float f) { return (float)Math.Floor(f); }
 
         /// <summary>Rounds half to even (banker's rounding), as Unity does: Round(2.5f) == 2.</summary>
         public static float Round(float f) { return (float)Math.Round(f); }
-        public static int CeilToInt(float f) { return (int)Math.Ceiling(f); }
         public static int FloorToInt(float f) { return (int)Math.Floor(f); }
 
         /// <summary>Rounds half to even (banker's rounding), as Unity does: RoundToInt(2.5f) == 2, RoundToInt(3.5f) == 4.</summary>
@@ -44,81 +33,6 @@ namespace UnityEngine
         public static int Min(int a, int b) { return a < b ? a : b; }
         public static float Max(float a, float b) { return a > b ? a : b; }
         public static int Max(int a, int b) { return a > b ? a : b; }
-
-        public static float Min(params float[] values)
-        {
-            int len = values.Length;
-            if (len == 0)
-            {
-                return 0f;
-            }
-            float m = values[0];
-            for (int i = 1; i < len; i++)
-            {
-                if (values[i] < m)
-                {
-                    m = values[i];
-                }
-            }
-            return m;
-        }
-
-        public static int Min(params int[] values)
-        {
-            int len = values.Length;
-            if (len == 0)
-            {
-                return 0;
-            }
-            int m = values[0];
-            for (int i = 1; i < len; i++)
-            {
-                if (values[i] < m)
-                {
-                    m = values[i];
-                }
-            }
-            return m;
-        }
-
-        public static float Max(params float[] values)
-        {
-            int len = values.Length;
-            if (len == 0)
-            {
-                return 0f;
-            }
-            float m = values[0];
-            for (int i = 1; i < len; i++)
-            {
-                if (values[i] > m)
-                {
-                    m = values[i];
-                }
-            }
-            return m;
-        }
-
-        public static int Max(params int[] values)
-        {
-            int len = values.Length;
-            if (len == 0)
-            {
-                return 0;
-            }
-            int m = values[0];
-            for (int i = 1; i < len; i++)
-            {
-                if (values[i] > m)
-                {
-                    m = values[i];
-                }
-            }
-            return m;
-        }
-
-        /// <summary>1 for zero and positive values, -1 for negative ones (Unity never returns 0).</summary>
-        public static float Sign(float f) { return f >= 0f ? 1f : -1f; }
 
         public static float Clamp(float value, float min, float max)
         {
@@ -164,11 +78,6 @@ namespace UnityEngine
             return a + (b - a) * Clamp01(t);
         }
 
-        public static float LerpUnclamped(float a, float b, float t)
-        {
-            return a + (b - a) * t;
-        }
-
         /// <summary>Lerp in degrees along the shortest way round (result is not wrapped to 0..360).</summary>
         public static float LerpAngle(float a, float b, float t)
         {
@@ -178,35 +87,6 @@ namespace UnityEngine
                 delta -= 360f;
             }
             return a + delta * Clamp01(t);
-        }
-
-        public static float InverseLerp(float a, float b, float value)
-        {
-            if (a != b)
-            {
-                return Clamp01((value - a) / (b - a));
-            }
-            return 0f;
-        }
-
-        public static float MoveTowards(float current, float target, float maxDelta)
-        {
-            if (Math.Abs(target - current) <= maxDelta)
-            {
-                return target;
-            }
-            return current + Sign(target - current) * maxDelta;
-        }
-
-        public static float MoveTowardsAngle(float current, float target, float maxDelta)
-        {
-            float deltaAngle = DeltaAngle(current, target);
-            if (-maxDelta < deltaAngle && deltaAngle < maxDelta)
-            {
-                return target;
-            }
-            target = current + deltaAngle;
-            return MoveTowards(current, target, maxDelta);
         }
 
         /// <summary>Shortest difference between two angles in degrees, in -180..180.</summary>
@@ -230,142 +110,6 @@ namespace UnityEngine
         {
             t = Repeat(t, length * 2f);
             return length - Math.Abs(t - length);
-        }
-
-        public static float SmoothStep(float from, float to, float t)
-        {
-            t = Clamp01(t);
-            t = -2f * t * t * t + 3f * t * t;
-            return to * t + from * (1f - t);
-        }
-
-        public static float Gamma(float value, float absmax, float gamma)
-        {
-            bool negative = value < 0f;
-            float absval = Math.Abs(value);
-            if (absval > absmax)
-            {
-                return negative ? -absval : absval;
-            }
-            float result = (float)Math.Pow(absval / absmax, gamma) * absmax;
-            return negative ? -result : result;
-        }
-
-        public static float SmoothDamp(float current, float target, ref float currentVelocity, float smoothTime, float maxSpeed)
-        {
-            return SmoothDamp(current, target, ref currentVelocity, smoothTime, maxSpeed, Time.deltaTime);
-        }
-
-        public static float SmoothDamp(float current, float target, ref float currentVelocity, float smoothTime)
-        {
-            return SmoothDamp(current, target, ref currentVelocity, smoothTime, Infinity, Time.deltaTime);
-        }
-
-        /// <summary>Critically damped spring (Game Programming Gems 4, ch. 1.10), as Unity does it; never overshoots the target.</summary>
-        public static float SmoothDamp(float current, float target, ref float currentVelocity, float smoothTime, float maxSpeed, float deltaTime)
-        {
-            smoothTime = Max(0.0001f, smoothTime);
-            float omega = 2f / smoothTime;
-            float x = omega * deltaTime;
-            float exp = 1f / (1f + x + 0.48f * x * x + 0.235f * x * x * x);
-            float change = current - target;
-            float originalTo = target;
-
-            float maxChange = maxSpeed * smoothTime;
-            change = Clamp(change, -maxChange, maxChange);
-            target = current - change;
-
-            float temp = (currentVelocity + omega * change) * deltaTime;
-            currentVelocity = (currentVelocity - omega * temp) * exp;
-            float output = target + (change + temp) * exp;
-
-            if (originalTo - current > 0f == output > originalTo)
-            {
-                output = originalTo;
-                currentVelocity = (output - originalTo) / deltaTime;
-            }
-            return output;
-        }
-
-        public static float SmoothDampAngle(float current, float target, ref float currentVelocity, float smoothTime, float maxSpeed)
-        {
-            return SmoothDampAngle(current, target, ref currentVelocity, smoothTime, maxSpeed, Time.deltaTime);
-        }
-
-        public static float SmoothDampAngle(float current, float target, ref float currentVelocity, float smoothTime)
-        {
-            return SmoothDampAngle(current, target, ref currentVelocity, smoothTime, Infinity, Time.deltaTime);
-        }
-
-        public static float SmoothDampAngle(float current, float target, ref float currentVelocity, float smoothTime, float maxSpeed, float deltaTime)
-        {
-            target = current + DeltaAngle(current, target);
-            return SmoothDamp(current, target, ref currentVelocity, smoothTime, maxSpeed, deltaTime);
-        }
-
-        /// <summary>Relative comparison: |b - a| &lt; max(1e-6 * max(|a|, |b|), Epsilon * 8).</summary>
-        public static bool Approximately(float a, float b)
-        {
-            return Math.Abs(b - a) < Math.Max(0.000001f * Math.Max(Math.Abs(a), Math.Abs(b)), Epsilon * 8f);
-        }
-
-        /// <summary>True for 0 as well as for the powers of two (bit test, as Unity).</summary>
-        public static bool IsPowerOfTwo(int value)
-        {
-            return (value & (value - 1)) == 0;
-        }
-
-        /// <summary>Smallest power of two that is &gt;= value (0 for 0).</summary>
-        public static int NextPowerOfTwo(int value)
-        {
-            value -= 1;
-            value |= value >> 16;
-            value |= value >> 8;
-            value |= value >> 4;
-            value |= value >> 2;
-            value |= value >> 1;
-            return value + 1;
-        }
-
-        public static int ClosestPowerOfTwo(int value)
-        {
-            int nextPower = NextPowerOfTwo(value);
-            int prevPower = nextPower >> 1;
-            if (value - prevPower < nextPower - value)
-            {
-                return prevPower;
-            }
-            return nextPower;
-        }
-
-        public static float GammaToLinearSpace(float value)
-        {
-            if (value <= 0.04045f)
-            {
-                return value / 12.92f;
-            }
-            if (value < 1f)
-            {
-                return (float)Math.Pow((value + 0.055f) / 1.055f, 2.4f);
-            }
-            return (float)Math.Pow(value, 2.2f);
-        }
-
-        public static float LinearToGammaSpace(float value)
-        {
-            if (value <= 0f)
-            {
-                return 0f;
-            }
-            if (value <= 0.0031308f)
-            {
-                return 12.92f * value;
-            }
-            if (value < 1f)
-            {
-                return 1.055f * (float)Math.Pow(value, 0.4166667f) - 0.055f;
-            }
-            return (float)Math.Pow(value, 0.45454545f);
         }
 
         // Classic (improved) Perlin gradient noise. The permutation table is shuffled once by a fixed-seed

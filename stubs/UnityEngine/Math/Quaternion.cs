@@ -22,41 +22,7 @@ namespace UnityEngine
             this.w = w;
         }
 
-        public float this[int index]
-        {
-            get
-            {
-                switch (index)
-                {
-                    case 0: return x;
-                    case 1: return y;
-                    case 2: return z;
-                    case 3: return w;
-                    default: throw new IndexOutOfRangeException("Invalid Quaternion index!");
-                }
-            }
-            set
-            {
-                switch (index)
-                {
-                    case 0: x = value; break;
-                    case 1: y = value; break;
-                    case 2: z = value; break;
-                    case 3: w = value; break;
-                    default: throw new IndexOutOfRangeException("Invalid Quaternion index!");
-                }
-            }
-        }
-
         public static Quaternion identity { get { return new Quaternion(0f, 0f, 0f, 1f); } }
-
-        public void Set(float newX, float newY, float newZ, float newW)
-        {
-            x = newX;
-            y = newY;
-            z = newZ;
-            w = newW;
-        }
 
         /// <summary>Euler angles in degrees, each in 0..360; Unity's order: z, then x, then y.</summary>
         public Vector3 eulerAngles
@@ -66,11 +32,6 @@ namespace UnityEngine
         }
 
         public Quaternion normalized { get { return Normalize(this); } }
-
-        public void Normalize()
-        {
-            this = Normalize(this);
-        }
 
         public static Quaternion Normalize(Quaternion q)
         {
@@ -166,23 +127,6 @@ namespace UnityEngine
             return new Quaternion(axis.x * s, axis.y * s, axis.z * s, (float)Math.Cos(half));
         }
 
-        /// <summary>Angle in degrees (0..360) and unit axis; axis is (1, 0, 0) for a (near) identity rotation.</summary>
-        public void ToAngleAxis(out float angle, out Vector3 axis)
-        {
-            Quaternion q = Normalize(this);
-            float cw = Mathf.Clamp(q.w, -1f, 1f);
-            angle = 2f * (float)Math.Acos(cw) * Mathf.Rad2Deg;
-            float s = (float)Math.Sqrt(1f - cw * cw);
-            if (s > 0.00001f)
-            {
-                axis = new Vector3(q.x / s, q.y / s, q.z / s);
-            }
-            else
-            {
-                axis = new Vector3(1f, 0f, 0f);
-            }
-        }
-
         public static Quaternion LookRotation(Vector3 forward)
         {
             return LookRotation(forward, Vector3.up);
@@ -205,16 +149,6 @@ namespace UnityEngine
             r = r.normalized;
             Vector3 u = Vector3.Cross(f, r);
             return FromBasis(r, u, f);
-        }
-
-        public void SetLookRotation(Vector3 view)
-        {
-            this = LookRotation(view);
-        }
-
-        public void SetLookRotation(Vector3 view, Vector3 up)
-        {
-            this = LookRotation(view, up);
         }
 
         // Quaternion of the rotation matrix whose columns are r, u, f (orthonormal).
@@ -275,11 +209,6 @@ namespace UnityEngine
             return Normalize(new Quaternion(c.x, c.y, c.z, 1f + d));
         }
 
-        public void SetFromToRotation(Vector3 fromDirection, Vector3 toDirection)
-        {
-            this = FromToRotation(fromDirection, toDirection);
-        }
-
         public static Quaternion Inverse(Quaternion rotation)
         {
             float sqr = Dot(rotation, rotation);
@@ -289,79 +218,6 @@ namespace UnityEngine
             }
             float inv = 1f / sqr;
             return new Quaternion(-rotation.x * inv, -rotation.y * inv, -rotation.z * inv, rotation.w * inv);
-        }
-
-        public static Quaternion Slerp(Quaternion a, Quaternion b, float t)
-        {
-            return SlerpUnclamped(a, b, Mathf.Clamp01(t));
-        }
-
-        public static Quaternion SlerpUnclamped(Quaternion a, Quaternion b, float t)
-        {
-            float dot = Dot(a, b);
-            if (dot < 0f)
-            {
-                dot = -dot;
-                b = new Quaternion(-b.x, -b.y, -b.z, -b.w);
-            }
-            if (dot > 0.9995f)
-            {
-                return Normalize(new Quaternion(
-                    a.x + (b.x - a.x) * t,
-                    a.y + (b.y - a.y) * t,
-                    a.z + (b.z - a.z) * t,
-                    a.w + (b.w - a.w) * t));
-            }
-            double theta = Math.Acos(Math.Min(dot, 1f));
-            double sinTheta = Math.Sin(theta);
-            float wa = (float)(Math.Sin((1.0 - t) * theta) / sinTheta);
-            float wb = (float)(Math.Sin(t * theta) / sinTheta);
-            return Normalize(new Quaternion(
-                a.x * wa + b.x * wb,
-                a.y * wa + b.y * wb,
-                a.z * wa + b.z * wb,
-                a.w * wa + b.w * wb));
-        }
-
-        public static Quaternion Lerp(Quaternion a, Quaternion b, float t)
-        {
-            return LerpUnclamped(a, b, Mathf.Clamp01(t));
-        }
-
-        /// <summary>Normalized linear interpolation along the shorter arc.</summary>
-        public static Quaternion LerpUnclamped(Quaternion a, Quaternion b, float t)
-        {
-            if (Dot(a, b) < 0f)
-            {
-                b = new Quaternion(-b.x, -b.y, -b.z, -b.w);
-            }
-            return Normalize(new Quaternion(
-                a.x + (b.x - a.x) * t,
-                a.y + (b.y - a.y) * t,
-                a.z + (b.z - a.z) * t,
-                a.w + (b.w - a.w) * t));
-        }
-
-        public static Quaternion RotateTowards(Quaternion from, Quaternion to, float maxDegreesDelta)
-        {
-            float angle = Angle(from, to);
-            if (angle == 0f)
-            {
-                return to;
-            }
-            return SlerpUnclamped(from, to, Math.Min(1f, maxDegreesDelta / angle));
-        }
-
-        /// <summary>Angle in degrees (0..180) between two rotations.</summary>
-        public static float Angle(Quaternion a, Quaternion b)
-        {
-            float dot = Math.Min(Math.Abs(Dot(a, b)), 1f);
-            return IsEqualUsingDot(dot) ? 0f : (float)Math.Acos(dot) * 2f * Mathf.Rad2Deg;
-        }
-
-        private static bool IsEqualUsingDot(float dot)
-        {
-            return dot > 1f - kEpsilon;
         }
 
         public static Quaternion operator *(Quaternion lhs, Quaternion rhs)
@@ -391,17 +247,6 @@ namespace UnityEngine
                 (1f - (yy + zz)) * point.x + (xy - wz) * point.y + (xz + wy) * point.z,
                 (xy + wz) * point.x + (1f - (xx + zz)) * point.y + (yz - wx) * point.z,
                 (xz - wy) * point.x + (yz + wx) * point.y + (1f - (xx + yy)) * point.z);
-        }
-
-        /// <summary>Approximate, as in Unity: the rotations are equal when their dot product exceeds 1 - 1e-6.</summary>
-        public static bool operator ==(Quaternion lhs, Quaternion rhs)
-        {
-            return IsEqualUsingDot(Dot(lhs, rhs));
-        }
-
-        public static bool operator !=(Quaternion lhs, Quaternion rhs)
-        {
-            return !(lhs == rhs);
         }
 
         public override bool Equals(object other)

@@ -11,11 +11,6 @@ public class EventHitBuilder
     public EventHitBuilder SetEventLabel(string eventLabel) { this.eventLabel = eventLabel; return this; }
     public EventHitBuilder SetEventValue(long eventValue) { this.eventValue = eventValue; return this; }
 
-    public string GetEventCategory() { return eventCategory; }
-    public string GetEventAction() { return eventAction; }
-    public string GetEventLabel() { return eventLabel; }
-    public long GetEventValue() { return eventValue; }
-
     /// <summary>"Category/Action/Label/Value", e.g. "Game/Block Rotated/Stone/0".</summary>
     public override string ToString() { return eventCategory + "/" + eventAction + "/" + eventLabel + "/" + eventValue; }
 }

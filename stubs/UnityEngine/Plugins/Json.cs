@@ -24,13 +24,6 @@ public static class Json
         }
     }
 
-    public static string Serialize(object obj)
-    {
-        var builder = new StringBuilder();
-        Write(builder, obj);
-        return builder.ToString();
-    }
-
     private static object Convert(JsonElement element)
     {
         switch (element.ValueKind)

@@ -45,58 +45,11 @@ public class LTDescr
         hasTarget = !ReferenceEquals(target, null);
         this.time = Mathf.Max(0f, time);
     }
-
-    public int id { get { return tweenId; } }
-    public int uniqueId { get { return tweenId; } }
-    public GameObject gameObject { get { return target; } }
-    public float passedTime { get { return passed; } }
     internal bool alive { get; private set; } = true;
 
     public LTDescr setEase(LeanTweenType easeType) { ease = easeType; return this; }
     public LTDescr setDelay(float delay) { this.delay = delay; return this; }
     public LTDescr setOnComplete(Action onComplete) { this.onComplete = onComplete; return this; }
-
-    public LTDescr setOnComplete(Action<object> onComplete, object onCompleteParam)
-    {
-        onCompleteObject = onComplete;
-        this.onCompleteParam = onCompleteParam;
-        return this;
-    }
-
-    /// <summary>Value tweens get the value; the other tweens the eased progress 0..1.</summary>
-    public LTDescr setOnUpdate(Action<float> onUpdate) { this.onUpdate = onUpdate; return this; }
-    public LTDescr setOnStart(Action onStart) { this.onStart = onStart; return this; }
-    public LTDescr setIgnoreTimeScale(bool useUnScaledTime) { ignoreTimeScale = useUnScaledTime; return this; }
-    public LTDescr setUseEstimatedTime(bool useEstimatedTime) { ignoreTimeScale = useEstimatedTime; return this; }
-    public LTDescr setLoopPingPong() { return setLoopPingPong(-1); }
-
-    public LTDescr setLoopPingPong(int loops)
-    {
-        loopType = LeanTweenType.pingPong;
-        loopCount = loops == -1 ? -1 : loops * 2;
-        return this;
-    }
-
-    public LTDescr setLoopCount(int loopCount)
-    {
-        this.loopCount = loopCount;
-        if (loopType == LeanTweenType.once) loopType = LeanTweenType.clamp;
-        return this;
-    }
-
-    public LTDescr setLoopClamp() { loopType = LeanTweenType.clamp; if (loopCount == 0) loopCount = -1; return this; }
-    public LTDescr setLoopOnce() { loopType = LeanTweenType.once; return this; }
-    public LTDescr setLoopType(LeanTweenType loopType) { this.loopType = loopType; return this; }
-
-    public LTDescr setFrom(Vector3 from)
-    {
-        fromVector = from;
-        fromValue = from.x;
-        hasFrom = true;
-        return this;
-    }
-
-    public LTDescr setFrom(float from) { return setFrom(new Vector3(from, from, from)); }
 
     /// <summary>Stops this tween without completing it.</summary>
     public void cancel() { alive = false; }
@@ -104,7 +57,6 @@ public class LTDescr
     internal LTDescr To(Vector3 to) { toVector = to; return this; }
     internal LTDescr To(float to) { toValue = to; return this; }
     internal LTDescr To(Color to) { toColor = to; return this; }
-    internal LTDescr From(float from) { fromValue = from; hasFrom = true; return this; }
 
     /// <summary>Advances the tween by a frame; false once it is over (finished, cancelled or its object destroyed).</summary>
     internal bool Step()

@@ -23,10 +23,7 @@ namespace CodeStage.AntiCheat.ObscuredTypes
             if (ReferenceEquals(a, null) || ReferenceEquals(b, null)) return false;
             return string.Equals(a.value, b.value, StringComparison.Ordinal);
         }
-
         public static bool operator !=(ObscuredString a, ObscuredString b) { return !(a == b); }
-
-        public int Length { get { return value == null ? 0 : value.Length; } }
 
         public override bool Equals(object obj)
         {

@@ -11,7 +11,4 @@ public class UnbiasedTime
 
     /// <summary>The current local time.</summary>
     public DateTime Now() { return DateTime.Now; }
-
-    /// <summary>True: the time comes from the system clock.</summary>
-    public bool UsingSystemTime() { return true; }
 }

@@ -11,15 +11,7 @@ namespace UnityEngine
         {
             throw new Exception(NotAvailable);
         }
-
-        public void Call(string methodName, params object[] args) { throw new Exception(NotAvailable); }
-        public ReturnType Call<ReturnType>(string methodName, params object[] args) { throw new Exception(NotAvailable); }
-        public void CallStatic(string methodName, params object[] args) { throw new Exception(NotAvailable); }
         public ReturnType CallStatic<ReturnType>(string methodName, params object[] args) { throw new Exception(NotAvailable); }
-        public FieldType Get<FieldType>(string fieldName) { throw new Exception(NotAvailable); }
-        public void Set<FieldType>(string fieldName, FieldType val) { throw new Exception(NotAvailable); }
-        public FieldType GetStatic<FieldType>(string fieldName) { throw new Exception(NotAvailable); }
-        public void SetStatic<FieldType>(string fieldName, FieldType val) { throw new Exception(NotAvailable); }
 
         public void Dispose() { }
     }

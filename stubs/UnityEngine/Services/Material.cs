@@ -31,31 +31,15 @@ namespace UnityEngine
             m_Offsets = source.m_Offsets.Copy();
             m_Scales = source.m_Scales.Copy();
         }
-
-        public Shader shader { get { return m_Shader; } set { m_Shader = value; } }
         public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
         public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
-        public Vector2 mainTextureOffset { get { return GetTextureOffset("_MainTex"); } set { SetTextureOffset("_MainTex", value); } }
-        public Vector2 mainTextureScale { get { return GetTextureScale("_MainTex"); } set { SetTextureScale("_MainTex", value); } }
-        public int renderQueue { get { return m_RenderQueue < 0 ? 2000 : m_RenderQueue; } set { m_RenderQueue = value; } }
 
         public void SetFloat(string name, float value) { m_Floats.Set(name, value); }
-        public float GetFloat(string name) { return m_Floats.Get(name, 0f); }
-        public void SetInt(string name, int value) { m_Floats.Set(name, value); }
-        public int GetInt(string name) { return (int)m_Floats.Get(name, 0f); }
         public void SetColor(string name, Color value) { m_Colors.Set(name, value); }
         public Color GetColor(string name) { return m_Colors.Get(name, name == "_Color" ? Color.white : new Color(0f, 0f, 0f, 0f)); }
         public void SetTexture(string name, Texture value) { m_Textures.Set(name, value); }
         public Texture GetTexture(string name) { return m_Textures.Get(name, null); }
         public void SetTextureOffset(string name, Vector2 value) { m_Offsets.Set(name, value); }
-        public Vector2 GetTextureOffset(string name) { return m_Offsets.Get(name, Vector2.zero); }
-        public void SetTextureScale(string name, Vector2 value) { m_Scales.Set(name, value); }
-        public Vector2 GetTextureScale(string name) { return m_Scales.Get(name, Vector2.one); }
-
-        public bool HasProperty(string name)
-        {
-            return name == "_Color" || name == "_MainTex" || m_Floats.Has(name) || m_Colors.Has(name) || m_Textures.Has(name);
-        }
 
         /// <summary>Property names and their values, in lists so that a copy of the material keeps them.</summary>
         [Serializable]
@@ -63,8 +47,6 @@ namespace UnityEngine
         {
             public List<string> names = new List<string>();
             public List<T> values = new List<T>();
-
-            public bool Has(string name) { return names.IndexOf(name) >= 0; }
 
             public T Get(string name, T fallback)
             {

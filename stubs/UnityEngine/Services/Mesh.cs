@@ -38,34 +38,10 @@ namespace UnityEngine
             m_Bounds = source.m_Bounds;
             m_IndexFormat = source.m_IndexFormat;
         }
-
-        public Vector3[] vertices { get { return Copy(m_Vertices); } set { m_Vertices = Copy(value); } }
-        public Vector3[] normals { get { return Copy(m_Normals); } set { m_Normals = Copy(value); } }
-        public Vector4[] tangents { get { return Copy(m_Tangents); } set { m_Tangents = Copy(value); } }
-        public Color[] colors { get { return Copy(m_Colors); } set { m_Colors = Copy(value); } }
         public Vector2[] uv { get { return Copy(m_UV); } set { m_UV = Copy(value); } }
         public Vector2[] uv2 { get { return Copy(m_UV2); } set { m_UV2 = Copy(value); } }
-        public Vector2[] uv3 { get { return Copy(m_UV3); } set { m_UV3 = Copy(value); } }
-        public Vector2[] uv4 { get { return Copy(m_UV4); } set { m_UV4 = Copy(value); } }
         public int vertexCount { get { return m_Vertices.Length; } }
         public Bounds bounds { get { return m_Bounds; } set { m_Bounds = value; } }
-        public IndexFormat indexFormat { get { return m_IndexFormat; } set { m_IndexFormat = value; } }
-
-        public Color32[] colors32
-        {
-            get
-            {
-                var result = new Color32[m_Colors.Length];
-                for (int i = 0; i < result.Length; i++) result[i] = m_Colors[i];
-                return result;
-            }
-            set
-            {
-                var result = new Color[value == null ? 0 : value.Length];
-                for (int i = 0; i < result.Length; i++) result[i] = value[i];
-                m_Colors = result;
-            }
-        }
 
         /// <summary>All submeshes' triangles; setting makes a single submesh.</summary>
         public int[] triangles
@@ -95,11 +71,6 @@ namespace UnityEngine
         }
 
         public void SetVertices(List<Vector3> inVertices) { m_Vertices = ToArray(inVertices); }
-        public void SetNormals(List<Vector3> inNormals) { m_Normals = ToArray(inNormals); }
-        public void SetTangents(List<Vector4> inTangents) { m_Tangents = ToArray(inTangents); }
-        public void SetColors(List<Color> inColors) { m_Colors = ToArray(inColors); }
-
-        public void SetColors(List<Color32> inColors) { colors32 = ToArray(inColors); }
 
         public void SetUVs(int channel, List<Vector2> uvs)
         {
@@ -113,30 +84,6 @@ namespace UnityEngine
                 default: throw new ArgumentOutOfRangeException(nameof(channel), "The uv channel must be between 0 and 3 here.");
             }
         }
-
-        public void GetUVs(int channel, List<Vector2> uvs)
-        {
-            if (uvs == null) throw new ArgumentNullException(nameof(uvs));
-            uvs.Clear();
-            switch (channel)
-            {
-                case 0: uvs.AddRange(m_UV); break;
-                case 1: uvs.AddRange(m_UV2); break;
-                case 2: uvs.AddRange(m_UV3); break;
-                case 3: uvs.AddRange(m_UV4); break;
-                default: throw new ArgumentOutOfRangeException(nameof(channel), "The uv channel must be between 0 and 3 here.");
-            }
-        }
-
-        public void GetVertices(List<Vector3> vertices)
-        {
-            if (vertices == null) throw new ArgumentNullException(nameof(vertices));
-            vertices.Clear();
-            vertices.AddRange(m_Vertices);
-        }
-
-        public void SetTriangles(int[] triangles, int submesh) { SetTriangles(triangles, submesh, true); }
-        public void SetTriangles(int[] triangles, int submesh, bool calculateBounds) { SetSubMesh(Copy(triangles), submesh, calculateBounds); }
         public void SetTriangles(List<int> triangles, int submesh) { SetTriangles(triangles, submesh, true); }
         public void SetTriangles(List<int> triangles, int submesh, bool calculateBounds) { SetSubMesh(ToArray(triangles), submesh, calculateBounds); }
 
@@ -197,10 +144,6 @@ namespace UnityEngine
             }
             m_Bounds = new Bounds((min + max) * 0.5f, max - min);
         }
-
-        public void MarkDynamic() { }
-        public void Optimize() { }
-        public void UploadMeshData(bool markNoLongerReadable) { }
 
         private void SetSubMesh(int[] triangles, int submesh, bool calculateBounds)
         {

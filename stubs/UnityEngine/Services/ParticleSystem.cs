@@ -17,23 +17,8 @@ namespace UnityEngine
         [NonSerialized] private float elapsed;
 
         public MainModule main { get { return new MainModule(this); } }
-        public EmissionModule emission { get { return new EmissionModule(this); } }
 
         public bool isPlaying { get { return playing; } }
-        public bool isPaused { get { return paused; } }
-        public bool isStopped { get { return !playing && !paused; } }
-        public bool isEmitting { get { return playing && m_EmissionEnabled && (m_Loop || elapsed < m_Duration); } }
-        public int particleCount { get { return 0; } }
-
-        public float time
-        {
-            get
-            {
-                if (m_Duration <= 0f) return 0f;
-                return m_Loop ? elapsed % m_Duration : Mathf.Min(elapsed, m_Duration);
-            }
-            set { elapsed = Mathf.Max(0f, value); }
-        }
 
         public void Play() { Play(true); }
         public void Play(bool withChildren)
@@ -67,13 +52,7 @@ namespace UnityEngine
         public void Clear() { Clear(true); }
         public void Clear(bool withChildren) { ForChildren(withChildren, p => p.Clear(false)); }
 
-        public bool IsAlive() { return IsAlive(true); }
-        public bool IsAlive(bool withChildren) { return playing || paused; }
-
-        public void Emit(int count) { }
-
         public void Simulate(float t) { Simulate(t, true, true); }
-        public void Simulate(float t, bool withChildren) { Simulate(t, withChildren, true); }
         public void Simulate(float t, bool withChildren, bool restart) { Simulate(t, withChildren, restart, true); }
 
         /// <summary>Advances the system by t seconds and leaves it paused, as Unity does.</summary>
@@ -116,19 +95,6 @@ namespace UnityEngine
             internal MainModule(ParticleSystem system) { this.system = system; }
 
             public float duration { get { return system.m_Duration; } set { system.m_Duration = value; } }
-            public bool loop { get { return system.m_Loop; } set { system.m_Loop = value; } }
-            public float startLifetime { get { return system.m_StartLifetime; } set { system.m_StartLifetime = value; } }
-            public float simulationSpeed { get { return system.m_SimulationSpeed; } set { system.m_SimulationSpeed = value; } }
-            public bool playOnAwake { get { return system.m_PlayOnAwake; } set { system.m_PlayOnAwake = value; } }
-        }
-
-        public struct EmissionModule
-        {
-            private readonly ParticleSystem system;
-
-            internal EmissionModule(ParticleSystem system) { this.system = system; }
-
-            public bool enabled { get { return system.m_EmissionEnabled; } set { system.m_EmissionEnabled = value; } }
         }
     }
 }

@@ -15,21 +15,10 @@ namespace UnityEngine
         private static string cachePath;
 
         public static void SetInt(string key, int value) { Set(key, value); }
-        public static void SetFloat(string key, float value) { Set(key, value); }
         public static void SetString(string key, string value) { Set(key, value ?? ""); }
-
-        public static int GetInt(string key) { return GetInt(key, 0); }
         public static int GetInt(string key, int defaultValue) { return Get(key, defaultValue); }
-        public static float GetFloat(string key) { return GetFloat(key, 0f); }
-        public static float GetFloat(string key, float defaultValue) { return Get(key, defaultValue); }
         public static string GetString(string key) { return GetString(key, ""); }
         public static string GetString(string key, string defaultValue) { return Get(key, defaultValue); }
-
-        public static bool HasKey(string key)
-        {
-            if (key == null) throw new ArgumentNullException(nameof(key));
-            lock (sync) return Load().ContainsKey(key);
-        }
 
         public static void DeleteKey(string key)
         {
@@ -37,24 +26,6 @@ namespace UnityEngine
             lock (sync)
             {
                 if (Load().Remove(key)) Write();
-            }
-        }
-
-        public static void DeleteAll()
-        {
-            lock (sync)
-            {
-                Load().Clear();
-                Write();
-            }
-        }
-
-        public static void Save()
-        {
-            lock (sync)
-            {
-                Load();
-                Write();
             }
         }
 

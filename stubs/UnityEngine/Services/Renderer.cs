@@ -13,12 +13,6 @@ namespace UnityEngine
         [SerializeField] private int m_SortingOrder;
         [NonSerialized] private bool[] instanced = new bool[0];
 
-        public bool enabled { get { return m_Enabled; } set { m_Enabled = value; } }
-        public bool isVisible { get { return false; } }
-        public ShadowCastingMode shadowCastingMode { get { return m_CastShadows; } set { m_CastShadows = value; } }
-        public bool receiveShadows { get { return m_ReceiveShadows; } set { m_ReceiveShadows = value; } }
-        public int sortingOrder { get { return m_SortingOrder; } set { m_SortingOrder = value; } }
-
         public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
 
         public Material sharedMaterial
@@ -32,16 +26,6 @@ namespace UnityEngine
             }
         }
 
-        public Material[] sharedMaterials
-        {
-            get { return (Material[])m_Materials.Clone(); }
-            set
-            {
-                m_Materials = value == null ? new Material[0] : (Material[])value.Clone();
-                instanced = new bool[m_Materials.Length];
-            }
-        }
-
         public Material material
         {
             get { return m_Materials.Length > 0 ? InstanceAt(0) : null; }
@@ -49,21 +33,6 @@ namespace UnityEngine
             {
                 sharedMaterial = value;
                 Instanced()[0] = true;
-            }
-        }
-
-        public Material[] materials
-        {
-            get
-            {
-                var result = new Material[m_Materials.Length];
-                for (int i = 0; i < result.Length; i++) result[i] = InstanceAt(i);
-                return result;
-            }
-            set
-            {
-                sharedMaterials = value;
-                for (int i = 0; i < instanced.Length; i++) instanced[i] = true;
             }
         }
 

@@ -5,18 +5,9 @@ namespace UnityEngine
     {
         public static int width { get; internal set; } = 1280;
         public static int height { get; internal set; } = 720;
-        public static float dpi { get { return 96f; } }
         public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
         public static ScreenOrientation orientation { get; set; } = ScreenOrientation.LandscapeLeft;
         public static bool fullScreen { get; set; } = true;
-        public static Rect safeArea { get { return new Rect(0f, 0f, width, height); } }
-
-        public static void SetResolution(int width, int height, bool fullscreen)
-        {
-            Screen.width = width;
-            Screen.height = height;
-            fullScreen = fullscreen;
-        }
 
         internal static void Reset()
         {

@@ -11,7 +11,6 @@ namespace UnityEngine
         public TextAsset(string text) { m_Text = text ?? ""; }
 
         public string text { get { return m_Text; } }
-        public byte[] bytes { get { return Encoding.UTF8.GetBytes(m_Text); } }
 
         public override string ToString() { return m_Text; }
     }

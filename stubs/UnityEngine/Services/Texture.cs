@@ -16,7 +16,5 @@ namespace UnityEngine
         public int width { get { return m_Width; } protected set { m_Width = value; } }
         public int height { get { return m_Height; } protected set { m_Height = value; } }
         public TextureWrapMode wrapMode { get { return m_WrapMode; } set { m_WrapMode = value; } }
-        public FilterMode filterMode { get { return m_FilterMode; } set { m_FilterMode = value; } }
-        public int anisoLevel { get { return m_AnisoLevel; } set { m_AnisoLevel = value; } }
     }
 }

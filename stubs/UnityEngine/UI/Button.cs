@@ -15,22 +15,5 @@ namespace UnityEngine.UI
         [SerializeField] private ButtonClickedEvent m_OnClick = new ButtonClickedEvent();
 
         public ButtonClickedEvent onClick { get { return m_OnClick; } set { m_OnClick = value; } }
-
-        public virtual void OnPointerClick(PointerEventData eventData)
-        {
-            if (eventData != null && eventData.button != PointerEventData.InputButton.Left) return;
-            Press();
-        }
-
-        public virtual void OnSubmit(BaseEventData eventData)
-        {
-            Press();
-        }
-
-        private void Press()
-        {
-            if (!IsActive() || !IsInteractable()) return;
-            m_OnClick.Invoke();
-        }
     }
 }

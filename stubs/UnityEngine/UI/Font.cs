@@ -4,6 +4,5 @@ namespace UnityEngine
     public class Font : Object
     {
         public Font() { }
-        public Font(string name) { this.name = name; }
     }
 }

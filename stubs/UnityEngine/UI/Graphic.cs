@@ -27,7 +27,6 @@ namespace UnityEngine.UI
         }
 
         public virtual Color color { get { return m_Color; } set { m_Color = value; } }
-        public virtual bool raycastTarget { get { return m_RaycastTarget; } set { m_RaycastTarget = value; } }
 
         /// <summary>The material set on this graphic, or the shared default UI material.</summary>
         public virtual Material material
@@ -38,7 +37,6 @@ namespace UnityEngine.UI
 
         public virtual Texture mainTexture { get { return Texture2D.whiteTexture; } }
         public RectTransform rectTransform { get { return transform as RectTransform; } }
-        public Canvas canvas { get { return GetComponentInParent<Canvas>(); } }
 
         /// <summary>Sets the alpha at once (no fading here).</summary>
         public virtual void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale)
@@ -47,27 +45,5 @@ namespace UnityEngine.UI
             c.a = alpha;
             color = c;
         }
-
-        public virtual void CrossFadeColor(Color targetColor, float duration, bool ignoreTimeScale, bool useAlpha)
-        {
-            CrossFadeColor(targetColor, duration, ignoreTimeScale, useAlpha, true);
-        }
-
-        /// <summary>Sets the colour at once (no fading here).</summary>
-        public virtual void CrossFadeColor(Color targetColor, float duration, bool ignoreTimeScale, bool useAlpha, bool useRGB)
-        {
-            Color c = color;
-            if (useRGB)
-            {
-                c.r = targetColor.r;
-                c.g = targetColor.g;
-                c.b = targetColor.b;
-            }
-            if (useAlpha) c.a = targetColor.a;
-            color = c;
-        }
-
-        public virtual void SetAllDirty() { }
-        public virtual void SetNativeSize() { }
     }
 }

@@ -39,14 +39,6 @@ namespace UnityEngine.UI
             set { m_OverrideSprite = value; }
         }
 
-        public Type type { get { return m_Type; } set { m_Type = value; } }
-        public bool preserveAspect { get { return m_PreserveAspect; } set { m_PreserveAspect = value; } }
-        public bool fillCenter { get { return m_FillCenter; } set { m_FillCenter = value; } }
-        public FillMethod fillMethod { get { return m_FillMethod; } set { m_FillMethod = value; } }
-        public float fillAmount { get { return m_FillAmount; } set { m_FillAmount = Mathf.Clamp01(value); } }
-        public bool fillClockwise { get { return m_FillClockwise; } set { m_FillClockwise = value; } }
-        public int fillOrigin { get { return m_FillOrigin; } set { m_FillOrigin = value; } }
-
         public override Texture mainTexture
         {
             get
@@ -57,12 +49,5 @@ namespace UnityEngine.UI
         }
 
         /// <summary>Sizes the rectangle to the sprite's pixel size.</summary>
-        public override void SetNativeSize()
-        {
-            Sprite shown = overrideSprite;
-            RectTransform rt = rectTransform;
-            if (shown == null || rt == null) return;
-            rt.sizeDelta = new Vector2(shown.rect.width, shown.rect.height);
-        }
     }
 }

@@ -40,38 +40,8 @@ namespace UnityEngine.UI
         [SerializeField] private OnChangeEvent m_OnValueChanged = new OnChangeEvent();
         [NonSerialized] private bool focused;
 
-        public Text textComponent { get { return m_TextComponent; } set { m_TextComponent = value; } }
-        public Graphic placeholder { get { return m_Placeholder; } set { m_Placeholder = value; } }
-        public ContentType contentType { get { return m_ContentType; } set { m_ContentType = value; } }
-        public bool readOnly { get { return m_ReadOnly; } set { m_ReadOnly = value; } }
-        public SubmitEvent onEndEdit { get { return m_OnEndEdit; } set { m_OnEndEdit = value; } }
-        public OnChangeEvent onValueChanged { get { return m_OnValueChanged; } set { m_OnValueChanged = value; } }
-        public bool isFocused { get { return focused; } }
-
-        public int characterLimit
-        {
-            get { return m_CharacterLimit; }
-            set
-            {
-                m_CharacterLimit = Math.Max(0, value);
-                if (m_CharacterLimit > 0 && m_Text.Length > m_CharacterLimit) SetText(m_Text, true);
-            }
-        }
-
         /// <summary>Cut to characterLimit; a change invokes onValueChanged.</summary>
         public string text { get { return m_Text; } set { SetText(value, true); } }
-
-        public void SetTextWithoutNotify(string input) { SetText(input, false); }
-
-        public void ActivateInputField() { focused = true; }
-
-        /// <summary>Ends editing, which invokes onEndEdit with the text.</summary>
-        public void DeactivateInputField()
-        {
-            if (!focused) return;
-            focused = false;
-            m_OnEndEdit.Invoke(m_Text);
-        }
 
         private void SetText(string value, bool sendCallback)
         {

@@ -9,8 +9,5 @@ namespace UnityEngine.UI
     {
         [SerializeField] protected RectOffset m_Padding = new RectOffset();
         [SerializeField] protected TextAnchor m_ChildAlignment = TextAnchor.UpperLeft;
-
-        public RectOffset padding { get { return m_Padding; } set { m_Padding = value; } }
-        public TextAnchor childAlignment { get { return m_ChildAlignment; } set { m_ChildAlignment = value; } }
     }
 }

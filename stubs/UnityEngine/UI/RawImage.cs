@@ -6,16 +6,7 @@ namespace UnityEngine.UI
         [SerializeField] private Texture m_Texture;
         [SerializeField] private Rect m_UVRect = new Rect(0f, 0f, 1f, 1f);
 
-        public Texture texture { get { return m_Texture; } set { m_Texture = value; } }
-        public Rect uvRect { get { return m_UVRect; } set { m_UVRect = value; } }
-
         public override Texture mainTexture { get { return m_Texture != null ? m_Texture : base.mainTexture; } }
 
-        public override void SetNativeSize()
-        {
-            RectTransform rt = rectTransform;
-            if (m_Texture == null || rt == null) return;
-            rt.sizeDelta = new Vector2(m_Texture.width * m_UVRect.width, m_Texture.height * m_UVRect.height);
-        }
     }
 }

@@ -34,47 +34,5 @@ namespace UnityEngine.UI
         [SerializeField] private ScrollRectEvent m_OnValueChanged = new ScrollRectEvent();
         [SerializeField] private Vector2 m_NormalizedPosition = new Vector2(0f, 1f);
         [NonSerialized] private Vector2 m_Velocity;
-
-        public RectTransform content { get { return m_Content; } set { m_Content = value; } }
-        public RectTransform viewport { get { return m_Viewport; } set { m_Viewport = value; } }
-        public bool horizontal { get { return m_Horizontal; } set { m_Horizontal = value; } }
-        public bool vertical { get { return m_Vertical; } set { m_Vertical = value; } }
-        public MovementType movementType { get { return m_MovementType; } set { m_MovementType = value; } }
-        public float elasticity { get { return m_Elasticity; } set { m_Elasticity = value; } }
-        public bool inertia { get { return m_Inertia; } set { m_Inertia = value; } }
-        public float decelerationRate { get { return m_DecelerationRate; } set { m_DecelerationRate = value; } }
-        public float scrollSensitivity { get { return m_ScrollSensitivity; } set { m_ScrollSensitivity = value; } }
-        public Scrollbar horizontalScrollbar { get { return m_HorizontalScrollbar; } set { m_HorizontalScrollbar = value; } }
-        public Scrollbar verticalScrollbar { get { return m_VerticalScrollbar; } set { m_VerticalScrollbar = value; } }
-        public ScrollRectEvent onValueChanged { get { return m_OnValueChanged; } set { m_OnValueChanged = value; } }
-        public Vector2 velocity { get { return m_Velocity; } set { m_Velocity = value; } }
-
-        /// <summary>A change invokes onValueChanged and moves the scrollbars.</summary>
-        public Vector2 normalizedPosition
-        {
-            get { return m_NormalizedPosition; }
-            set
-            {
-                if (m_NormalizedPosition == value) return;
-                m_NormalizedPosition = value;
-                if (m_HorizontalScrollbar != null) m_HorizontalScrollbar.SetValueWithoutNotify(value.x);
-                if (m_VerticalScrollbar != null) m_VerticalScrollbar.SetValueWithoutNotify(value.y);
-                m_OnValueChanged.Invoke(value);
-            }
-        }
-
-        public float horizontalNormalizedPosition
-        {
-            get { return m_NormalizedPosition.x; }
-            set { normalizedPosition = new Vector2(value, m_NormalizedPosition.y); }
-        }
-
-        public float verticalNormalizedPosition
-        {
-            get { return m_NormalizedPosition.y; }
-            set { normalizedPosition = new Vector2(m_NormalizedPosition.x, value); }
-        }
-
-        public void StopMovement() { m_Velocity = Vector2.zero; }
     }
 }

@@ -26,29 +26,12 @@ namespace UnityEngine.UI
         [SerializeField] private int m_NumberOfSteps;
         [SerializeField] private ScrollEvent m_OnValueChanged = new ScrollEvent();
 
-        public RectTransform handleRect { get { return m_HandleRect; } set { m_HandleRect = value; } }
-        public Direction direction { get { return m_Direction; } set { m_Direction = value; } }
-        public float size { get { return m_Size; } set { m_Size = Mathf.Clamp01(value); } }
-        public ScrollEvent onValueChanged { get { return m_OnValueChanged; } set { m_OnValueChanged = value; } }
-
-        public int numberOfSteps
-        {
-            get { return m_NumberOfSteps; }
-            set
-            {
-                m_NumberOfSteps = value;
-                Set(m_Value, true);
-            }
-        }
-
         /// <summary>In 0..1, rounded to the steps when numberOfSteps > 1; a change invokes onValueChanged.</summary>
         public float value
         {
             get { return Stepped(m_Value); }
             set { Set(value, true); }
         }
-
-        public virtual void SetValueWithoutNotify(float input) { Set(input, false); }
 
         private float Stepped(float v)
         {

@@ -28,58 +28,12 @@ namespace UnityEngine.UI
         [SerializeField] private float m_Value;
         [SerializeField] private SliderEvent m_OnValueChanged = new SliderEvent();
 
-        public RectTransform fillRect { get { return m_FillRect; } set { m_FillRect = value; } }
-        public RectTransform handleRect { get { return m_HandleRect; } set { m_HandleRect = value; } }
-        public Direction direction { get { return m_Direction; } set { m_Direction = value; } }
-        public SliderEvent onValueChanged { get { return m_OnValueChanged; } set { m_OnValueChanged = value; } }
-
-        public float minValue
-        {
-            get { return m_MinValue; }
-            set
-            {
-                if (m_MinValue == value) return;
-                m_MinValue = value;
-                Set(m_Value, true);
-            }
-        }
-
-        public float maxValue
-        {
-            get { return m_MaxValue; }
-            set
-            {
-                if (m_MaxValue == value) return;
-                m_MaxValue = value;
-                Set(m_Value, true);
-            }
-        }
-
-        public bool wholeNumbers
-        {
-            get { return m_WholeNumbers; }
-            set
-            {
-                if (m_WholeNumbers == value) return;
-                m_WholeNumbers = value;
-                Set(m_Value, true);
-            }
-        }
-
         /// <summary>Clamped to minValue..maxValue (and rounded with wholeNumbers); a change invokes onValueChanged.</summary>
         public virtual float value
         {
             get { return m_WholeNumbers ? Mathf.Round(m_Value) : m_Value; }
             set { Set(value, true); }
         }
-
-        public float normalizedValue
-        {
-            get { return Mathf.Approximately(m_MinValue, m_MaxValue) ? 0f : Mathf.InverseLerp(m_MinValue, m_MaxValue, value); }
-            set { this.value = Mathf.Lerp(m_MinValue, m_MaxValue, value); }
-        }
-
-        public virtual void SetValueWithoutNotify(float input) { Set(input, false); }
 
         private void Set(float input, bool sendCallback)
         {

@@ -17,16 +17,5 @@ namespace UnityEngine.UI
         [SerializeField] private VerticalWrapMode m_VerticalOverflow = VerticalWrapMode.Truncate;
 
         public virtual string text { get { return m_Text; } set { m_Text = value ?? ""; } }
-        public Font font { get { return m_Font; } set { m_Font = value; } }
-        public int fontSize { get { return m_FontSize; } set { m_FontSize = value; } }
-        public FontStyle fontStyle { get { return m_FontStyle; } set { m_FontStyle = value; } }
-        public TextAnchor alignment { get { return m_Alignment; } set { m_Alignment = value; } }
-        public bool supportRichText { get { return m_RichText; } set { m_RichText = value; } }
-        public bool resizeTextForBestFit { get { return m_BestFit; } set { m_BestFit = value; } }
-        public int resizeTextMinSize { get { return m_MinSize; } set { m_MinSize = value; } }
-        public int resizeTextMaxSize { get { return m_MaxSize; } set { m_MaxSize = value; } }
-        public float lineSpacing { get { return m_LineSpacing; } set { m_LineSpacing = value; } }
-        public HorizontalWrapMode horizontalOverflow { get { return m_HorizontalOverflow; } set { m_HorizontalOverflow = value; } }
-        public VerticalWrapMode verticalOverflow { get { return m_VerticalOverflow; } set { m_VerticalOverflow = value; } }
     }
 }

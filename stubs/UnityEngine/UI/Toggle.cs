@@ -23,28 +23,8 @@ namespace UnityEngine.UI
         [SerializeField] private ToggleTransition m_ToggleTransition = ToggleTransition.Fade;
         [SerializeField] private ToggleEvent m_OnValueChanged = new ToggleEvent();
 
-        public Graphic graphic { get { return m_Graphic; } set { m_Graphic = value; } }
-        public ToggleTransition toggleTransition { get { return m_ToggleTransition; } set { m_ToggleTransition = value; } }
-        public ToggleEvent onValueChanged { get { return m_OnValueChanged; } set { m_OnValueChanged = value; } }
-
         /// <summary>Setting it to a new value invokes onValueChanged.</summary>
         public bool isOn { get { return m_IsOn; } set { Set(value, true); } }
-
-        public void SetIsOnWithoutNotify(bool value) { Set(value, false); }
-
-        public virtual void OnPointerClick(PointerEventData eventData)
-        {
-            if (eventData != null && eventData.button != PointerEventData.InputButton.Left) return;
-            InternalToggle();
-        }
-
-        public virtual void OnSubmit(BaseEventData eventData) { InternalToggle(); }
-
-        private void InternalToggle()
-        {
-            if (!IsActive() || !IsInteractable()) return;
-            isOn = !isOn;
-        }
 
         private void Set(bool value, bool sendCallback)
         {

@@ -7,7 +7,6 @@ namespace UnityEngine.Events
     public class UnityEvent : UnityEventBase
     {
         public void AddListener(UnityAction call) { AddCall(call); }
-        public void RemoveListener(UnityAction call) { RemoveCall(call); }
 
         public void Invoke()
         {
@@ -21,8 +20,6 @@ namespace UnityEngine.Events
     [Serializable]
     public class UnityEvent<T0> : UnityEventBase
     {
-        public void AddListener(UnityAction<T0> call) { AddCall(call); }
-        public void RemoveListener(UnityAction<T0> call) { RemoveCall(call); }
 
         public void Invoke(T0 arg0)
         {
@@ -36,14 +33,6 @@ namespace UnityEngine.Events
     [Serializable]
     public class UnityEvent<T0, T1> : UnityEventBase
     {
-        public void AddListener(UnityAction<T0, T1> call) { AddCall(call); }
-        public void RemoveListener(UnityAction<T0, T1> call) { RemoveCall(call); }
-
-        public void Invoke(T0 arg0, T1 arg1)
-        {
-            InvokePersistentCalls(new object[] { arg0, arg1 });
-            foreach (Delegate call in RuntimeCalls()) ((UnityAction<T0, T1>)call)(arg0, arg1);
-        }
 
         protected override Type[] EventArgumentTypes { get { return new[] { typeof(T0), typeof(T1) }; } }
     }

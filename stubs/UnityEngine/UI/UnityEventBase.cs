@@ -12,26 +12,6 @@ namespace UnityEngine.Events
         [SerializeField] private List<PersistentCall> m_PersistentCalls = new List<PersistentCall>();
         [NonSerialized] private List<Delegate> runtimeCalls = new List<Delegate>();
 
-        /// <summary>The persistent calls, read-only (the player finds the buttons by them).</summary>
-        public IReadOnlyList<PersistentCall> PersistentCalls { get { return Persistent(); } }
-
-        public int GetPersistentEventCount() { return Persistent().Count; }
-
-        public Object GetPersistentTarget(int index)
-        {
-            List<PersistentCall> calls = Persistent();
-            return index >= 0 && index < calls.Count ? calls[index].target : null;
-        }
-
-        public string GetPersistentMethodName(int index)
-        {
-            List<PersistentCall> calls = Persistent();
-            return index >= 0 && index < calls.Count ? calls[index].methodName : string.Empty;
-        }
-
-        /// <summary>Removes the runtime listeners (persistent ones stay, as in Unity).</summary>
-        public void RemoveAllListeners() { Runtime().Clear(); }
-
         public override string ToString() { return base.ToString() + " " + GetType().FullName; }
 
         /// <summary>The types of the event's own arguments.</summary>
@@ -41,13 +21,6 @@ namespace UnityEngine.Events
         {
             if (call == null) throw new ArgumentNullException(nameof(call));
             Runtime().Add(call);
-        }
-
-        protected void RemoveCall(Delegate call)
-        {
-            List<Delegate> calls = Runtime();
-            int i = calls.FindIndex(d => Equals(d, call));
-            if (i >= 0) calls.RemoveAt(i);
         }
 
         /// <summary>Calls the persistent listeners (Invoke calls them before the runtime ones).</summary>
