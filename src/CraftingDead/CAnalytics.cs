@@ -1,4 +1,5 @@
-using System;
+// Stand-in for the analytics service, which is not part of this code: it sends nothing and logs each event and screen.
+using UnityEngine;
 
 namespace CraftingDead
 {
@@ -9,12 +10,12 @@ namespace CraftingDead
     {
         public void SendLogEvent(EventHitBuilder pEvent)
         {
-            throw new NotImplementedException();
+            Debug.Log("Analytics event: " + pEvent);
         }
 
         public void SendScreenHit(string pScreen)
         {
-            throw new NotImplementedException();
+            Debug.Log("Analytics screen: " + pScreen);
         }
     }
 }

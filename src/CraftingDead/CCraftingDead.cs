@@ -1,5 +1,6 @@
-using System;
 using SolvoTix;
+using UnityEngine;
+using UnityEngine.SceneManagement;
 
 namespace CraftingDead
 {
@@ -54,14 +55,32 @@ namespace CraftingDead
 
         #region methods
 
-        public void LoadMainMenuScene()
+        /// <summary>
+        /// Kept across scenes; the settings are read and the services made once. storage and
+        /// threadManager belong to the saves.
+        /// </summary>
+        protected override void Init()
         {
-            throw new NotImplementedException();
+            DontDestroyOnLoad(gameObject);
+
+            settings = new CGameSettings();
+            adController = new CAdController();
+            ga = new CAnalytics();
         }
 
+        public void LoadMainMenuScene()
+        {
+            actualScene = EGameScene.MainMenu;
+            SceneManager.LoadScene("MainMenu");
+        }
+
+        /// <summary>
+        /// The game scene has its world: options now apply at once.
+        /// </summary>
         public void OnGameLoaded(EGameMode pGameMode)
         {
-            throw new NotImplementedException();
+            actualScene = EGameScene.InGame;
+            ga.SendLogEvent(new EventHitBuilder().SetEventCategory("Game").SetEventAction("Game Loaded").SetEventLabel(pGameMode.ToString()));
         }
 
         /// <summary>
@@ -69,12 +88,12 @@ namespace CraftingDead
         /// </summary>
         public void LogRateUsDialogGoStore(string pMenu)
         {
-            throw new NotImplementedException();
+            ga.SendLogEvent(new EventHitBuilder().SetEventCategory("Rate Us").SetEventAction("Go Store").SetEventLabel(pMenu));
         }
 
         public void LogRateUsDialogClose(string pMenu)
         {
-            throw new NotImplementedException();
+            ga.SendLogEvent(new EventHitBuilder().SetEventCategory("Rate Us").SetEventAction("Close").SetEventLabel(pMenu));
         }
         #endregion
     }

@@ -19,14 +19,17 @@ namespace CraftingDead
         /// </summary>
         public CMenuManager manager { get; set; }
 
+        /// <summary>
+        /// The id the manager knows the menu by; subclasses give theirs (0 is none).
+        /// </summary>
         public virtual int GetMenuId()
         {
-            throw new NotImplementedException();
+            return 0;
         }
 
         public virtual string GetMenuString()
         {
-            throw new NotImplementedException();
+            return GetMenuId().ToString();
         }
 
         /// <summary>
@@ -34,12 +37,29 @@ namespace CraftingDead
         /// </summary>
         public void CloseThisMenu()
         {
-            throw new NotImplementedException();
+            manager.CloseMenu(GetMenuId());
+        }
+
+        /// <summary>
+        /// Called by the manager once the menu is shown.
+        /// </summary>
+        internal void NotifyOpened()
+        {
+            OnOpen();
+        }
+
+        /// <summary>
+        /// Called by the manager once the menu is hidden and out of its stack.
+        /// </summary>
+        internal void NotifyClosed(bool pCloseInterupted)
+        {
+            OnClose(pCloseInterupted);
+            OnMenuClose?.Invoke();
         }
 
         /// <summary>
         /// Hooks for subclasses, called by the manager after opening and after closing
-        /// (pCloseInterupted when another menu closed it).
+        /// (pCloseInterupted when it closed under another menu, not from the top).
         /// </summary>
         protected virtual void OnOpen()
         {

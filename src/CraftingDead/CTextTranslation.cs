@@ -1,4 +1,6 @@
-using System;
+using SolvoTix;
+using UnityEngine;
+using UnityEngine.UI;
 
 namespace CraftingDead
 {
@@ -7,13 +9,32 @@ namespace CraftingDead
     /// </summary>
     public class CTextTranslation : CMonoBehaviour
     {
+        [Tooltip("Klic textu v prekladech")]
+        [SerializeField]
+        private string textKey;
+
         /// <summary>
         /// Setting it shows the new key's translation.
         /// </summary>
         public string key
         {
-            get { throw new NotImplementedException(); }
-            set { throw new NotImplementedException(); }
+            get { return textKey; }
+            set
+            {
+                textKey = value;
+                Refresh();
+            }
+        }
+
+        void OnEnable()
+        {
+            Refresh();
+        }
+
+        private void Refresh()
+        {
+            if (!string.IsNullOrEmpty(textKey))
+                GetComponent<Text>().text = CSingleton<CTranslation>.Instance.GetText(textKey);
         }
     }
 }

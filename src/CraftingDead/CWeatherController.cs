@@ -1,4 +1,5 @@
-using System;
+using SolvoTix;
+using UnityEngine;
 
 namespace CraftingDead
 {
@@ -7,17 +8,30 @@ namespace CraftingDead
     /// </summary>
     public class CWeatherController : CMonoBehaviour
     {
+        [Tooltip("Castice pocasi")]
+        [SerializeField]
+        private ParticleSystem weatherParticles;
+
         /// <summary>
-        /// Shows the weather of pBiome.
+        /// Shows the weather of pBiome, or hides it when the particles setting or the debug
+        /// config turns weather off. Every biome has the same weather for now.
         /// </summary>
         public void CheckWeatherParticles(EBiomeType pBiome)
         {
-            throw new NotImplementedException();
+            if (CSingleton<CCraftingDead>.Instance.settings.ParticlesEnabled && !CScriptableSingleton<CConfigDebug>.Instance.noWeatherParticles)
+            {
+                if (!weatherParticles.isPlaying)
+                    weatherParticles.Play();
+            }
+            else
+            {
+                HideWeather();
+            }
         }
 
         public void HideWeather()
         {
-            throw new NotImplementedException();
+            weatherParticles.Stop();
         }
     }
 }

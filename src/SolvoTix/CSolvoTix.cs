@@ -1,4 +1,4 @@
-using System;
+using UnityEngine;
 
 namespace SolvoTix
 {
@@ -12,7 +12,7 @@ namespace SolvoTix
         /// </summary>
         public static string GetGooglePlayURL()
         {
-            throw new NotImplementedException();
+            return "https://play.google.com/store/apps/details?id=" + Application.identifier;
         }
     }
 }

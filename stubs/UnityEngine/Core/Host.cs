@@ -416,6 +416,8 @@ namespace UnityEngine
             Random.Reset();
             InputDevice.ResetAll();
             PlayerPrefs.Reset();
+            AudioListener.volume = 1f;
+            AudioListener.pause = false;
             WWW.Reset();
             LeanTween.Reset();
             DataFolder = folder ?? Path.Combine(Path.GetTempPath(), "unity-stand-in-" + Guid.NewGuid().ToString("N"));

@@ -32,6 +32,9 @@ namespace UnityEngine.SceneManagement
         public static Scene GetActiveScene() { return active; }
         internal static AsyncOperation pendingOperation;
 
+        /// <summary>As in Unity, the scene changes at the start of the next frame.</summary>
+        public static void LoadScene(string sceneName) { pending = sceneName; }
+
         /// <summary>Unloads the current scene's objects (not those kept with DontDestroyOnLoad) and builds the named one; an unknown name leaves it empty.</summary>
         internal static void Switch(string sceneName)
         {

@@ -22,6 +22,21 @@ namespace UnityEngine
         [NonSerialized] public AudioClip lastOneShotClip;
         [NonSerialized] public int oneShotCount;
 
+        public AudioClip clip { get { return m_Clip; } set { m_Clip = value; } }
+        public bool loop { get { return m_Loop; } set { m_Loop = value; } }
+        public bool playOnAwake { get { return m_PlayOnAwake; } set { m_PlayOnAwake = value; } }
+
+        /// <summary>Plays on while AudioListener.pause is set.</summary>
+        public bool ignoreListenerPause { get; set; }
+
+        public bool isPlaying { get { return playing && (ignoreListenerPause || !AudioListener.pause); } }
+
+        public void PlayOneShot(AudioClip clip)
+        {
+            lastOneShotClip = clip;
+            oneShotCount++;
+        }
+
         public void Play()
         {
             playing = true;

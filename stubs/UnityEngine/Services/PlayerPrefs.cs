@@ -16,6 +16,8 @@ namespace UnityEngine
 
         public static void SetInt(string key, int value) { Set(key, value); }
         public static void SetString(string key, string value) { Set(key, value ?? ""); }
+        public static void SetFloat(string key, float value) { Set(key, value); }
+        public static float GetFloat(string key, float defaultValue) { return Get(key, defaultValue); }
         public static int GetInt(string key, int defaultValue) { return Get(key, defaultValue); }
         public static string GetString(string key) { return GetString(key, ""); }
         public static string GetString(string key, string defaultValue) { return Get(key, defaultValue); }
