@@ -18,7 +18,23 @@ namespace CraftingDead
             Boots = 3,
         }
 
-        public static Dictionary<EBlockType, EArmorType> armorCategory;
-        public static Dictionary<EBlockType, int> armorPower;
+        public static Dictionary<EBlockType, EArmorType> armorCategory = new Dictionary<EBlockType, EArmorType>(new EBlockTypeComparer())
+        {
+            { EBlockType.IronHelmet, EArmorType.Helmet },
+            { EBlockType.IronVest, EArmorType.Vest },
+            { EBlockType.IronPants, EArmorType.Pants },
+            { EBlockType.IronBoots, EArmorType.Boots },
+        };
+
+        /// <summary>
+        /// The worn pieces' values are summed: the whole set gives 80 %.
+        /// </summary>
+        public static Dictionary<EBlockType, int> armorPower = new Dictionary<EBlockType, int>(new EBlockTypeComparer())
+        {
+            { EBlockType.IronHelmet, 15 },
+            { EBlockType.IronVest, 30 },
+            { EBlockType.IronPants, 25 },
+            { EBlockType.IronBoots, 10 },
+        };
     }
 }

@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 
 namespace CraftingDead
@@ -9,27 +8,41 @@ namespace CraftingDead
     /// </summary>
     public static class CConfigMelting
     {
-        public static Dictionary<EBlockType, SProduct> meltingCombosProduct;
-        public static Dictionary<EBlockType, SResource> meltingCombosResource;
+        public static Dictionary<EBlockType, SProduct> meltingCombosProduct = new Dictionary<EBlockType, SProduct>(new EBlockTypeComparer())
+        {
+            { EBlockType.IronIngot, new SProduct(new SResource(EBlockType.IronIngot, 1), 5f) },
+        };
+
+        public static Dictionary<EBlockType, SResource> meltingCombosResource = new Dictionary<EBlockType, SResource>(new EBlockTypeComparer())
+        {
+            { EBlockType.IronIngot, new SResource(EBlockType.IronOre, 1) },
+        };
 
         /// <summary>
         /// Energy one piece of the product needs.
         /// </summary>
-        public static Dictionary<EBlockType, int> meltingCombosEnergy;
+        public static Dictionary<EBlockType, int> meltingCombosEnergy = new Dictionary<EBlockType, int>(new EBlockTypeComparer())
+        {
+            { EBlockType.IronIngot, 10 },
+        };
 
         /// <summary>
         /// Energy one unit of a fuel gives (above 0).
         /// </summary>
-        public static Dictionary<EBlockType, int> meltingEnergy;
+        public static Dictionary<EBlockType, int> meltingEnergy = new Dictionary<EBlockType, int>(new EBlockTypeComparer())
+        {
+            { EBlockType.Coal, 20 },
+            { EBlockType.Wood, 5 },
+        };
 
         public static List<EBlockType> GetAllItems()
         {
-            throw new NotImplementedException();
+            return new List<EBlockType>(meltingCombosProduct.Keys);
         }
 
         public static List<EBlockType> GetAllEnergies()
         {
-            throw new NotImplementedException();
+            return new List<EBlockType>(meltingEnergy.Keys);
         }
 
         /// <summary>
@@ -37,7 +50,7 @@ namespace CraftingDead
         /// </summary>
         public static bool CheckMeltingItemTab(EBlockType pType, EMeltingTab pTab)
         {
-            throw new NotImplementedException();
+            return pTab == EMeltingTab.Energy ? meltingEnergy.ContainsKey(pType) : meltingCombosProduct.ContainsKey(pType);
         }
     }
 }

@@ -1,5 +1,3 @@
-using System;
-
 namespace CraftingDead
 {
     /// <summary>
@@ -8,11 +6,21 @@ namespace CraftingDead
     public static class CConfigTerrain
     {
         /// <summary>
-        /// Whether a block from pSource marks its chunk as generated.
+        /// Whether a block from pSource marks its chunk as generated: a block the player placed
+        /// or one read from disk stands for a finished chunk; the generators' blocks (a tree
+        /// reaching into the next chunk) leave it to be generated.
         /// </summary>
         public static bool CanSetProcessedState(ESource pSource)
         {
-            throw new NotImplementedException();
+            switch (pSource)
+            {
+                case ESource.PlayerGod:
+                case ESource.DiskLoader:
+                case ESource.InitDiskLoader:
+                    return true;
+                default:
+                    return false;
+            }
         }
     }
 }

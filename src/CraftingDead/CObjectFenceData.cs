@@ -1,7 +1,8 @@
 namespace CraftingDead
 {
     /// <summary>
-    /// Definition of the fence: its six models, by how many neighbours it joins.
+    /// Definition of the fence: its six models, by how many neighbours it joins. CFenceUtility
+    /// tells the models apart by reference, so each must be its own object.
     /// </summary>
     public class CObjectFenceData : CObjectBlockData
     {
@@ -11,5 +12,9 @@ namespace CraftingDead
         public CGameObjectComponent TwoSide90;
         public CGameObjectComponent ThreeSide;
         public CGameObjectComponent FourSide;
+
+        public CObjectFenceData(CPosition2 pSpritePos, SBlockInfo pBlockInfo) : base(pSpritePos, pBlockInfo, CPosition3.zero)
+        {
+        }
     }
 }

@@ -5,6 +5,9 @@ namespace CraftingDead
     /// </summary>
     public enum CObjectsPoolCG
     {
-        Lamp,
+        /// <summary>
+        /// The lamp's light; the id is the lamp block's, as CObjectsPoolId.GetId gives it.
+        /// </summary>
+        Lamp = (int)EBlockType.Lamp,
     }
 }

@@ -7,6 +7,7 @@ namespace CraftingDead
     {
         public enum ETexturePack
         {
+            Default,
         }
     }
 }

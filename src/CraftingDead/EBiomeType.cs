@@ -6,5 +6,7 @@ namespace CraftingDead
     /// </summary>
     public enum EBiomeType
     {
+        Plains,
+        Forest,
     }
 }

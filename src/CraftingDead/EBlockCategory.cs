@@ -11,5 +11,11 @@ namespace CraftingDead
     {
         None = 0,
         Armor = 1 << 0,
+        Block = 1 << 1,
+        Object = 1 << 2,
+        Plant = 1 << 3,
+        Food = 1 << 4,
+        Weapon = 1 << 5,
+        Material = 1 << 6,
     }
 }

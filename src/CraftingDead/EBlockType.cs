@@ -29,5 +29,32 @@ namespace CraftingDead
         Furnace,
 
         StoneArrow,
+
+        // terrain
+        Grass,
+        Dirt,
+        Stone,
+        Wood,
+        Leaves,
+        IronOre,
+        Coal,
+        Flower,
+
+        // building
+        Lamp,
+        Spikes,
+        StoneRamp,
+        StoneStairs,
+
+        // items
+        IronIngot,
+        Egg,
+        CookedEgg,
+        IronSword,
+        Bow,
+        IronHelmet,
+        IronVest,
+        IronPants,
+        IronBoots,
     }
 }

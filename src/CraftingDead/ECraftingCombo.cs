@@ -6,5 +6,19 @@ namespace CraftingDead
     public enum ECraftingCombo
     {
         None = 0,
+        CraftingTable,
+        Furnace,
+        Chest,
+        DoorWood,
+        Fence01,
+        Bed,
+        IronSword,
+        Bow,
+        StoneArrow,
+        IronHelmet,
+        IronVest,
+        IronPants,
+        IronBoots,
+        CookedEgg,
     }
 }

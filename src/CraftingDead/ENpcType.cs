@@ -8,5 +8,7 @@ namespace CraftingDead
     {
         None = 0,
         Zombie = 1,
+        Bee = 2,
+        Chicken = 3,
     }
 }

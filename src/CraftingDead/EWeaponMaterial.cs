@@ -6,5 +6,8 @@ namespace CraftingDead
     /// </summary>
     public enum EWeaponMaterial : byte
     {
+        None = 0,
+        Wood,
+        Iron,
     }
 }

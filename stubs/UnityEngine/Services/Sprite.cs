@@ -12,5 +12,10 @@ namespace UnityEngine
 
         public Texture2D texture { get { return m_Texture; } }
         public Rect rect { get { return m_Rect; } }
+
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
+        {
+            return new Sprite { m_Texture = texture, m_Rect = rect, m_Pivot = pivot };
+        }
     }
 }
