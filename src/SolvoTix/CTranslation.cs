@@ -33,7 +33,7 @@ namespace SolvoTix
                 int separator = row.IndexOf('=');
                 if (row.Length == 0 || row[0] == '#' || separator <= 0)
                     continue;
-                texts[row.Substring(0, separator).Trim()] = row.Substring(separator + 1).Trim().Replace("\\n", "\n");
+                texts[row.Substring(0, separator).Trim()] = row.Substring(separator + 1).Replace("\\n", "\n");
             }
         }
         #endregion
