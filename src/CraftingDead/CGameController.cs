@@ -296,6 +296,7 @@ namespace CraftingDead {
             if (CCraftingDead.Instance.loadAtStartup && playerManager.dead) {
                 playerManager.Respawn();
             }
+            OnGameLoaded(world.GameMode);
         }
 
         /// <summary>

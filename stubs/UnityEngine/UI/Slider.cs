@@ -28,6 +28,11 @@ namespace UnityEngine.UI
         [SerializeField] private float m_Value;
         [SerializeField] private SliderEvent m_OnValueChanged = new SliderEvent();
 
+        public SliderEvent onValueChanged { get { return m_OnValueChanged; } set { m_OnValueChanged = value; } }
+        public float minValue { get { return m_MinValue; } set { m_MinValue = value; } }
+        public float maxValue { get { return m_MaxValue; } set { m_MaxValue = value; } }
+        public bool wholeNumbers { get { return m_WholeNumbers; } set { m_WholeNumbers = value; } }
+
         /// <summary>Clamped to minValue..maxValue (and rounded with wholeNumbers); a change invokes onValueChanged.</summary>
         public virtual float value
         {

@@ -23,6 +23,8 @@ namespace UnityEngine.UI
         [SerializeField] private ToggleTransition m_ToggleTransition = ToggleTransition.Fade;
         [SerializeField] private ToggleEvent m_OnValueChanged = new ToggleEvent();
 
+        public ToggleEvent onValueChanged { get { return m_OnValueChanged; } set { m_OnValueChanged = value; } }
+
         /// <summary>Setting it to a new value invokes onValueChanged.</summary>
         public bool isOn { get { return m_IsOn; } set { Set(value, true); } }
 

@@ -14,14 +14,10 @@ namespace CraftingDead.Tests.Data
     {
         private static readonly EBlockType[] Empty = { EBlockType.None, EBlockType.Air, EBlockType.Placeholder };
 
-        /// <summary>Sprites come through CGameController.Instance.spriteCache: a bare controller stands in for the game scene (its Awake fails without the app object).</summary>
+        /// <summary>Sprites come through CGameController.Instance.spriteCache: the game scene is loaded as the start loads it.</summary>
         public TableTests()
         {
-            using (Host.DeferMessages())
-            {
-                var go = new GameObject("GameController");
-                go.AddComponent<CGameController>().spriteCache = go.AddComponent<CSpriteCache>();
-            }
+            Player.Game.Start("Tables", false, CCraftingDead.EGameMode.SurvivalMode);
             Host.Exceptions.Clear();
             CConfigBlocks.Init();
         }

@@ -1,0 +1,40 @@
+using SolvoTix;
+using UnityEngine;
+
+namespace CraftingDead.Player
+{
+    public static partial class GameScene
+    {
+        /// <summary>The player: body, eye camera with the hand and the weapon models, the weather around them.</summary>
+        private static void Player(CGameController pGame)
+        {
+            GameObject player = Go("Player", null, typeof(CPlayerManager), typeof(CDFpsController), typeof(CharacterController), typeof(Rigidbody));
+            pGame.playerTransform = player.transform;
+            pGame.playerManager = player.GetComponent<CPlayerManager>();
+            pGame.firstPersonController = player.GetComponent<CDFpsController>();
+
+            GameObject eye = Go("Camera", player.transform, typeof(Camera), typeof(CHandPicker), typeof(CHandItemController), typeof(CCameraShaker), typeof(Animator));
+            eye.tag = "MainCamera";
+            eye.transform.localPosition = new Vector3(0, 0.7f, 0);
+            pGame.Set("playeraCamera3D", eye.GetComponent<Camera>());
+            pGame.handPicker = eye.GetComponent<CHandPicker>();
+            pGame.handItemController = eye.GetComponent<CHandItemController>();
+
+            CWeaponController weapons = Make<CWeaponController>("Weapons", eye.transform);
+            weapons.Set("weapons", new[]
+            {
+                Go("Sword", weapons.transform, typeof(CWeapon), typeof(Animator)),
+                Go("Bow", weapons.transform, typeof(CWeapon2), typeof(Animator)).GetComponent<CWeapon2>()
+                    .Set("offsetUV", new Vector2[3]).Set("offsetUV2", new Vector2[3]).gameObject,
+            });
+            foreach (Transform weapon in weapons.transform) weapon.gameObject.SetActive(false);
+
+            pGame.playerManager.Set("handChunk", Make<CInHandChunk>("HandChunk", eye.transform, typeof(MeshFilter), typeof(MeshRenderer)))
+                .Set("liveCoroutines", Make<CLiveCoroutines>("LiveCoroutines", player.transform))
+                .Set("cameraShaker", eye.GetComponent<CCameraShaker>()).Set("animator", eye.GetComponent<Animator>());
+
+            CWeatherController weather = Make<CWeatherController>("Weather", player.transform, typeof(ParticleSystem));
+            pGame.weatherController = weather.Set("weatherParticles", weather.GetComponent<ParticleSystem>());
+        }
+    }
+}

@@ -1,0 +1,39 @@
+using UnityEngine;
+
+namespace CraftingDead.Player
+{
+    public static partial class GameScene
+    {
+        /// <summary>The world with its chunk prefab and lamp pool, the generator, the chunk recycler, day and night.</summary>
+        private static void World(CGameController pGame)
+        {
+            GameObject world = Go("World", null, typeof(CWorld), typeof(CLevelGenerator), typeof(CChunkRecycler), typeof(CPoolControllerBase));
+            pGame.world = world.GetComponent<CWorld>();
+            pGame.levelGenerator = world.GetComponent<CLevelGenerator>();
+            pGame.chunkRecycler = world.GetComponent<CChunkRecycler>();
+            pGame.chunkRecycler.biomeController = new CBiomeController();
+
+            var chunkMaterial = new Material(Shader.Find("Chunk"));
+            GameObject chunk = Prefab("Chunk", typeof(CChunk), typeof(MeshFilter), typeof(MeshRenderer), typeof(MeshCollider));
+            chunk.layer = 8;
+            chunk.GetComponent<MeshRenderer>().sharedMaterial = chunkMaterial;
+            pGame.world.Set("chunkPrefabGO", chunk).Set("chunkContainer", Go("Chunks", world.transform).transform)
+                .Set("poolManager", world.GetComponent<CPoolControllerBase>());
+
+            // The lamps' lights, pooled by the world (the pool takes its prefab when it gets its fields).
+            GameObject lamp = Prefab("LampLight", typeof(CObjectsPoolId), typeof(Light), typeof(CTorchLight));
+            lamp.GetComponent<CObjectsPoolId>().Set("poolId", EBlockType.Lamp);
+            lamp.GetComponent<CTorchLight>().intensity = 1f;
+
+            CDayController day = Make<CDayController>("DayNight", null);
+            CSun sun = Make<CSun>("Sun", day.transform, typeof(Light)).Hidden();
+            sun.transform.position = new Vector3(0, 100, 0);
+            sun.Set("sunLight", sun.GetComponent<Light>()).Set("intensity", 1f);
+            day.sun = sun;
+            day.Set("skybox", new Material(Shader.Find("Skybox/CubeBlended"))).Set("chunkMaterial", chunkMaterial)
+                .Set("chunkTransparentMaterial", new Material(Shader.Find("ChunkTransparent")))
+                .Set("ambientDayIntensity", 1f).Set("ambientNightIntensity", 0.2f);
+            pGame.dayController = day;
+        }
+    }
+}
