@@ -34,6 +34,18 @@ namespace UnityEngine
             Attach(transformComponent);
         }
 
+        /// <summary>
+        /// A prefab asset: it lives outside the scene, never becomes active in the hierarchy and so gets no
+        /// messages; Instantiate makes live copies of it. (The scene builder's stand-in for a prefab file.)
+        /// </summary>
+        public static GameObject CreatePrefab(string name, params Type[] components)
+        {
+            var go = new GameObject(name, components.Contains(typeof(RectTransform))) { isAsset = true };
+            foreach (Type type in components)
+                if (type != typeof(Transform) && type != typeof(RectTransform)) go.AddComponent(type);
+            return go;
+        }
+
         public Transform transform { get { return transformComponent; } }
         public bool activeSelf { get { return active; } }
         public bool activeInHierarchy

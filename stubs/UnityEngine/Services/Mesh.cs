@@ -38,6 +38,7 @@ namespace UnityEngine
             m_Bounds = source.m_Bounds;
             m_IndexFormat = source.m_IndexFormat;
         }
+        public Vector3[] vertices { get { return Copy(m_Vertices); } set { m_Vertices = Copy(value); } }
         public Vector2[] uv { get { return Copy(m_UV); } set { m_UV = Copy(value); } }
         public Vector2[] uv2 { get { return Copy(m_UV2); } set { m_UV2 = Copy(value); } }
         public int vertexCount { get { return m_Vertices.Length; } }

@@ -13,6 +13,7 @@ namespace UnityEngine
         [SerializeField] private int m_SortingOrder;
         [NonSerialized] private bool[] instanced = new bool[0];
 
+        public bool enabled { get { return m_Enabled; } set { m_Enabled = value; } }
         public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
 
         public Material sharedMaterial
