@@ -218,8 +218,8 @@ namespace CraftingDead {
         }
 
         /// <summary>
-        /// Value type, so each fluent setter changes a copy and returns it; the result must be used
-        /// or assigned, a bare call has no effect.
+        /// Value type: each fluent setter changes the struct it is called on and returns a copy, so a
+        /// call on a variable changes the variable too.
         /// </summary>
         public struct SBlockInfo {
             public short maxHealth;

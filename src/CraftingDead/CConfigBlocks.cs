@@ -30,6 +30,15 @@ namespace CraftingDead
         {
             EBlockType.Flower,
         };
+
+        // The kinds of block the definitions start from: read-only fields, so that a setter called
+        // on one in Init (solid.Health(60)) changes a copy, not the kind.
+        private static readonly CBlockDataBase.SBlockInfo solid = new CBlockDataBase.SBlockInfo(20, true);
+        private static readonly CBlockDataBase.SBlockInfo see = new CBlockDataBase.SBlockInfo(20, true, pTransparent: true, pContainsAlpha: true);
+        private static readonly CBlockDataBase.SBlockInfo walkThrough = new CBlockDataBase.SBlockInfo(1, false, pTransparent: true, pContainsAlpha: true);
+        private static readonly CBlockDataBase.SBlockInfo item = walkThrough;
+        private static readonly CBlockDataBase.SBlockInfo obj = new CBlockDataBase.SBlockInfo(30, false, pHasBoxCollider: true, pTransparent: true);
+        private static readonly CBlockDataBase.SBlockInfo empty = new CBlockDataBase.SBlockInfo(0, false, pTransparent: true);
         #endregion
 
         /// <summary>
@@ -40,13 +49,6 @@ namespace CraftingDead
         {
             blocks.Clear();
             categories.Clear();
-
-            var solid = new CBlockDataBase.SBlockInfo(20, true);
-            var see = solid.Transparent(true).ContainsAlpha(true);
-            var walkThrough = new CBlockDataBase.SBlockInfo(1, false, pTransparent: true, pContainsAlpha: true);
-            var item = walkThrough;
-            var obj = new CBlockDataBase.SBlockInfo(30, false, pHasBoxCollider: true, pTransparent: true);
-            var empty = new CBlockDataBase.SBlockInfo(0, false, pTransparent: true);
 
             // nothing, and the parts of multi-block objects
             Add(EBlockType.None, EBlockCategory.None, new CObjectBlockData(P(15, 15), empty, CPosition3.zero));
@@ -73,13 +75,13 @@ namespace CraftingDead
             Add(EBlockType.Furnace, EBlockCategory.Block, new C4TexturesBlockData(P(14, 1), P(14, 2), P(14, 0), P(14, 3), P(14, 0), solid.Health(60)));
 
             // objects drawn by a model; doors and the flag are 2 high, the bed 2 long
-            Add(EBlockType.DoorWood, EBlockCategory.Object, new CObjectBlockData(P(0, 6), obj.Health(50), CPosition3.zero, CPosition3.up));
-            Add(EBlockType.DoorIron, EBlockCategory.Object, new CObjectBlockData(P(1, 6), obj.Health(100), CPosition3.zero, CPosition3.up));
-            Add(EBlockType.DoorGold, EBlockCategory.Object, new CObjectBlockData(P(2, 6), obj.Health(150), CPosition3.zero, CPosition3.up));
-            Add(EBlockType.DoorDia, EBlockCategory.Object, new CObjectBlockData(P(3, 6), obj.Health(200), CPosition3.zero, CPosition3.up));
-            Add(EBlockType.Bed, EBlockCategory.Object, new CObjectBlockData(P(4, 6), obj, CPosition3.zero, CPosition3.forward));
-            Add(EBlockType.Flag, EBlockCategory.Object, new CObjectBlockData(P(5, 6), obj, CPosition3.zero, CPosition3.up));
-            Add(EBlockType.Chest, EBlockCategory.Object, new CObjectBlockData(P(7, 6), obj, CPosition3.zero));
+            Add(EBlockType.DoorWood, EBlockCategory.Object, new CObjectBlockData(P(0, 6), obj.Health(50), CPosition3.zero, CPosition3.up) { model = Model("DoorWood") });
+            Add(EBlockType.DoorIron, EBlockCategory.Object, new CObjectBlockData(P(1, 6), obj.Health(100), CPosition3.zero, CPosition3.up) { model = Model("DoorIron") });
+            Add(EBlockType.DoorGold, EBlockCategory.Object, new CObjectBlockData(P(2, 6), obj.Health(150), CPosition3.zero, CPosition3.up) { model = Model("DoorGold") });
+            Add(EBlockType.DoorDia, EBlockCategory.Object, new CObjectBlockData(P(3, 6), obj.Health(200), CPosition3.zero, CPosition3.up) { model = Model("DoorDia") });
+            Add(EBlockType.Bed, EBlockCategory.Object, new CObjectBlockData(P(4, 6), obj, CPosition3.zero, CPosition3.forward) { model = Model("Bed") });
+            Add(EBlockType.Flag, EBlockCategory.Object, new CObjectBlockData(P(5, 6), obj, CPosition3.zero, CPosition3.up) { model = Model("Flag") });
+            Add(EBlockType.Chest, EBlockCategory.Object, new CObjectBlockData(P(7, 6), obj, CPosition3.zero) { model = Model("Chest") });
             Add(EBlockType.Fence01, EBlockCategory.Object, new CObjectFenceData(P(6, 6), obj)
             {
                 NoSide = Model("Fence01.NoSide"),
