@@ -1,5 +1,3 @@
-using System;
-
 namespace CraftingDead
 {
     /// <summary>
@@ -20,6 +18,7 @@ namespace CraftingDead
 
         public CPosition3 globalPosition;
         public CChunk chunk;
+        public short health;
         public bool isSpikes;
 
         /// <summary>
@@ -27,22 +26,49 @@ namespace CraftingDead
         /// </summary>
         public WeaponInfo weaponInfo;
 
+        /// <summary>
+        /// None: arrows stick in blocks.
+        /// </summary>
         public CDamageHandlerBase damageHandler;
+
+        /// <summary>
+        /// Links of a part of a multi-block object (door, bed, flag); null for a single block.
+        /// </summary>
+        public CMultipleBlocksData multiBlockData;
         #endregion
 
         /// <summary>
-        /// The 3-D model of an object block (one of the fence models).
+        /// The model an object block shows (CObjectBlockData.model, or one of the fence models);
+        /// its chunk shows a copy of it.
         /// </summary>
         public CGameObjectComponent gameObjectComponent { get; set; }
 
+        /// <summary>
+        /// Takes the hit off the block's health; at 0 (or with pInstantKill) the block breaks.
+        /// True when it broke.
+        /// </summary>
         public bool GetDamage(DamageInfo pDamageInfo, bool pInstantKill = false)
         {
-            throw new NotImplementedException();
+            if (!pInstantKill && (health -= (short)pDamageInfo.damage) > 0)
+            {
+                return false;
+            }
+
+            Remove(ESource.PlayerGod);
+            return true;
         }
 
+        /// <summary>
+        /// Removes the block from its chunk while it still stands there (a whole multi-block
+        /// object goes with any of its parts).
+        /// </summary>
         public void Remove(ESource pSource)
         {
-            throw new NotImplementedException();
+            CPosition3 localPosition = chunk.GetLocalBlockPosition(globalPosition);
+            if (chunk.GetBlock(localPosition, false, false) == this)
+            {
+                chunk.RemoveBlock(localPosition, pSource);
+            }
         }
 
         /// <summary>
@@ -51,7 +77,7 @@ namespace CraftingDead
         /// </summary>
         public void SetMultiObject(CBlock pParent, CBlock pNext)
         {
-            throw new NotImplementedException();
+            multiBlockData = new CMultipleBlocksData(pParent, pNext);
         }
     }
 }

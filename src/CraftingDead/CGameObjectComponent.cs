@@ -5,5 +5,10 @@ namespace CraftingDead
     /// </summary>
     public class CGameObjectComponent : CMonoBehaviour
     {
+        /// <summary>
+        /// On a copy under a chunk: the model it was made from, so the chunk sees when the block
+        /// changes its model (a fence gaining a side).
+        /// </summary>
+        [System.NonSerialized] public CGameObjectComponent prefab;
     }
 }

@@ -11,6 +11,11 @@ namespace CraftingDead
     {
         public CPosition3[] blockPositions;
 
+        /// <summary>
+        /// What the block shows; the fence picks one of its six models instead.
+        /// </summary>
+        public CGameObjectComponent model;
+
         private CPosition2 spritePos;
 
         public CObjectBlockData(CPosition2 pSpritePos, SBlockInfo pBlockInfo, params CPosition3[] pBlockPositions)

@@ -1,4 +1,4 @@
-using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 namespace CraftingDead
@@ -9,9 +9,22 @@ namespace CraftingDead
     /// </summary>
     public class CPoolControllerBase : CMonoBehaviour
     {
+        [Tooltip("Prefaby poolu, kazdy pod svym GetId()")]
+        [SerializeField] private CPoolIdBase[] prefabs = new CPoolIdBase[0];
+
+        private Dictionary<int, CPoolIdBase> prefabsById;
+        private readonly Dictionary<int, Stack<CPoolIdBase>> unused = new Dictionary<int, Stack<CPoolIdBase>>();
+
+        /// <summary>
+        /// Indexes the prefabs by id; Get does it too when it was not called.
+        /// </summary>
         public void Init()
         {
-            throw new NotImplementedException();
+            prefabsById = new Dictionary<int, CPoolIdBase>();
+            foreach (CPoolIdBase prefab in prefabs)
+            {
+                prefabsById[prefab.GetId()] = prefab;
+            }
         }
 
         /// <summary>
@@ -20,7 +33,28 @@ namespace CraftingDead
         /// </summary>
         public T Get<T>(int pId, bool pActivate = true) where T : CPoolIdBase
         {
-            throw new NotImplementedException();
+            if (prefabsById == null)
+            {
+                Init();
+            }
+
+            CPoolIdBase item = null;
+            if (unused.TryGetValue(pId, out Stack<CPoolIdBase> stack))
+            {
+                // Copies destroyed meanwhile (with their scene) are skipped.
+                while (item == null && stack.Count > 0)
+                {
+                    item = stack.Pop();
+                }
+            }
+
+            if (item == null)
+            {
+                item = Instantiate(prefabsById[pId], transform);
+            }
+
+            item.gameObject.SetActive(pActivate);
+            return (T)item;
         }
 
         /// <summary>
@@ -28,7 +62,14 @@ namespace CraftingDead
         /// </summary>
         public void Return(GameObject pObject, bool pImmediate)
         {
-            throw new NotImplementedException();
+            var item = pObject.GetComponent<CPoolIdBase>();
+            pObject.SetActive(false);
+            if (!unused.TryGetValue(item.GetId(), out Stack<CPoolIdBase> stack))
+            {
+                unused[item.GetId()] = stack = new Stack<CPoolIdBase>();
+            }
+
+            stack.Push(item);
         }
     }
 }

@@ -279,8 +279,23 @@ namespace CraftingDead
             }
         }
 
+        /// <summary>
+        /// Shows the loaded chunks within pChunksVisibility chunks of the player's (in x and z)
+        /// and hides the rest; the recycler calls it again as the player moves on.
+        /// </summary>
         public void SetChunkVisibility(int pChunksVisibility)
         {
+            // CGameController.Awake may call it before this Awake, when no chunk is loaded yet.
+            if (currentChunks == null)
+            {
+                return;
+            }
+
+            float range = (pChunksVisibility + 0.5f) * chunkSize;
+            foreach (CChunk chunk in currentChunks.Values)
+            {
+                chunk.SetVisible(playerTransform.position, range);
+            }
         }
 
         /// <summary>
