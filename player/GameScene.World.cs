@@ -4,26 +4,24 @@ namespace CraftingDead.Player
 {
     public static partial class GameScene
     {
-        /// <summary>The world with its chunk prefab and lamp pool, the generator, the chunk recycler, day and night.</summary>
+        /// <summary>The world with its chunk prefab and lamp pool, the level generator, the chunk recycler, day and night.</summary>
         private static void World(CGameController pGame)
         {
-            GameObject world = Go("World", null, typeof(CWorld), typeof(CLevelGenerator), typeof(CChunkRecycler), typeof(CPoolControllerBase));
+            GameObject world = Go("World", null, typeof(CWorld), typeof(CLevelGenerator), typeof(CChunkRecycler));
             pGame.world = world.GetComponent<CWorld>();
             pGame.levelGenerator = world.GetComponent<CLevelGenerator>();
             pGame.chunkRecycler = world.GetComponent<CChunkRecycler>();
-            pGame.chunkRecycler.biomeController = new CBiomeController();
+            pGame.levelGenerator.generatorType = ETerrainType.Dynamic;
 
             var chunkMaterial = new Material(Shader.Find("Chunk"));
             GameObject chunk = Prefab("Chunk", typeof(CChunk), typeof(MeshFilter), typeof(MeshRenderer), typeof(MeshCollider));
-            chunk.layer = 8;
+            chunk.layer = LayerMasks.ChunkLayer;
             chunk.GetComponent<MeshRenderer>().sharedMaterial = chunkMaterial;
-            pGame.world.Set("chunkPrefabGO", chunk).Set("chunkContainer", Go("Chunks", world.transform).transform)
-                .Set("poolManager", world.GetComponent<CPoolControllerBase>());
-
-            // The lamps' lights, pooled by the world (the pool takes its prefab when it gets its fields).
+            // The lamps' lights.
             GameObject lamp = Prefab("LampLight", typeof(CObjectsPoolId), typeof(Light), typeof(CTorchLight));
-            lamp.GetComponent<CObjectsPoolId>().Set("poolId", EBlockType.Lamp);
             lamp.GetComponent<CTorchLight>().intensity = 1f;
+            pGame.world.Set("chunkPrefabGO", chunk).Set("chunkContainer", Go("Chunks", world.transform).transform)
+                .Set("poolManager", Pool(pGame.world, lamp.GetComponent<CObjectsPoolId>().Set("poolId", EBlockType.Lamp)));
 
             CDayController day = Make<CDayController>("DayNight", null);
             CSun sun = Make<CSun>("Sun", day.transform, typeof(Light)).Hidden();

@@ -40,8 +40,9 @@ namespace UnityEngine
         /// </summary>
         public static GameObject CreatePrefab(string name, params Type[] components)
         {
-            var go = new GameObject(name, components);
-            go.isAsset = true;
+            var go = new GameObject(name, components.Contains(typeof(RectTransform))) { isAsset = true };
+            foreach (Type type in components)
+                if (type != typeof(Transform) && type != typeof(RectTransform)) go.AddComponent(type);
             return go;
         }
 
