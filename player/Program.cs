@@ -50,30 +50,33 @@ namespace CraftingDead.Player
         {
             string[] w = pLine.Split(' ', StringSplitOptions.RemoveEmptyEntries);
             if (w.Length == 0) return null;
+            int frames;
             try
             {
-                int n = w.Length > 2 ? int.Parse(w[2]) : 1;
                 switch (w[0])
                 {
-                    case "wait": Run(int.Parse(w[1])); return null;
-                    case "key": InputDevice.HoldKey(Enum.Parse<KeyCode>(w[1], true), n); Run(n); return null;
-                    case "mouse": InputDevice.HoldMouse(int.Parse(w[1]), n); Run(n); return null;
-                    case "axis":
-                        n = w.Length > 3 ? int.Parse(w[3]) : 1;
-                        InputDevice.SetAxis(w[1], float.Parse(w[2], CultureInfo.InvariantCulture), n);
-                        Run(n);
-                        return null;
+                    case "wait": frames = int.Parse(w[1]); break;
+                    case "key": InputDevice.HoldKey(Enum.Parse<KeyCode>(w[1], true), frames = Count(w, 2)); break;
+                    case "mouse": InputDevice.HoldMouse(int.Parse(w[1]), frames = Count(w, 2)); break;
+                    case "axis": InputDevice.SetAxis(w[1], float.Parse(w[2], CultureInfo.InvariantCulture), frames = Count(w, 3)); break;
                     case "click": return Click(w[1], w.Length > 2 ? w[2] : null);
-                    case "type": return Type(pLine.Substring(pLine.IndexOf(' ') + 1));
+                    case "type": return Type(string.Join(" ", w.Skip(1)));
                     case "screen": return Screen();
                     case "quit": Host.Quit(); return null;
+                    default: return "unknown command: " + w[0];
                 }
             }
             catch (Exception e) when (e is FormatException || e is ArgumentException || e is IndexOutOfRangeException)
             {
                 return "cannot read: " + pLine;
             }
-            return "unknown command: " + w[0];
+            Run(frames);
+            return null;
+        }
+
+        private static int Count(string[] pWords, int pAt)
+        {
+            return pWords.Length > pAt ? int.Parse(pWords[pAt]) : 1;
         }
 
         private static void Run(int pFrames)
