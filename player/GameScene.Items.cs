@@ -30,10 +30,11 @@ namespace CraftingDead.Player
             pGame.crossMenu = cross;
             GameObject cell = Cell<CInventoryItemComponent>("InventoryItem", c => c.Select);
 
-            CArmorManager armor = Make<CArmorManager>("Armor", cross.transform);
-            CCraftingManager craft = Make<CCraftingManager>("Crafting", cross.transform);
-            CInventoryManager inventory = Make<CInventoryManager>("Inventory", cross.transform, typeof(CInventoryMenuScript));
-            CMeltingManager melt = Make<CMeltingManager>("Melting", cross.transform);
+            // The tabs show one at a time (CBookmarks).
+            CArmorManager armor = Make<CArmorManager>("Armor", cross.transform).Hidden();
+            CCraftingManager craft = Make<CCraftingManager>("Crafting", cross.transform).Hidden();
+            CInventoryManager inventory = Make<CInventoryManager>("Inventory", cross.transform, typeof(CInventoryMenuScript)).Hidden();
+            CMeltingManager melt = Make<CMeltingManager>("Melting", cross.transform).Hidden();
             inventory.inventoryMenuScript = Grid(inventory.GetComponent<CInventoryMenuScript>(), cell);
             cross.Set("hudRectTransform", pCanvas.transform).Set("hudCanvasScaler", pCanvas.GetComponent<CanvasScaler>())
                 .Set("tabsObject", new[] { armor.gameObject, craft.gameObject, inventory.gameObject, melt.gameObject })

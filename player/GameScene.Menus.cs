@@ -33,6 +33,9 @@ namespace CraftingDead.Player
             Button(options.transform, "Back", options.ButtonBack);
 
             CUIRenameMenu rename = Menu<CMenuBaseCD>(menus, EGameMenuId.InGame_RenameGame, "Rename the world", typeof(CUIRenameMenu)).GetComponent<CUIRenameMenu>();
+            InputField field = Make<InputField>("Name", rename.transform);
+            rename.Set("inputField", field);
+            field.textComponent = Label(field.transform, "Text", "");
             Button(rename.transform, "Rename", rename.ButtonRenameGameAction);
             Button(rename.transform, "Cancel", rename.ButtonBackToGameAction);
 

@@ -101,7 +101,7 @@ namespace CraftingDead {
 
         private ECraftingTab selectedIndex;
 
-        private List<CCraftingItemComponent> craftingItemList;
+        private List<CCraftingItemComponent> craftingItemList = new List<CCraftingItemComponent>();
 
         private CCraftingItemComponent selectedItem;
 

@@ -18,7 +18,7 @@ namespace CraftingDead
     /// <summary>
     /// Values are structs, so every change must be written back with the indexer or it is lost.
     /// </summary>
-    private Dictionary<EBlockType, SInventoryItem> inventoryItems;
+    private Dictionary<EBlockType, SInventoryItem> inventoryItems = new Dictionary<EBlockType, SInventoryItem>(new EBlockTypeComparer());
     private CBottomBarManager bottomBarManager;
     private CArmorManager armorManager;
     public bool prefabsLoaded;

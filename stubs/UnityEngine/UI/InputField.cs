@@ -40,6 +40,8 @@ namespace UnityEngine.UI
         [SerializeField] private OnChangeEvent m_OnValueChanged = new OnChangeEvent();
         [NonSerialized] private bool focused;
 
+        public Text textComponent { get { return m_TextComponent; } set { m_TextComponent = value; } }
+
         /// <summary>Cut to characterLimit; a change invokes onValueChanged.</summary>
         public string text { get { return m_Text; } set { SetText(value, true); } }
 
