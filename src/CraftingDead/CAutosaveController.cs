@@ -1,20 +1,36 @@
-using System;
+using UnityEngine;
 
 namespace CraftingDead
 {
     /// <summary>
-    /// Saves the game at regular intervals while it is played.
+    /// Saves the game at regular intervals while it is played (CGameController.gameTime, which
+    /// stands still while the game is paused).
     /// </summary>
     public class CAutosaveController : CMonoBehaviour
     {
+        [Tooltip("Seconds of play between two saves")]
+        [SerializeField]
+        private float interval = 60f;
+
+        private float nextSave = float.MaxValue;
+
         public void StartTimer()
         {
-            throw new NotImplementedException();
+            nextSave = CGameController.Instance.gameTime + interval;
         }
 
         public void StopTimer()
         {
-            throw new NotImplementedException();
+            nextSave = float.MaxValue;
+        }
+
+        private void Update()
+        {
+            if (CGameController.Instance.gameTime >= nextSave)
+            {
+                StartTimer();
+                CCraftingDead.Instance.storage.SaveGame(true, true);
+            }
         }
     }
 }

@@ -446,12 +446,24 @@ namespace CraftingDead
         }
 
         /// <summary>
-        /// Until the saves (CStorage) land, the world keeps every chunk in memory: saving only
-        /// marks the chunk saved.
+        /// Hands the chunk's record to the storage, written on the save thread when pAsync. The
+        /// parts of objects are left out: their parents bring them back.
         /// </summary>
         public void Save(bool pAsync)
         {
             saveState = SaveState.None;
+            var record = new CSerializedChunk { p = processed, k = new List<CPosition3>(), v = new List<SBlockInfo>() };
+            for (int i = 0; i < blocks.Length; i++)
+            {
+                CBlock block = blocks[i];
+                if (block != null && block.type != EBlockType.Placeholder)
+                {
+                    record.k.Add(LocalPosition(i));
+                    record.v.Add(new SBlockInfo { t = block.type, f = block.directions.blockDirection, y = block.directions.textureDirection, x = block.directions.blockRotationX, z = block.directions.blockRotationZ, h = block.health });
+                }
+            }
+
+            CCraftingDead.Instance.storage.SaveChunk(position, record, world.SupportBinnarySave, world.CompressionMethod, pAsync);
         }
 
         /// <summary>

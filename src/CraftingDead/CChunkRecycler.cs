@@ -134,7 +134,9 @@ namespace CraftingDead
         }
 
         /// <summary>
-        /// The column's chunks from the bottom up to its ground that are not generated yet.
+        /// The column's chunks from the bottom up to its ground that are not generated yet. A
+        /// chunk of a loaded world that is not in memory yet comes from the save, which queues
+        /// it for generation if it still needs it.
         /// </summary>
         private void QueueColumn(int pX, int pZ)
         {
@@ -142,7 +144,12 @@ namespace CraftingDead
             for (int y = 0; y <= top; y += 10)
             {
                 var position = new CPosition3(pX, y, pZ);
-                if (world.GetChunkGeneratorStatus(position) != GeneratorStatus.Generated)
+                GeneratorStatus status = world.GetChunkGeneratorStatus(position);
+                if (status != GeneratorStatus.NotGenerated && !world.ExistsChunkByChunkPosition(position))
+                {
+                    world.AddChunkToLoadQueue(position, ESource.DiskLoader);
+                }
+                else if (status != GeneratorStatus.Generated)
                 {
                     world.AddPositionToGenerateQueue(position, ESource.ChunkGenerator, GeneratorStatus.NeedsToGenerate, ActualChunkGenerator);
                 }

@@ -56,8 +56,7 @@ namespace CraftingDead
         #region methods
 
         /// <summary>
-        /// Kept across scenes; the settings are read and the services made once. storage and
-        /// threadManager belong to the saves.
+        /// Kept across scenes; the settings are read and the services made once.
         /// </summary>
         protected override void Init()
         {
@@ -66,6 +65,16 @@ namespace CraftingDead
             settings = new CGameSettings();
             adController = new CAdController();
             ga = new CAnalytics();
+            storage = new CStorage();
+            threadManager = new CThreadManager();
+        }
+
+        /// <summary>
+        /// The work handed to the main thread runs here.
+        /// </summary>
+        private void Update()
+        {
+            threadManager.Update();
         }
 
         public void LoadMainMenuScene()

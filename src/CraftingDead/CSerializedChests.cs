@@ -9,14 +9,23 @@ namespace CraftingDead
     [Serializable]
     public class CSerializedChests
     {
+        public List<CPosition3> positions = new List<CPosition3>();
+        public List<CObjectChest> chests = new List<CObjectChest>();
+
+        public void Set(Dictionary<CPosition3, CObjectChest> pChests)
+        {
+            positions = new List<CPosition3>(pChests.Keys);
+            chests = new List<CObjectChest>(pChests.Values);
+        }
+
         public List<CPosition3> GetChestsPositions()
         {
-            throw new NotImplementedException();
+            return positions;
         }
 
         public List<CObjectChest> GetChestObjects()
         {
-            throw new NotImplementedException();
+            return chests;
         }
     }
 }

@@ -21,7 +21,7 @@ namespace CraftingDead
         public List<SInventoryItem> inventoryItemsValues;
 
         /// <summary>
-        /// One entry per bottom-bar slot.
+        /// One entry per bottom-bar slot (7).
         /// </summary>
         public EBlockType[] bottomBarItems;
 
@@ -32,7 +32,10 @@ namespace CraftingDead
         /// </summary>
         public CSerializedPlayer Init()
         {
-            throw new NotImplementedException();
+            inventoryItemsKeys = new List<EBlockType>();
+            inventoryItemsValues = new List<SInventoryItem>();
+            bottomBarItems = new EBlockType[7];
+            return this;
         }
     }
 }

@@ -198,10 +198,8 @@ namespace CraftingDead
             {
                 MinWorldSizeChunks = save.minWorldSize;
                 MaxWorldSizeChunks = save.maxWorldSize;
-                // This uses save.chunkSize, not the corrected chunkSize, so a save with a stored
-                // size of 0 would collapse the block limits to zero.
-                MinWorldSizeBlocks = save.minWorldSize * save.chunkSize;
-                MaxWorldSizeBlocks = save.maxWorldSize * save.chunkSize;
+                MinWorldSizeBlocks = save.minWorldSize * chunkSize;
+                MaxWorldSizeBlocks = save.maxWorldSize * chunkSize;
                 WorldSizeBlocks = MaxWorldSizeBlocks - MinWorldSizeBlocks;
             }
 
@@ -454,7 +452,7 @@ namespace CraftingDead
             pChunk.needsToLoad = false;
             SDirectionInfo direction = SDirectionInfo.defaultDirection;
             // All blocks go into this chunk through the handle, which skips a chunk lookup per
-            // block.
+            // block; the parts of objects are looked up, as they may lie in the next chunk.
             CChunkHandle chunkHandle = new CChunkHandle(pChunk);
 
             for (i = 0; i < count; i++)
@@ -698,7 +696,7 @@ namespace CraftingDead
                     for (int i = 1; i <= childBlocks.Length; i++)
                     {
                         CPosition3 localPosChild = CUtility.Rotate2(multiBlockData.blockPositions[i], ref direction);
-                        CBlock spawnedBlock = CreateOneBlock(CConfigBlocks.GetBlockData(EBlockType.Placeholder), x + localPosChild.x, y + localPosChild.y, z + localPosChild.z, pDirectionInfo, pSource, pChunkHandle, pHealth);
+                        CBlock spawnedBlock = CreateOneBlock(CConfigBlocks.GetBlockData(EBlockType.Placeholder), x + localPosChild.x, y + localPosChild.y, z + localPosChild.z, pDirectionInfo, pSource, null, pHealth);
                         // If any part can't be placed, the parts already placed and the parent are
                         // removed, so a multi-block is either whole or gone, and null is returned.
                         if (spawnedBlock == null)

@@ -16,7 +16,8 @@ namespace CraftingDead.Proto
         /// </summary>
         public SerializedNPCs Init()
         {
-            throw new NotImplementedException();
+            npcs = new List<CSerializedNPC>();
+            return this;
         }
     }
 }

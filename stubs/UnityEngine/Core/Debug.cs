@@ -22,6 +22,7 @@ namespace UnityEngine
         public static void LogWarning(object message, Object context) { Write(LogType.Warning, message, context); }
         public static void LogError(object message) { Write(LogType.Error, message, null); }
         public static void LogError(object message, Object context) { Write(LogType.Error, message, context); }
+        public static void LogException(Exception exception) { Write(LogType.Exception, exception, null); }
         public static void LogException(Exception exception, Object context) { Write(LogType.Exception, exception, context); }
 
         public static void DrawLine(Vector3 start, Vector3 end) { }

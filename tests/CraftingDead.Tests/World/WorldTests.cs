@@ -23,7 +23,10 @@ namespace CraftingDead.Tests.World
         /// <summary>Builds the scene, then the level around (0, 0) as InitCoroutine steps it, a frame a step.</summary>
         private void Build(float pRenderDistance, int pSeed = 1234)
         {
-            Make<CCraftingDead>().settings.RenderDistance = pRenderDistance;
+            CCraftingDead app = Make<CCraftingDead>();
+            app.settings.RenderDistance = pRenderDistance;
+            app.storage.CreateWorldFolder("World", true); // as InitCoroutine does: the chunks save as they change
+            app.storage.SetWorldName("World", true);
             GameObject chunkPrefab = GameObject.CreatePrefab("Chunk", typeof(CChunk), typeof(MeshFilter), typeof(MeshRenderer), typeof(MeshCollider));
             chunkPrefab.layer = LayerMasks.ChunkLayer;
             var lampLight = GameObject.CreatePrefab("LampLight", typeof(CObjectsPoolId), typeof(Light)).GetComponent<CObjectsPoolId>();
@@ -47,9 +50,6 @@ namespace CraftingDead.Tests.World
                 Fields.Set(world, "chunkPrefabGO", chunkPrefab);
                 Fields.Set(world, "chunkContainer", new GameObject("Chunks").transform);
             }
-            // CWorld.Awake stops at CSerializedWorld.Init, which the saves issue brings; the rest of it is done here.
-            typeof(CWorld).GetProperty("treeGenerator").SetValue(world, new CTreeGenerator(world));
-            typeof(CWorld).GetProperty("poiGenerator").SetValue(world, new CPoiGenerator(world));
             Host.Frame(); // Start: the block tables
             game.tooltipController.OnTooltipShowAction = null; // the player's sound
             Host.Exceptions.Clear(); // the controller's parts that no job here reaches (player, menus, storage)
