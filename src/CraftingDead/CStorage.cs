@@ -97,9 +97,13 @@ namespace CraftingDead
             CGameController.Instance.playerManager.Load(JsonUtility.FromJson<CSerializedPlayer>(File.ReadAllText(Path.Combine(GetWorldFolder(pWorldName, pFromSave), C_PLAYER))));
         }
 
+        /// <summary>
+        /// A world saved without NPCs has none to load.
+        /// </summary>
         public void LoadNPCs(string pWorldName, int pVersion, bool pFromSave)
         {
-            CGameController.Instance.npcManager.Load(JsonUtility.FromJson<SerializedNPCs>(File.ReadAllText(Path.Combine(GetWorldFolder(pWorldName, pFromSave), C_NPCS))), pVersion);
+            string file = Path.Combine(GetWorldFolder(pWorldName, pFromSave), C_NPCS);
+            CGameController.Instance.npcManager.Load(File.Exists(file) ? JsonUtility.FromJson<SerializedNPCs>(File.ReadAllText(file)) : null, pVersion);
         }
 
         /// <summary>
