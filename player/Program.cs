@@ -31,8 +31,6 @@ namespace CraftingDead.Player
             app.loadAtStartup = pLoad;
             app.gameMode = pMode;
             app.selectedTexturePack = CTexturePackManager.ETexturePack.Default;
-            app.storage = new CStorage();
-            app.threadManager = new CThreadManager();
             using (Host.DeferMessages())
             {
                 // One clip a sound, named after it, as CSoundManager looks them up.
