@@ -4,17 +4,15 @@ using System.IO.Compression;
 using System.Linq;
 using System.Text;
 using System.Threading;
-using CraftingDead.Tests.SolvoTix;
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using UnityEngine.UI;
 using Xunit;
 
 namespace CraftingDead.Tests.Saves
 {
     /// <summary>
-    /// Saves written by one engine run and read by the next (Host.Reset on the same data folder), on the least of the
-    /// game scene they need; the player's part waits for the real scene (player/).
+    /// Saves written by one engine run and read by the next (Host.Reset on the same data folder), on the game scene as
+    /// the start loads it.
     /// </summary>
     public class SaveTests : EngineTest
     {
@@ -22,39 +20,18 @@ namespace CraftingDead.Tests.Saves
         private CGameController game;
         private CWorld world;
 
-        /// <summary>A run: the scene, then a new world (pSeed) or the save of pName, built as InitCoroutine builds it.</summary>
+        /// <summary>A run: the game scene as the start loads it, then a new world (pSeed) or the save of pName, built as InitCoroutine builds it.</summary>
         private void Start(string pName, bool pLoad, float pRenderDistance = 10f, int pSeed = 1234)
         {
-            app = Make<CCraftingDead>();
-            app.settings.RenderDistance = pRenderDistance;
-            GameObject chunkPrefab = GameObject.CreatePrefab("Chunk", typeof(CChunk), typeof(MeshFilter), typeof(MeshRenderer), typeof(MeshCollider));
-            using (Host.DeferMessages())
-            {
-                var go = new GameObject("Game");
-                game = go.AddComponent<CGameController>();
-                game.world = world = go.AddComponent<CWorld>();
-                game.chunkRecycler = go.AddComponent<CChunkRecycler>();
-                game.levelGenerator = go.AddComponent<CLevelGenerator>();
-                game.levelGenerator.generatorType = ETerrainType.Dynamic;
-                game.spriteCache = go.AddComponent<CSpriteCache>();
-                game.tooltipController = go.AddComponent<CTooltipController>();
-                Fields.Set(game.tooltipController, "tooltipText", new GameObject("Tooltip").AddComponent<Text>());
-                Fields.Set(game, "playeraCamera3D", new GameObject("Camera").AddComponent<Camera>());
-                game.playerTransform = new GameObject("Player").transform;
-                var pool = new GameObject("Pool").AddComponent<CPoolControllerBase>();
-                Fields.Set(world, "poolManager", pool);
-                Fields.Set(world, "chunkPrefabGO", chunkPrefab);
-                Fields.Set(world, "chunkContainer", new GameObject("Chunks").transform);
-                game.npcManager = go.AddComponent<CNpcManager>();
-                Fields.Set(game.npcManager, "poolManager", pool);
-                game.dayController = go.AddComponent<CDayController>();
-                game.dayController.enabled = false; // not started: no day in the save
-                game.loadingScreen = go.AddComponent<CUILoadingScreen>();
-                Fields.Set(game.loadingScreen, "progressText", new GameObject("Progress").AddComponent<Text>());
-            }
+            new CGameSettings().RenderDistance = pRenderDistance;
+            Player.Game.Start(pName, pLoad, CCraftingDead.EGameMode.SurvivalMode);
+            app = CCraftingDead.Instance;
+            game = CGameController.Instance;
+            world = game.world;
+            game.enabled = false; // its Start would load the world: the test steps it instead
+            CConfigBlocks.Init();
             Host.Frame();
-            game.tooltipController.OnTooltipShowAction = null;
-            Host.Exceptions.Clear(); // InitCoroutine stops at the missing player: its steps follow
+            Host.Exceptions.Clear(); // the parts that no job here reaches (the player's movement)
 
             app.storage.SetWorldName(pName, true);
             if (pLoad)

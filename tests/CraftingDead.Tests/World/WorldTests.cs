@@ -2,15 +2,13 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using CraftingDead.Tests.SolvoTix;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 namespace CraftingDead.Tests.World
 {
     /// <summary>
-    /// The world's jobs through the real CWorld, on the least of the game scene it reaches (the scene comes with player/).
+    /// The world's jobs through the real CWorld, on the game scene as the start builds it.
     /// </summary>
     public class WorldTests : EngineTest
     {
@@ -20,39 +18,20 @@ namespace CraftingDead.Tests.World
         private CWorld world;
         private Transform player;
 
-        /// <summary>Builds the scene, then the level around (0, 0) as InitCoroutine steps it, a frame a step.</summary>
+        /// <summary>Loads the game scene, then builds the level around (0, 0) as InitCoroutine steps it, a frame a step.</summary>
         private void Build(float pRenderDistance, int pSeed = 1234)
         {
-            CCraftingDead app = Make<CCraftingDead>();
-            app.settings.RenderDistance = pRenderDistance;
-            app.storage.CreateWorldFolder("World", true); // as InitCoroutine does: the chunks save as they change
-            app.storage.SetWorldName("World", true);
-            GameObject chunkPrefab = GameObject.CreatePrefab("Chunk", typeof(CChunk), typeof(MeshFilter), typeof(MeshRenderer), typeof(MeshCollider));
-            chunkPrefab.layer = LayerMasks.ChunkLayer;
-            var lampLight = GameObject.CreatePrefab("LampLight", typeof(CObjectsPoolId), typeof(Light)).GetComponent<CObjectsPoolId>();
-            Fields.Set(lampLight, "poolId", EBlockType.Lamp);
-            using (Host.DeferMessages())
-            {
-                var go = new GameObject("Game");
-                game = go.AddComponent<CGameController>();
-                game.world = world = go.AddComponent<CWorld>();
-                game.chunkRecycler = go.AddComponent<CChunkRecycler>();
-                game.levelGenerator = go.AddComponent<CLevelGenerator>();
-                game.levelGenerator.generatorType = ETerrainType.Dynamic;
-                game.spriteCache = go.AddComponent<CSpriteCache>();
-                game.tooltipController = go.AddComponent<CTooltipController>();
-                Fields.Set(game.tooltipController, "tooltipText", new GameObject("Tooltip").AddComponent<Text>());
-                Fields.Set(game, "playeraCamera3D", new GameObject("Camera").AddComponent<Camera>());
-                game.playerTransform = player = new GameObject("Player").transform;
-                var pool = new GameObject("Pool").AddComponent<CPoolControllerBase>();
-                Fields.Set(pool, "prefabs", new CPoolIdBase[] { lampLight });
-                Fields.Set(world, "poolManager", pool);
-                Fields.Set(world, "chunkPrefabGO", chunkPrefab);
-                Fields.Set(world, "chunkContainer", new GameObject("Chunks").transform);
-            }
-            Host.Frame(); // Start: the block tables
-            game.tooltipController.OnTooltipShowAction = null; // the player's sound
-            Host.Exceptions.Clear(); // the controller's parts that no job here reaches (player, menus, storage)
+            new CGameSettings().RenderDistance = pRenderDistance;
+            Player.Game.Start("World", false, CCraftingDead.EGameMode.SurvivalMode);
+            game = CGameController.Instance;
+            world = game.world;
+            player = game.playerTransform;
+            game.enabled = false; // its Start would load the world: the test steps it instead
+            CCraftingDead.Instance.storage.CreateWorldFolder("World", true); // as InitCoroutine does: the chunks save as they change
+            CCraftingDead.Instance.storage.SetWorldName("World", true);
+            CConfigBlocks.Init();
+            Host.Frame();
+            Host.Exceptions.Clear(); // the parts that no job here reaches (the player's movement)
 
             world.Seed = pSeed;
             IEnumerator level = game.levelGenerator.GenerateLevel(0, 0, ESource.InitialBuilder);
