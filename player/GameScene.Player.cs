@@ -34,7 +34,8 @@ namespace CraftingDead.Player
                 .Set("cameraShaker", eye.GetComponent<CCameraShaker>()).Set("animator", eye.GetComponent<Animator>());
 
             CWeatherController weather = Make<CWeatherController>("Weather", player.transform, typeof(ParticleSystem));
-            pGame.weatherController = weather.Set("weatherParticles", weather.GetComponent<ParticleSystem>());
+            // The weather plays where the player's biome has it (CWeatherController.CheckWeatherParticles), not on its own.
+            pGame.weatherController = weather.Set("weatherParticles", weather.GetComponent<ParticleSystem>().Set("m_PlayOnAwake", false));
         }
     }
 }
