@@ -28,7 +28,10 @@ namespace CraftingDead.Player
             pGame.dayController.Set("uiText", time)
                 .Set("nightBeginsFadeComponent", Make<CFadeImageComponent>("NightBegins", hud.transform, typeof(Image)).Set("fadeDuration", 1f).Hidden());
             Button pause = Button(hud.transform, "II", hud.ButtonPausaMenuAction);
-            hud.Set("hudObjects", new[] { pGame.bottomBar.gameObject, info.gameObject, compass.gameObject, time.gameObject, pause.gameObject });
+            // Turns the held block before it is placed.
+            Button rotate = Button(hud.transform, "SwitchAxisMode", "Rotate");
+            UnityEventTools.AddBoolPersistentListener(rotate.onClick, player.SwitchAxisMode, true);
+            hud.Set("hudObjects", new[] { pGame.bottomBar.gameObject, info.gameObject, compass.gameObject, time.gameObject, pause.gameObject, rotate.gameObject });
 
             CAdHealthController heart = Make<CAdHealthController>("HeartButton", hud.transform, typeof(Image), typeof(Button)).Hidden();
             UnityEventTools.AddVoidPersistentListener(heart.GetComponent<Button>().onClick, heart.ButtonShowAdAction);

@@ -36,9 +36,9 @@ namespace CraftingDead.Player
             CInventoryManager inventory = Make<CInventoryManager>("Inventory", cross.transform, typeof(CInventoryMenuScript)).Hidden();
             CMeltingManager melt = Make<CMeltingManager>("Melting", cross.transform).Hidden();
             inventory.inventoryMenuScript = Grid(inventory.GetComponent<CInventoryMenuScript>(), cell);
-            cross.Set("hudRectTransform", pCanvas.transform).Set("hudCanvasScaler", pCanvas.GetComponent<CanvasScaler>())
-                .Set("tabsObject", new[] { armor.gameObject, craft.gameObject, inventory.gameObject, melt.gameObject })
-                .Set("craftingManager", craft).Set("armorManager", armor).Set("meltingManager", melt).Set("tabsManager", cross.GetComponent<CBookmarks>());
+            GameObject[] tabs = { armor.gameObject, craft.gameObject, inventory.gameObject, melt.gameObject };
+            cross.Set("hudRectTransform", pCanvas.transform).Set("hudCanvasScaler", pCanvas.GetComponent<CanvasScaler>()).Set("tabsObject", tabs)
+                .Set("craftingManager", craft).Set("armorManager", armor).Set("meltingManager", melt).Set("tabsManager", cross.GetComponent<CBookmarks>().Set("tabs", tabs));
             cross.inventoryManager = inventory;
             Button(cross.transform, "Armour", cross.ArmorClick);
             Button(cross.transform, "Crafting", cross.CraftClick);

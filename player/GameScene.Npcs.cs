@@ -23,8 +23,8 @@ namespace CraftingDead.Player
                 .Select(t => Prefab(t.ToString(), typeof(CBloodParticlePoolId), typeof(ParticleSystem)).GetComponent<CBloodParticlePoolId>().Set("poolId", t)).ToArray()));
 
             GameObject arrow = Prefab("Arrow", typeof(CGameObjectArrow), typeof(BoxCollider), typeof(Rigidbody), typeof(MeshFilter));
-            arrow.GetComponent<CGameObjectArrow>().Set("col", arrow.GetComponent<BoxCollider>()).Set("body", arrow.GetComponent<Rigidbody>())
-                .Set("meshFilter", arrow.GetComponent<MeshFilter>());
+            pGame.handPicker.Set("arrowPrefab", arrow.GetComponent<CGameObjectArrow>().Set("col", arrow.GetComponent<BoxCollider>()).Set("body", arrow.GetComponent<Rigidbody>())
+                .Set("meshFilter", arrow.GetComponent<MeshFilter>()));
         }
 
         /// <summary>An NPC prefab: its pool id, its class, a body that collides, and head and body hit boxes.</summary>

@@ -10,8 +10,15 @@ namespace CraftingDead.Player
         {
             GameObject player = Go("Player", null, typeof(CPlayerManager), typeof(CDFpsController), typeof(CharacterController), typeof(Rigidbody));
             pGame.playerTransform = player.transform;
+            // A new world puts him on the block at the start (0, 0), in the middle of it.
+            player.transform.position = new Vector3(0.5f, 0f, 0.5f);
             pGame.playerManager = player.GetComponent<CPlayerManager>();
             pGame.firstPersonController = player.GetComponent<CDFpsController>();
+            CharacterController body = player.GetComponent<CharacterController>();
+            body.radius = 0.3f;
+            body.height = 1.8f;
+            // The controller moves the player; the body only keeps him upright.
+            player.GetComponent<Rigidbody>().isKinematic = true;
 
             GameObject eye = Go("Camera", player.transform, typeof(Camera), typeof(CHandPicker), typeof(CHandItemController), typeof(CCameraShaker), typeof(Animator));
             eye.tag = "MainCamera";
@@ -28,8 +35,12 @@ namespace CraftingDead.Player
                     .Set("offsetUV", new Vector2[3]).Set("offsetUV2", new Vector2[3]).gameObject,
             });
             foreach (Transform weapon in weapons.transform) weapon.gameObject.SetActive(false);
+            pGame.handItemController.Set("weaponController", weapons);
 
-            pGame.playerManager.Set("handChunk", Make<CInHandChunk>("HandChunk", eye.transform, typeof(MeshFilter), typeof(MeshRenderer)))
+            CInHandChunk hand = Make<CInHandChunk>("HandChunk", eye.transform, typeof(MeshFilter), typeof(MeshRenderer));
+            hand.transform.localPosition = new Vector3(0.4f, -0.4f, 0.8f);
+            hand.transform.localScale = Vector3.one * 0.25f;
+            pGame.playerManager.Set("handChunk", hand)
                 .Set("liveCoroutines", Make<CLiveCoroutines>("LiveCoroutines", player.transform))
                 .Set("cameraShaker", eye.GetComponent<CCameraShaker>()).Set("animator", eye.GetComponent<Animator>());
 

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.SceneManagement;
@@ -46,7 +47,8 @@ namespace CraftingDead.Player
         /// <summary>Runs one typed line; returns what it prints (null for nothing).</summary>
         public static string Do(string pLine)
         {
-            string[] w = pLine.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+            // Words split at spaces; a quoted one may hold spaces ("Mouse X").
+            string[] w = Regex.Matches(pLine, "\"[^\"]*\"|\\S+").Select(m => m.Value.Trim('"')).ToArray();
             if (w.Length == 0) return null;
             int frames;
             try
@@ -103,13 +105,13 @@ namespace CraftingDead.Player
         }
 
         /// <summary>
-        /// A tap on the control wired to Type.Method: a button (with that static argument, if given), a toggle (it
-        /// flips) or a slider (dragged to the value given); then one frame runs.
+        /// A tap on the control wired to Type.Method: a button (with that static argument, or of that name, if given),
+        /// a toggle (it flips) or a slider (dragged to the value given); then one frame runs.
         /// </summary>
         private static string Click(string pHandler, string pArg)
         {
             var wired = Object.FindObjectsOfType<Selectable>(true).Where(s => Calls(s).Any(c => c.Key.GetType().Name + "." + c.Value[0] == pHandler
-                && (pArg == null || s is Slider || c.Value[1] == pArg))).ToList();
+                && (pArg == null || s is Slider || c.Value[1] == pArg || s.name == pArg))).ToList();
             if (wired.Count == 0) return "refused: nothing on the scene is wired to " + pHandler;
             Selectable control = wired.FirstOrDefault(s => s.gameObject.activeInHierarchy && s.enabled && s.interactable);
             if (control == null) return "refused: " + Path(wired[0].transform) + " is not shown";
@@ -137,7 +139,8 @@ namespace CraftingDead.Player
             const BindingFlags flags = BindingFlags.Instance | BindingFlags.NonPublic;
             foreach (PersistentCall c in (IList)typeof(UnityEventBase).GetField("m_PersistentCalls", flags).GetValue(e))
                 yield return new KeyValuePair<object, string[]>(c.target, new[] { c.methodName,
-                    c.mode == PersistentListenerMode.Int ? c.intArgument.ToString() : c.mode == PersistentListenerMode.String ? c.stringArgument : null });
+                    c.mode == PersistentListenerMode.Int ? c.intArgument.ToString() : c.mode == PersistentListenerMode.String ? c.stringArgument
+                    : c.mode == PersistentListenerMode.Bool ? c.boolArgument.ToString() : null });
             foreach (Delegate d in (IList)typeof(UnityEventBase).GetField("runtimeCalls", flags).GetValue(e))
                 if (d.Target != null) yield return new KeyValuePair<object, string[]>(d.Target, new[] { d.Method.Name, null });
         }

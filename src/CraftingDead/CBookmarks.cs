@@ -1,4 +1,4 @@
-using System;
+using UnityEngine;
 
 namespace CraftingDead
 {
@@ -7,6 +7,9 @@ namespace CraftingDead
     /// </summary>
     public class CBookmarks : CMonoBehaviour
     {
+        [SerializeField, Tooltip("Povinne. Objekty zalozek, po jednom na index")]
+        private GameObject[] tabs;
+
         public int activeBookmark { get; private set; }
 
         /// <summary>
@@ -14,7 +17,11 @@ namespace CraftingDead
         /// </summary>
         public void SetBookmark(int pIndex)
         {
-            throw new NotImplementedException();
+            activeBookmark = pIndex;
+            for (int i = 0; i < tabs.Length; i++)
+            {
+                tabs[i].SetActive(i == pIndex);
+            }
         }
     }
 }

@@ -1,4 +1,4 @@
-using System;
+using UnityEngine.UI;
 
 namespace CraftingDead
 {
@@ -12,7 +12,10 @@ namespace CraftingDead
         /// </summary>
         public void Reset()
         {
-            throw new NotImplementedException();
+            foreach (Image filter in GetComponentsInChildren<Image>())
+            {
+                filter.enabled = false;
+            }
         }
     }
 }

@@ -1,4 +1,4 @@
-using System;
+using UnityEngine;
 
 namespace CraftingDead
 {
@@ -7,14 +7,52 @@ namespace CraftingDead
     /// </summary>
     public class CHandItemController : CMonoBehaviour
     {
+        [SerializeField, Tooltip("Povinne. Modely zbrani v ruce")]
+        private CWeaponController weaponController;
+
+        /// <summary>
+        /// Shows the model of a held weapon (chosen by its material); no model for the rest.
+        /// </summary>
+        public void SetItem(EBlockType pType)
+        {
+            bool weapon = CConfigBlocks.GetWeaponType(pType) != EWeaponMaterial.None;
+            weaponController.gameObject.SetActive(weapon);
+            if (weapon)
+            {
+                weaponController.SwitchType(pType);
+            }
+        }
+
+        /// <summary>
+        /// The weapon's attack animation plays while pAttack; its events call the hand
+        /// (CWeapon, CWeapon2).
+        /// </summary>
+        public void SetAttack(bool pAttack)
+        {
+            Animator animator = weaponController.GetAnimator();
+            if (animator != null)
+            {
+                animator.SetBool("attack", pAttack);
+            }
+        }
+
         public void PauseWeaponAnimation()
         {
-            throw new NotImplementedException();
+            SetSpeed(0f);
         }
 
         public void ResumeWeaponAnimation()
         {
-            throw new NotImplementedException();
+            SetSpeed(1f);
+        }
+
+        private void SetSpeed(float pSpeed)
+        {
+            Animator animator = weaponController.GetAnimator();
+            if (animator != null)
+            {
+                animator.speed = pSpeed;
+            }
         }
     }
 }

@@ -1,5 +1,3 @@
-using System;
-
 namespace CraftingDead
 {
     /// <summary>
@@ -8,11 +6,19 @@ namespace CraftingDead
     public class CTouchController : CMonoBehaviour
     {
         /// <summary>
+        /// The axes and buttons the touch controls set (CrossPlatformInputManager.SetAxis).
+        /// </summary>
+        private static readonly string[] axes = { "Horizontal", "Vertical", "Mouse X", "Mouse Y", "Jump", "Fire1", "Fire2" };
+
+        /// <summary>
         /// Lets go of every touch.
         /// </summary>
         public void Reset()
         {
-            throw new NotImplementedException();
+            foreach (string axis in axes)
+            {
+                CrossPlatformInputManager.SetAxis(axis, 0f);
+            }
         }
     }
 }

@@ -13,14 +13,14 @@ namespace CraftingDead
         [SerializeField] private GameObject[] weapons;
 
         /// <summary>
-        /// Never filled in the code shown, so a lookup misses and leaves newIndex at 0.
+        /// Material to the index of its model in weapons: the sword (iron), the bow (wood).
         /// </summary>
-        private readonly Dictionary<EWeaponMaterial, int> indexTable;
+        private readonly Dictionary<EWeaponMaterial, int> indexTable = new Dictionary<EWeaponMaterial, int> { { EWeaponMaterial.Iron, 0 }, { EWeaponMaterial.Wood, 1 } };
 
         /// <summary>
         /// -1 means no weapon is active; GetAnimator then returns null.
         /// </summary>
-        private int actualIndex;
+        private int actualIndex = -1;
 
 
         private void Awake()

@@ -68,6 +68,11 @@ namespace UnityEngine
             return mag > kEpsilon ? value / mag : zero;
         }
 
+        public static Vector3 ClampMagnitude(Vector3 vector, float maxLength)
+        {
+            return vector.sqrMagnitude > maxLength * maxLength ? vector.normalized * maxLength : vector;
+        }
+
         public static float Magnitude(Vector3 vector)
         {
             return (float)Math.Sqrt(vector.x * vector.x + vector.y * vector.y + vector.z * vector.z);

@@ -9,6 +9,7 @@ namespace UnityEngine
         [SerializeField] private float m_SlopeLimit = 45f;
         [SerializeField] private float m_StepOffset = 0.3f;
         [SerializeField] private float m_SkinWidth = 0.08f;
+        [SerializeField] private bool m_EnableOverlapRecovery = true;
 
         public float height { get { return m_Height; } set { m_Height = value; } }
         public float radius { get { return m_Radius; } set { m_Radius = value; } }
@@ -16,6 +17,7 @@ namespace UnityEngine
         public float slopeLimit { get { return m_SlopeLimit; } set { m_SlopeLimit = value; } }
         public float stepOffset { get { return m_StepOffset; } set { m_StepOffset = value; } }
         public float skinWidth { get { return m_SkinWidth; } set { m_SkinWidth = value; } }
+        public bool enableOverlapRecovery { get { return m_EnableOverlapRecovery; } set { m_EnableOverlapRecovery = value; } }
         public bool isGrounded { get; private set; }
         public Vector3 velocity { get; private set; }
         public CollisionFlags collisionFlags { get; private set; }
@@ -27,9 +29,14 @@ namespace UnityEngine
             return RayBox(LocalBounds, origin, direction, out t, out normal);
         }
 
-        /// <summary>Moves by the motion, axis by axis (up or down first), stopping at what it meets.</summary>
+        /// <summary>
+        /// Moves by the motion, axis by axis (up or down first), stopping at what it meets. With overlap recovery, a
+        /// controller that stands in a solid collider is first pushed up out of it (by its height at most).
+        /// </summary>
         public CollisionFlags Move(Vector3 motion)
         {
+            for (float up = 0f; m_EnableOverlapRecovery && up < m_Height && Physics.Blocked(bounds, gameObject); up += 0.05f)
+                transform.position += new Vector3(0f, 0.05f, 0f);
             Vector3 offset = Physics.SlideBox(bounds, motion, gameObject, out CollisionFlags flags, out _);
             transform.position += offset;
             collisionFlags = flags;

@@ -24,10 +24,13 @@ namespace UnityEngine
             get
             {
                 Bounds local = LocalBounds;
-                var result = new Bounds(transform.TransformPoint(local.center), Vector3.zero);
+                // Transform.TransformPoint, with the transform's world values read once (each read walks the parents).
+                Vector3 position = transform.position, scale = transform.lossyScale;
+                Quaternion rotation = transform.rotation;
+                var result = new Bounds(position + rotation * Vector3.Scale(scale, local.center), Vector3.zero);
                 Vector3 e = local.extents;
                 for (int i = 0; i < 8; i++)
-                    result.Encapsulate(transform.TransformPoint(local.center + new Vector3((i & 1) == 0 ? -e.x : e.x, (i & 2) == 0 ? -e.y : e.y, (i & 4) == 0 ? -e.z : e.z)));
+                    result.Encapsulate(position + rotation * Vector3.Scale(scale, local.center + new Vector3((i & 1) == 0 ? -e.x : e.x, (i & 2) == 0 ? -e.y : e.y, (i & 4) == 0 ? -e.z : e.z)));
                 return result;
             }
         }
