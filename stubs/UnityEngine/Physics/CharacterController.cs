@@ -31,12 +31,13 @@ namespace UnityEngine
 
         /// <summary>
         /// Moves by the motion, axis by axis (up or down first), stopping at what it meets. With overlap recovery, a
-        /// controller that stands in a solid collider is first pushed up out of it (by its height at most).
+        /// controller that stands in a solid collider is first pushed up out of it, a centimetre at a time, by its height
+        /// at most.
         /// </summary>
         public CollisionFlags Move(Vector3 motion)
         {
-            for (float up = 0f; m_EnableOverlapRecovery && up < m_Height && Physics.Blocked(bounds, gameObject); up += 0.05f)
-                transform.position += new Vector3(0f, 0.05f, 0f);
+            for (float up = 0f; m_EnableOverlapRecovery && up < m_Height && Physics.Blocked(bounds, gameObject); up += 0.01f)
+                transform.position += new Vector3(0f, 0.01f, 0f);
             Vector3 offset = Physics.SlideBox(bounds, motion, gameObject, out CollisionFlags flags, out _);
             transform.position += offset;
             collisionFlags = flags;

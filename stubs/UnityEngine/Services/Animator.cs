@@ -17,7 +17,6 @@ namespace UnityEngine
         public float speed { get { return m_Speed; } set { m_Speed = value; } }
 
         public void SetBool(string name, bool value) { Bools()[name] = value; }
-        public bool GetBool(string name) { bool value; return Bools().TryGetValue(name, out value) && value; }
 
         // A copy made by Instantiate starts with no parameters, as in Unity.
         private Dictionary<string, bool> Bools() { return bools ?? (bools = new Dictionary<string, bool>()); }
