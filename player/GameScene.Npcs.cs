@@ -23,6 +23,7 @@ namespace CraftingDead.Player
                 .Select(t => Prefab(t.ToString(), typeof(CBloodParticlePoolId), typeof(ParticleSystem)).GetComponent<CBloodParticlePoolId>().Set("poolId", t)).ToArray()));
 
             GameObject arrow = Prefab("Arrow", typeof(CGameObjectArrow), typeof(BoxCollider), typeof(Rigidbody), typeof(MeshFilter));
+            arrow.GetComponent<BoxCollider>().size = new Vector3(0.05f, 0.05f, 0.6f); // a shaft along its flight
             pGame.handPicker.Set("arrowPrefab", arrow.GetComponent<CGameObjectArrow>().Set("col", arrow.GetComponent<BoxCollider>()).Set("body", arrow.GetComponent<Rigidbody>())
                 .Set("meshFilter", arrow.GetComponent<MeshFilter>()));
         }
