@@ -4,8 +4,8 @@ namespace CraftingDead
 {
     /// <summary>
     /// A one-block mesh that shows the held block in the hand, turned as it will be placed
-    /// (CPlayerManager's frontSide, rotationX, rotationZ). Objects and weapons show no block:
-    /// their models are the hand item controller's.
+    /// (CPlayerManager's frontSide, rotationX, rotationZ). An object block adds no faces, and a
+    /// weapon shows its model instead (CHandItemController).
     /// </summary>
     public class CInHandChunk : CMonoBehaviour
     {
