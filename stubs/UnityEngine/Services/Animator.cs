@@ -14,6 +14,8 @@ namespace UnityEngine
         [NonSerialized] private HashSet<string> triggers = new HashSet<string>();
         [NonSerialized] private Dictionary<int, AnimatorStateInfo> states = new Dictionary<int, AnimatorStateInfo>();
 
+        public float speed { get { return m_Speed; } set { m_Speed = value; } }
+
         public void SetBool(string name, bool value) { Bools()[name] = value; }
 
         // A copy made by Instantiate starts with no parameters, as in Unity.
