@@ -240,7 +240,7 @@ namespace CraftingDead {
 						rectTransform.localPosition = this.startPos + new Vector2(0, -index*this.itemSpace);
 						rectTransform.sizeDelta = new Vector2(this.meltingTableTransform.rect.width, rectTransform.sizeDelta.y);
 						rectTransform.offsetMax = new Vector2(0, rectTransform.offsetMax.y);
-						item.SetActive(true);
+						item.SetActive(true, true); // marked makeable (SetActive's pActive defaults to false, so no row ever was)
 					} else {
 						inactiveItems.Add(item);
 						continue;
@@ -427,7 +427,7 @@ namespace CraftingDead {
 						meltingItem.SetActive(true, false, 0.3f);
 					} else {
 						meltingItem.transform.GetComponent<Image>().sprite = this.itemActive;
-						meltingItem.SetActive(true);
+						meltingItem.SetActive(true, true); // makeable, as in ReloadMeltingItems
 					}
 				}
 			}
@@ -453,7 +453,7 @@ namespace CraftingDead {
 						this.productListItem.SetParams(this.meltingEnergyResource.blockType, this.meltingEnergyResource.amount, this.meltingProduct, this.meltingProductMultiplier);
 
 						if(i==0) {
-							var timer = this.playerManager.StartCoroutine(MeltingCoroutine(this.meltingProduct.produceTime));
+							var timer = this.playerManager.StartCoroutine(MeltingCoroutine(this.meltingProduct.produceTime), false); // on liveCoroutines, where CItemWaiting stops it (it ran on the player: cancel and pause did not stop it)
 							this.productListItem.SetTimer(timer);
 							// The first piece's fuel is taken as soon as it starts, not when it
 							// finishes.
@@ -488,7 +488,7 @@ namespace CraftingDead {
 			this.blockManager.AddItem(item.ProductType, item.Amount);
 			this.playerManager.audioHandle.PlaySound(EPlayerSound.MeltingComplete);
 			if(item.GetMultiplier() > 1) {
-				var timer = this.playerManager.StartCoroutine(MeltingCoroutine(item.ProduceTime));
+				var timer = this.playerManager.StartCoroutine(MeltingCoroutine(item.ProduceTime), false);
 				item.SubMultiplier();
 				item.SetTimer(timer);
 				item.MeltItem();
@@ -526,7 +526,7 @@ namespace CraftingDead {
 				if(MoveItem(i, i+1)) {
 					if(i==0) {
 						CMeltingItemWaiting item = this.productList[i].GetComponent<CMeltingItemWaiting>();
-						var timer = this.playerManager.StartCoroutine(MeltingCoroutine(item.ProduceTime));
+						var timer = this.playerManager.StartCoroutine(MeltingCoroutine(item.ProduceTime), false);
 						item.SetTimer(timer);
 					}
 				} else { break; }
@@ -580,7 +580,7 @@ namespace CraftingDead {
 			var productListItem = this.productList[0].GetComponent<CMeltingItemWaiting>();
 			if(productListItem.IsSetTimer()) {
 				// The resumed coroutine waits only for the time that was left.
-				productListItem.ResumeTimer(this.playerManager.StartCoroutine(MeltingCoroutine(productListItem.RestTime)));
+				productListItem.ResumeTimer(this.playerManager.StartCoroutine(MeltingCoroutine(productListItem.RestTime), false));
 			}
 		}
 	}

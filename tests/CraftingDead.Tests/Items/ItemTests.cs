@@ -142,5 +142,43 @@ namespace CraftingDead.Tests.Items
             Assert.Equal("0 4", Amount(EBlockType.Stone) + " " + Amount(EBlockType.Wood));
             Assert.Empty(Host.Exceptions);
         }
+
+        /// <summary>Opens the smelting tab near a furnace with the ore selected pCount times and pFuel chosen.</summary>
+        private void Smelt(int pCount, EBlockType pFuel)
+        {
+            world.CreateBlock(EBlockType.Furnace, (CPosition3)body.position + new CPosition3(2, 0, 0), SDirectionInfo.defaultDirection, ESource.PlayerGod);
+            Do("click CBottomBarManager.ItemInventoryClick", "click CCrossMenuManager.MeltingClick");
+            for (int i = 0; i < pCount; i++) Do("click CMeltingItemComponent.Select ItemIronIngot");
+            Assert.Null(Do("click CMeltingManager.MeltingMenuClick 1", "click CMeltingItemComponent.Select Item" + pFuel, "click CMeltingManager.MeltingButtonClick"));
+        }
+
+        [Fact]
+        public void SmeltingAnOreWithFuelGivesAnIngot()
+        {
+            Start();
+            player.AddItem(EBlockType.IronOre, 1, false);
+            player.AddItem(EBlockType.Coal, 1, false);
+            Smelt(1, EBlockType.Coal);
+            Assert.Equal("0 0", Amount(EBlockType.IronOre) + " " + Amount(EBlockType.Coal));
+            Assert.Contains("MeltingItemWaitClick0/multiplier: 1x", Screen);
+            Do("wait 155");
+            Assert.Equal(1, Amount(EBlockType.IronIngot));
+            Assert.Contains("Picked/Item0/itemText: +1", Screen);
+            Assert.Empty(Host.Exceptions);
+        }
+
+        [Fact]
+        public void SmeltingDrawsFuelPerPieceAndACancelRefundsTheOreAndTheFuelNotDrawn()
+        {
+            Start();
+            player.AddItem(EBlockType.IronOre, 2, false);
+            Smelt(2, EBlockType.Wood); // 10 energy a piece, 5 a wood: 4 wood
+            Assert.Equal("0 0", Amount(EBlockType.IronOre) + " " + Amount(EBlockType.Wood));
+            Do("wait 30", "click CMeltingManager.MeltingItemWaitClick 0");
+            Assert.Equal("2 2", Amount(EBlockType.IronOre) + " " + Amount(EBlockType.Wood)); // the first piece's wood is burnt
+            Do("wait 300"); // its timer stopped: nothing comes in
+            Assert.Equal("IronOre Egg Wood", string.Join(" ", game.crossMenu.GetBlockManager().itemsAll.Keys));
+            Assert.Empty(Host.Exceptions);
+        }
     }
 }
