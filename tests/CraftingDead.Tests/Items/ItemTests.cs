@@ -180,5 +180,28 @@ namespace CraftingDead.Tests.Items
             Assert.Equal("IronOre Egg Wood", string.Join(" ", game.crossMenu.GetBlockManager().itemsAll.Keys));
             Assert.Empty(Host.Exceptions);
         }
+
+        [Fact]
+        public void AStackStoredInAChestIsThereWhenItIsOpenedAgainAndTakenBack()
+        {
+            Start();
+            Flat();
+            player.AddItem(EBlockType.Stone, 5, false);
+            world.CreateBlock(EBlockType.Chest, new CPosition3(0, h + 1, 1), SDirectionInfo.defaultDirection, ESource.PlayerGod);
+            Do("mouse 1", "click CInventoryItemComponent.Select ItemStone");
+            Assert.Equal(0, Amount(EBlockType.Stone));
+            Assert.Contains("ChestMenu/Chest/Table/ItemStone/itemAmountText: 5", Screen);
+            Do("click CChestMenuManager.ButtonBackToGameAction", "wait 2", "mouse 1");
+            string screen = Screen;
+            Assert.Contains("ChestMenu/Chest/Table/ItemStone/itemAmountText: 5", screen);
+            Assert.DoesNotContain("ChestMenu/Inventory/Table/ItemStone", screen);
+            Do("click CInventoryItemComponent.Select ItemStone");
+            Assert.Equal(5, Amount(EBlockType.Stone));
+            Assert.Empty(world.currentChest.items);
+            Assert.Contains("ChestMenu/Inventory/Table/ItemStone/itemAmountText: 5", Screen);
+            Do("click CChestMenuManager.ButtonBackToGameAction", "click CBottomBarManager.ItemInventoryClick");
+            Assert.Contains("CrossMenu/Inventory/Table/ItemStone/itemAmountText: 5", Screen);
+            Assert.Empty(Host.Exceptions);
+        }
     }
 }
