@@ -47,7 +47,11 @@ namespace CraftingDead.Player
             Button(cross.transform, "Back", cross.ButtonBackToGameAction);
 
             CArmorItemComponent[] worn = Enum.GetNames(typeof(CConfigArmor.EArmorType)).Select(n => Make<CArmorItemComponent>(n, armor.transform, typeof(Image), typeof(Button))).ToArray();
-            foreach (CArmorItemComponent slot in worn) UnityEventTools.AddVoidPersistentListener(slot.GetComponent<Button>().onClick, slot.Select);
+            foreach (CArmorItemComponent slot in worn)
+            {
+                slot.IsEquiped = true; // the worn places, as the list's cells are not
+                UnityEventTools.AddVoidPersistentListener(slot.GetComponent<Button>().onClick, slot.Select);
+            }
             armor.Set("blockManager", inventory).Set("armorItemPrefab", Cell<CArmorItemComponent>("ArmorItem", c => c.Select)).Set("playerArmor", worn)
                 .Set("itemsTableTransform", Table(armor.transform)).Set("inventoryItemSpace", 80f).Set("endPosX", 10f);
 

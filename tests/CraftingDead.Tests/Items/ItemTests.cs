@@ -203,5 +203,44 @@ namespace CraftingDead.Tests.Items
             Assert.Contains("CrossMenu/Inventory/Table/ItemStone/itemAmountText: 5", Screen);
             Assert.Empty(Host.Exceptions);
         }
+
+        [Fact]
+        public void WornArmourShowsItsValueAndProtectsUntilItIsTakenOff()
+        {
+            Start();
+            player.AddItem(EBlockType.IronHelmet, 1, false);
+            player.AddItem(EBlockType.IronVest, 1, false);
+            Do("click CBottomBarManager.ItemInventoryClick", "click CCrossMenuManager.ArmorClick",
+                "click CArmorItemComponent.Select ItemAIronHelmet", "click CArmorItemComponent.Select ItemAIronVest");
+            string screen = Screen;
+            Assert.Contains("Armor/armorText: Armor:45 %", screen);
+            Assert.Contains("Armor/Helmet/itemAmountText: 1", screen);
+            Assert.DoesNotContain("ItemAIronHelmet", screen);
+            Assert.Equal((short)45, player.damageHandler.Armor);
+            Do("click CArmorItemComponent.Select Helmet");
+            Assert.Contains("Armor/armorText: Armor:30 %", Screen);
+            Assert.Contains("Table/ItemAIronHelmet/itemAmountText: 1", Screen);
+            Do("click CCrossMenuManager.ButtonBackToGameAction");
+            Assert.Contains("Info/Armor/Value: 30", Screen);
+            Assert.Empty(Host.Exceptions);
+        }
+
+        [Fact]
+        public void TheCreativeInventoryDoesNotRunOut()
+        {
+            Start(CCraftingDead.EGameMode.CreativeMode);
+            Flat();
+            Do("click CBottomBarManager.ItemClick 2", "mouse 1", "wait 2"); // wood
+            game.handPicker.transform.localRotation = Quaternion.Euler(30f, 0f, 0f);
+            Do("mouse 1", "wait 2");
+            Assert.Equal(EBlockType.Wood, world.GetBlock(new CPosition3(0, h + 2, 1)).type);
+            Assert.Equal(EBlockType.Wood, game.handPicker.HandedBlock);
+            Assert.Equal(1, Amount(EBlockType.Wood));
+            Do("click CBottomBarManager.ItemInventoryClick");
+            string screen = Screen;
+            Assert.Contains("Inventory/Table/ItemChest/itemAmountText: ", screen); // every block, with no counts
+            Assert.DoesNotContain("itemAmountText: 1", screen);
+            Assert.Empty(Host.Exceptions);
+        }
     }
 }
