@@ -119,6 +119,10 @@ namespace CraftingDead
 		public void PauseTimer()
 		{
 			CSingleton<CGameController>.Instance.playerManager.StopCoroutine(this.coroutine, false);
+			// The time left is held here (Update reckoned it only while the slot was shown, and on
+			// through the pause).
+			this.RestTime  = this.time + this.ProduceTime - Time.time;
+			this.coroutine = null;
 		}
 
 		public void ResumeTimer(Coroutine pCoroutine)

@@ -65,10 +65,10 @@ namespace CraftingDead
 				SResource storedEnergy = this.InsertedEnergy.First.Value;
 
 				CConfigMelting.meltingEnergy.TryGetValue(storedEnergy.blockType, out energy);
-				this.actualUsingEnergy += energy;
 				// SResource is rewritten in the list because it is taken out as a copy, and
 				// decrementing that copy alone would not change the stored node.
 				if(storedEnergy.amount > 0) {
+					this.actualUsingEnergy += energy; // only a unit in stock gives energy (a spent entry gave it once more)
 					--storedEnergy.amount;
 					this.InsertedEnergy.RemoveFirst();
 					this.InsertedEnergy.AddFirst(storedEnergy);

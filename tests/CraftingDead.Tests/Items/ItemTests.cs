@@ -124,6 +124,20 @@ namespace CraftingDead.Tests.Items
         }
 
         [Fact]
+        public void AJobHoldsItsRemainingTimeThroughAPause()
+        {
+            Start();
+            Do("click CBottomBarManager.ItemInventoryClick", "click CCrossMenuManager.CraftClick", "click CCraftingManager.CraftingMenuClick 1",
+                "click CCraftingItemComponent.Select ItemCraftingTable", "click CCraftingManager.CraftingButtonClick", "click CCrossMenuManager.ButtonBackToGameAction");
+            Assert.Null(Do("wait 60", "key Escape", "wait 60", "click CUIPausaMenu.ButtonBackToGameAction")); // paused with 1 s of 3 left
+            Do("wait 25");
+            Assert.Equal(0, Amount(EBlockType.CraftingTable));
+            Do("wait 10");
+            Assert.Equal(1, Amount(EBlockType.CraftingTable));
+            Assert.Empty(Host.Exceptions);
+        }
+
+        [Fact]
         public void ARecipeWithoutItsIngredientsOrAwayFromItsWorkstationDoesNotStart()
         {
             Start();
@@ -143,11 +157,17 @@ namespace CraftingDead.Tests.Items
             Assert.Empty(Host.Exceptions);
         }
 
-        /// <summary>Opens the smelting tab near a furnace with the ore selected pCount times and pFuel chosen.</summary>
-        private void Smelt(int pCount, EBlockType pFuel)
+        /// <summary>Opens the smelting tab near a furnace.</summary>
+        private void Furnace()
         {
             world.CreateBlock(EBlockType.Furnace, (CPosition3)body.position + new CPosition3(2, 0, 0), SDirectionInfo.defaultDirection, ESource.PlayerGod);
             Do("click CBottomBarManager.ItemInventoryClick", "click CCrossMenuManager.MeltingClick");
+        }
+
+        /// <summary>Smelts pCount ores (the ingot selected pCount times) with pFuel.</summary>
+        private void Smelt(int pCount, EBlockType pFuel)
+        {
+            Do("click CMeltingManager.MeltingMenuClick 0");
             for (int i = 0; i < pCount; i++) Do("click CMeltingItemComponent.Select ItemIronIngot");
             Assert.Null(Do("click CMeltingManager.MeltingMenuClick 1", "click CMeltingItemComponent.Select Item" + pFuel, "click CMeltingManager.MeltingButtonClick"));
         }
@@ -158,6 +178,7 @@ namespace CraftingDead.Tests.Items
             Start();
             player.AddItem(EBlockType.IronOre, 1, false);
             player.AddItem(EBlockType.Coal, 1, false);
+            Furnace();
             Smelt(1, EBlockType.Coal);
             Assert.Equal("0 0", Amount(EBlockType.IronOre) + " " + Amount(EBlockType.Coal));
             Assert.Contains("MeltingItemWaitClick0/multiplier: 1x", Screen);
@@ -172,12 +193,20 @@ namespace CraftingDead.Tests.Items
         {
             Start();
             player.AddItem(EBlockType.IronOre, 2, false);
+            player.AddItem(EBlockType.Wood, 4, false);
+            Furnace();
             Smelt(2, EBlockType.Wood); // 10 energy a piece, 5 a wood: 4 wood
-            Assert.Equal("0 0", Amount(EBlockType.IronOre) + " " + Amount(EBlockType.Wood));
+            Assert.Equal("0 4", Amount(EBlockType.IronOre) + " " + Amount(EBlockType.Wood));
             Do("wait 30", "click CMeltingManager.MeltingItemWaitClick 0");
-            Assert.Equal("2 2", Amount(EBlockType.IronOre) + " " + Amount(EBlockType.Wood)); // the first piece's wood is burnt
+            Assert.Equal("2 6", Amount(EBlockType.IronOre) + " " + Amount(EBlockType.Wood)); // the first piece's wood is burnt
             Do("wait 300"); // its timer stopped: nothing comes in
-            Assert.Equal("IronOre Egg Wood", string.Join(" ", game.crossMenu.GetBlockManager().itemsAll.Keys));
+            Assert.Equal("Wood IronOre Egg", string.Join(" ", game.crossMenu.GetBlockManager().itemsAll.Keys.OrderBy(k => k)));
+
+            Smelt(1, EBlockType.Wood);
+            Smelt(1, EBlockType.Wood); // added to the running lot with its own fuel
+            Assert.Contains("MeltingItemWaitClick0/multiplier: 2x", Screen);
+            Do("wait 305");
+            Assert.Equal("2 2", Amount(EBlockType.IronIngot) + " " + Amount(EBlockType.Wood)); // every wood burnt, none refunded
             Assert.Empty(Host.Exceptions);
         }
 
