@@ -326,10 +326,10 @@ namespace CraftingDead {
         private void CheckCraftItems() {
             for( int i = 0; i < this.craftingItemList.Count; i++) {
                 CCraftingItemComponent itm = this.craftingItemList[i];
-                // Only shown entries are re-checked; here the workstation is not checked, only the
-                // stock.
-                if( itm.IsActive ) {
-                    if( this.CheckCraftItem( itm.CraftCombo ) ) {
+                // Every shown entry is re-checked, stock and workstation (only makeable ones were,
+                // so a row that a refund made makeable stayed dimmed).
+                if( itm.gameObject.activeSelf ) {
+                    if( this.CheckCraftItem( itm.CraftCombo ) && this.CheckCraftComboSource( itm.CraftCombo ) ) {
                         itm.transform.GetComponent<Image>().sprite = this.itemActive;
                         itm.SetActive( true, true,1f );
                     } else {

@@ -107,6 +107,7 @@ namespace CraftingDead.Tests.Items
             Assert.Contains("CraftingItemWaitClick1/multiplier: 2x", Screen);
             Do("click CCraftingManager.CraftingItemWaitClick 1");
             Assert.Equal(12, Amount(EBlockType.Wood)); // refunded
+            Assert.True(game.crossMenu.GetCraftManager().GetComponentsInChildren<CCraftingItemComponent>().Single(c => c.Type == EBlockType.Chest).IsActive);
             Do("click CCraftingItemComponent.Select ItemBed", "click CCraftingManager.SetFavorite", "click CCraftingManager.CraftingMenuClick 0");
             Assert.Contains("Table/ItemBed/itemName: Bed", Screen);
             Do("click CCraftingItemComponent.Select ItemBed", "click CCraftingManager.SetFavorite");
