@@ -256,6 +256,27 @@ namespace CraftingDead.Tests.Items
         }
 
         [Fact]
+        public void WornArmourLostAtDeathNoLongerCounts()
+        {
+            Start();
+            CInventoryManager inventory = game.crossMenu.GetBlockManager();
+            inventory.RemoveItem(EBlockType.Wood);
+            inventory.RemoveItem(EBlockType.Egg);
+            player.AddItem(EBlockType.IronHelmet, 1, false);
+            Do("click CBottomBarManager.ItemInventoryClick", "click CCrossMenuManager.ArmorClick", "click CArmorItemComponent.Select ItemAIronHelmet",
+                "click CCrossMenuManager.ButtonBackToGameAction");
+            player.damageHandler.UpdateFood(0);
+            player.damageHandler.UpdateHealth(1);
+            game.GetDayAction(CGameController.EDayAction.DecreaseFoodHealth)(); // starved
+            Do("wait 1", "click CUIDeathMenu.ButtonRespawnAction");
+            Assert.True(Host.RunUntil(() => !game.paused, 600));
+            Assert.Equal(0, Amount(EBlockType.IronHelmet)); // the only stack, lost
+            Do("click CBottomBarManager.ItemInventoryClick", "click CCrossMenuManager.ArmorClick");
+            Assert.Contains("Armor/armorText: Armor:0 %", Screen);
+            Assert.Empty(Host.Exceptions);
+        }
+
+        [Fact]
         public void TheCreativeInventoryDoesNotRunOut()
         {
             Start(CCraftingDead.EGameMode.CreativeMode);
