@@ -421,8 +421,9 @@ namespace CraftingDead {
 		private void CheckMeltingItems() {
 			for(int i = 0; i < this.meltingItemList.Count; ++i) {
 				CMeltingItemComponent meltingItem = this.meltingItemList[i];
-				if(!meltingItem.IsActive) {
-					if(!CheckMeltingItem(meltingItem.Type)) {
+				// Only the rows of the shown tab, checked as it lays them out (every dimmed row was shown, a fuel among the products).
+				if(!meltingItem.IsActive && CConfigMelting.CheckMeltingItemTab(meltingItem.Type, this.selectedIndex)) {
+					if(!CheckMeltingItem(meltingItem.Type, this.selectedIndex) || !this.IsNearFurnace) {
 						meltingItem.transform.GetComponent<Image>().sprite = this.itemInActive;
 						meltingItem.SetActive(true, false, 0.3f);
 					} else {

@@ -198,7 +198,8 @@ namespace CraftingDead.Tests.Items
             Furnace();
             Smelt(2, EBlockType.Wood); // 10 energy a piece, 5 a wood: 4 wood
             Assert.Equal("0 4", Amount(EBlockType.IronOre) + " " + Amount(EBlockType.Wood));
-            Do("wait 30", "click CMeltingManager.MeltingItemWaitClick 0");
+            Do("wait 30", "click CMeltingManager.MeltingMenuClick 0", "click CMeltingManager.MeltingItemWaitClick 0");
+            Assert.DoesNotContain("ItemCoal", Screen); // a fuel is not listed with the products
             Assert.Equal("2 6", Amount(EBlockType.IronOre) + " " + Amount(EBlockType.Wood)); // the first piece's wood is burnt
             Do("wait 300"); // its timer stopped: nothing comes in
             Assert.Equal("Wood IronOre Egg", string.Join(" ", game.crossMenu.GetBlockManager().itemsAll.Keys.OrderBy(k => k)));
