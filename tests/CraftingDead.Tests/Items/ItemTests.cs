@@ -1,7 +1,6 @@
 using System.Linq;
 using CraftingDead.Tests.Players;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 namespace CraftingDead.Tests.Items
@@ -236,7 +235,7 @@ namespace CraftingDead.Tests.Items
         }
 
         [Fact]
-        public void WornArmourShowsItsValueAndProtectsUntilItIsTakenOff()
+        public void WornArmourShowsItsValueInTheMenuAndTheHudUntilItIsTakenOff()
         {
             Start();
             player.AddItem(EBlockType.IronHelmet, 1, false);
