@@ -83,8 +83,8 @@ namespace CraftingDead.Tests.Game
             Start();
             Do("key Escape", "wait 2", "click CUIPausaMenu.ButtonRenameGameMenuAction", "type Renamed", "click CUIRenameMenu.ButtonRenameGameAction");
             Vector3 where = body.position += new Vector3(3, 0, 2);
-            Do("wait 1", "click CUIPausaMenu.ButtonBackToMainMenuAction", "wait 100");
-            Assert.False(CraftingDead.Player.Game.Running);
+            Do("wait 1", "click CUIPausaMenu.ButtonBackToMainMenuAction");
+            Assert.True(Host.RunUntil(() => !CraftingDead.Player.Game.Running, 600)); // the scene leaves once the save thread is done
             Assert.True(CStorage.WorldExistOnDisk("Renamed", true));
             Assert.False(CStorage.WorldExistOnDisk("Test", true));
 
