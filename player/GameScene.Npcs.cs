@@ -11,12 +11,15 @@ namespace CraftingDead.Player
         /// </summary>
         private static void Npcs(CGameController pGame)
         {
-            CBee bee = Npc<CBee>(ENpcType.Bee, new CPosition3(1, 1, 1), 3f, EMovingType.Flying);
+            CBee bee = Npc<CBee>(ENpcType.Bee, new CPosition3(1, 1, 1), 3f, EMovingType.Flying, 15, 5);
             // The collider it falls with when it dies.
-            bee.Set("maxHeight", 20f).Set("deathCollider", bee.gameObject.AddComponent<BoxCollider>());
+            var deathCollider = bee.gameObject.AddComponent<BoxCollider>();
+            deathCollider.center = new Vector3(0f, 0.25f, 0f);
+            deathCollider.size = new Vector3(0.5f, 0.5f, 0.5f);
+            bee.Set("maxHeight", 20f).Set("deathCollider", deathCollider);
             pGame.npcManager = Make<CNpcManager>("Npcs", null).Set("spawningTimer", 10f).Set("spawningBlocks", new[] { EBlockType.Grass, EBlockType.Dirt, EBlockType.Stone });
-            pGame.npcManager.Set("poolManager", Pool(pGame.npcManager, Npc<CEnemyNpc>(ENpcType.Zombie, new CPosition3(1, 2, 1), 2f, EMovingType.Walking), bee,
-                Npc<CChicken>(ENpcType.Chicken, new CPosition3(1, 1, 1), 1.5f, EMovingType.Walking).Set("eggProbability", 0.001f)));
+            pGame.npcManager.Set("poolManager", Pool(pGame.npcManager, Npc<CEnemyNpc>(ENpcType.Zombie, new CPosition3(1, 2, 1), 2f, EMovingType.Walking, 40, 10), bee,
+                Npc<CChicken>(ENpcType.Chicken, new CPosition3(1, 1, 1), 1.5f, EMovingType.Walking, 10, 0)));
 
             CBloodParticleManager blood = Make<CBloodParticleManager>("Blood", null);
             blood.Set("poolManager", Pool(blood, new[] { EParticleType.Blood, EParticleType.BloodSmall }
@@ -24,24 +27,35 @@ namespace CraftingDead.Player
 
             GameObject arrow = Prefab("Arrow", typeof(CGameObjectArrow), typeof(BoxCollider), typeof(Rigidbody), typeof(MeshFilter));
             arrow.GetComponent<BoxCollider>().size = new Vector3(0.05f, 0.05f, 0.6f); // a shaft along its flight
+            arrow.GetComponent<CGameObjectArrow>().BloodParticleManager = blood;
             pGame.handPicker.Set("arrowPrefab", arrow.GetComponent<CGameObjectArrow>().Set("col", arrow.GetComponent<BoxCollider>()).Set("body", arrow.GetComponent<Rigidbody>())
                 .Set("meshFilter", arrow.GetComponent<MeshFilter>()));
         }
 
-        /// <summary>An NPC prefab: its pool id, its class, a body that collides, and head and body hit boxes.</summary>
         /// <summary>A pool of the prefabs (by their pool ids) on the object of its owner.</summary>
         private static CPoolControllerBase Pool(Component pOwner, params Component[] pPrefabs)
         {
             return pOwner.gameObject.AddComponent<CPoolControllerBase>().Set("prefabs", pPrefabs.Select(p => p.GetComponent<CPoolIdBase>()).ToArray());
         }
 
-        private static T Npc<T>(ENpcType pType, CPosition3 pSize, float pSpeed, EMovingType pMove) where T : CNpcBase
+        /// <summary>
+        /// An NPC prefab on the NPC layer, its position the middle of its feet: its pool id, its class, its health and the damage of
+        /// its hits, a body that collides, which is its body hit box (the lower three quarters), and a head hit box above it.
+        /// </summary>
+        private static T Npc<T>(ENpcType pType, CPosition3 pSize, float pSpeed, EMovingType pMove, short pHealth, int pDamage) where T : CNpcBase
         {
-            GameObject prefab = Prefab(pType.ToString(), typeof(CNpcPoolId), typeof(T), typeof(Rigidbody), typeof(BoxCollider));
+            GameObject prefab = Prefab(pType.ToString(), typeof(CNpcPoolId), typeof(T), typeof(Rigidbody), typeof(BoxCollider), typeof(CNpcCollider));
             prefab.GetComponent<CNpcPoolId>().Set("poolId", pType);
-            foreach (bool head in new[] { true, false })
-                Go(head ? "Head" : "Body", prefab.transform, typeof(CNpcCollider), typeof(BoxCollider)).GetComponent<CNpcCollider>().Set("isHead", head);
-            var npc = prefab.GetComponent<T>();
+            float width = 0.6f * pSize.x, height = 0.95f * pSize.y;
+            var bodyBox = prefab.GetComponent<BoxCollider>();
+            bodyBox.size = new Vector3(width, height * 0.75f, width);
+            bodyBox.center = new Vector3(0f, height * 0.375f, 0f);
+            GameObject head = Go("Head", prefab.transform, typeof(CNpcCollider), typeof(BoxCollider));
+            head.GetComponent<CNpcCollider>().Set("isHead", true);
+            head.GetComponent<BoxCollider>().size = new Vector3(width, height * 0.25f, width);
+            head.GetComponent<BoxCollider>().center = new Vector3(0f, height * 0.875f, 0f);
+            prefab.layer = head.layer = LayerMasks.NpcLayer;
+            var npc = prefab.GetComponent<T>().Set("maxHealth", pHealth).Set("damage", pDamage);
             npc.typeOfNpc = pType;
             npc.size = pSize;
             npc.speed = pSpeed;

@@ -28,8 +28,22 @@ namespace CraftingDead
 			}
 		}
 
+		/// <summary>
+		/// The egg lies beside the chicken (behind it, or where it stands when that is taken), as
+		/// a block that the player breaks to collect it.
+		/// </summary>
 		private void LayEgg()
 		{
+			CWorld world = CGameController.Instance.world;
+			CPosition3 position = (CPosition3)(transform.position + Vector3.up * 0.1f - transform.forward);
+			if (world.GetBlock(position) != null)
+			{
+				position = (CPosition3)(transform.position + Vector3.up * 0.1f);
+			}
+			if (world.GetBlock(position) == null)
+			{
+				world.CreateBlock(EBlockType.Egg, position, SDirectionInfo.defaultDirection, ESource.PlayerGod);
+			}
 		}
 	}
 }

@@ -1,4 +1,4 @@
-using System;
+using UnityEngine;
 
 namespace CraftingDead
 {
@@ -7,14 +7,48 @@ namespace CraftingDead
     /// </summary>
     public class CEnemyWaveManager
     {
+        /// <summary>
+        /// Enemies of the first night's wave; each further day brings one more.
+        /// </summary>
+        private const int C_FIRST_WAVE = 3;
+
+        /// <summary>
+        /// How far from the player the wave comes in, and from how high above him its ground is
+        /// looked for.
+        /// </summary>
+        private const float C_MIN_DISTANCE = 10f;
+        private const float C_MAX_DISTANCE = 16f;
+        private const float C_SEARCH_HEIGHT = 10f;
+
+        /// <summary>
+        /// Enemies of the night (zombies) come round the player, each on the ground below a
+        /// random point.
+        /// </summary>
         public void SpawnEnemies()
         {
-            throw new NotImplementedException();
+            CGameController game = CGameController.Instance;
+            Vector3 player = game.playerTransform.position;
+            for (int i = C_FIRST_WAVE + game.dayController.dayCount - 1; i > 0; --i)
+            {
+                Vector3 position = player + Quaternion.AngleAxis(Random.Range(0f, 360f), Vector3.up) * Vector3.forward * Random.Range(C_MIN_DISTANCE, C_MAX_DISTANCE);
+                position.y = Mathf.FloorToInt(player.y + C_SEARCH_HEIGHT);
+                game.npcManager.GenerateRandomNPC(ENpcCategory.Enemy, position, true, true, true);
+            }
         }
 
+        /// <summary>
+        /// The enemies of the night leave the world (those more likely by night than by day).
+        /// </summary>
         public void HideEnemies()
         {
-            throw new NotImplementedException();
+            foreach (CEnemyNpc enemy in CGameController.Instance.npcManager.GetNpcsByType<CEnemyNpc>(true))
+            {
+                SNpcGeneratorData data = CConfigNPC.npcGeneratorData[enemy.typeOfNpc];
+                if (data.nightProbability > data.dayProbability)
+                {
+                    enemy.Remove();
+                }
+            }
         }
     }
 }

@@ -24,18 +24,18 @@ namespace CraftingDead
         [SerializeField, Tooltip("Jak dlouho bude trvat scalovani")]
         private float pulseTime;
 
-	    private Vector2 maxScaleVec;
+	    private Vector3 maxScaleVec;
 
-	    private Vector2 origScaleVec;
+	    private Vector3 origScaleVec;
         #endregion
         #region methods
         private void Awake()
 	    {
 	        CAssert.AutoCheck(this);
 	        // Absolute target scale, not relative to the current one.
-	        this.maxScaleVec = new Vector2(this.scaleFactor, this.scaleFactor);
+	        this.maxScaleVec = new Vector3(this.scaleFactor, this.scaleFactor, 1f); // z stays 1 (a Vector2 gave it 0)
 	        // Return scale is fixed at 1, whatever the icon's scale in the scene.
-	        this.origScaleVec = new Vector2(1f, 1f);
+	        this.origScaleVec = new Vector3(1f, 1f, 1f);
 	    }
         #endregion
         #region actions

@@ -266,7 +266,7 @@ namespace CraftingDead
 							}
 							if (Array.IndexOf(spawningBlocks, block.type) >= 0)
 							{
-								pPosition.y = pos.y + 1;
+								pPosition.y = block.globalPosition.y + 1; // on the block found, not at the search height
 								break;
 							}
 							pos.y = block.globalPosition.y - 1;
@@ -296,8 +296,9 @@ namespace CraftingDead
 			{
 				// Flying NPCs activate only when the column holds a block; otherwise they stay
 				// disabled and are not queued for chunk load.
-				int posX = CWorld.GetClosestChunkCoord(pPosition.x) / world.chunkSize;
-				int posZ = CWorld.GetClosestChunkCoord(pPosition.z) / world.chunkSize;
+				// The NPC's own block column, not its chunk's index.
+				int posX = Mathf.FloorToInt(pPosition.x);
+				int posZ = Mathf.FloorToInt(pPosition.z);
 				if (world.GetHighestBlockHeight(posX, posZ) >= 0)
 				{
 					npcValidated = OnNpcGenerated(newNpcScript);
