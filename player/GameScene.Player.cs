@@ -34,6 +34,9 @@ namespace CraftingDead.Player
                 Go("Bow", weapons.transform, typeof(CWeapon2), typeof(Animator)).GetComponent<CWeapon2>()
                     .Set("offsetUV", new Vector2[3]).Set("offsetUV2", new Vector2[3]).gameObject,
             });
+            // The swing's clip hits once a half second; the bow's is drawn, then shoots, once a second.
+            weapons.GetComponentsInChildren<CWeapon>()[0].GetComponent<Animator>().SetClip("attack", 0.5f, (0.2f, "EnableDamage"), (0.25f, "Attack"));
+            weapons.GetComponentsInChildren<CWeapon2>()[0].GetComponent<Animator>().SetClip("attack", 1f, (0.1f, "ResetBow"), (0.9f, "Shoot"));
             foreach (Transform weapon in weapons.transform) weapon.gameObject.SetActive(false);
             pGame.handItemController.Set("weaponController", weapons);
 

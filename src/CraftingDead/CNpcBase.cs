@@ -287,6 +287,12 @@ namespace CraftingDead
             {
                 return;
             }
+            // Fallen out of the world, as the player can: it leaves it.
+            if (transform.position.y < 0f)
+            {
+                Remove();
+                return;
+            }
             if (isPathFindingActive && Time.time > pathFindingEnd)
             {
                 isPathFindingActive = false;
@@ -395,7 +401,7 @@ namespace CraftingDead
             {
                 body.velocity = new Vector3(body.velocity.x, C_JUMP_SPEED, body.velocity.z);
             }
-            else if (!climbing && !HaveSpace(0, size.y - 1) && !isPathFindingActive)
+            else if (!climbing && (!HaveSpace(0, size.y - 1) || !HaveGround()) && !isPathFindingActive)
             {
                 FindOtherWay(ECompositeDirection.None);
             }
@@ -416,6 +422,15 @@ namespace CraftingDead
                 }
             }
             return true;
+        }
+
+        /// <summary>
+        /// Whether the world goes on in front of the NPC (the chunk of the ground there is shown).
+        /// </summary>
+        private bool HaveGround()
+        {
+            CChunk chunk = CGameController.Instance.world.GetChunkByWorldPosition((CPosition3)(transform.position + flatForward * size.x - Vector3.up * 0.5f));
+            return chunk != null && chunk.visible;
         }
 
         /// <summary>
