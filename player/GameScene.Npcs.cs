@@ -27,6 +27,7 @@ namespace CraftingDead.Player
 
             GameObject arrow = Prefab("Arrow", typeof(CGameObjectArrow), typeof(BoxCollider), typeof(Rigidbody), typeof(MeshFilter));
             arrow.GetComponent<BoxCollider>().size = new Vector3(0.05f, 0.05f, 0.6f); // a shaft along its flight
+            arrow.GetComponent<BoxCollider>().center = new Vector3(0f, 0f, -0.3f); // behind its tip, where its ray starts: the ray meets first what the box would
             arrow.GetComponent<CGameObjectArrow>().BloodParticleManager = blood;
             pGame.handPicker.Set("arrowPrefab", arrow.GetComponent<CGameObjectArrow>().Set("col", arrow.GetComponent<BoxCollider>()).Set("body", arrow.GetComponent<Rigidbody>())
                 .Set("meshFilter", arrow.GetComponent<MeshFilter>()));

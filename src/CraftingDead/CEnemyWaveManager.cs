@@ -13,16 +13,14 @@ namespace CraftingDead
         private const int C_FIRST_WAVE = 3;
 
         /// <summary>
-        /// How far from the player the wave comes in, and from how high above him its ground is
-        /// looked for.
+        /// How far from the player the wave comes in.
         /// </summary>
         private const float C_MIN_DISTANCE = 10f;
         private const float C_MAX_DISTANCE = 16f;
-        private const float C_SEARCH_HEIGHT = 10f;
 
         /// <summary>
-        /// Enemies of the night (zombies) come round the player, each on the ground below a
-        /// random point.
+        /// Enemies of the night (zombies) come round the player, each on the top of a random
+        /// column (below a tree's crown, on the ground under it).
         /// </summary>
         public void SpawnEnemies()
         {
@@ -31,8 +29,12 @@ namespace CraftingDead
             for (int i = C_FIRST_WAVE + game.dayController.dayCount - 1; i > 0; --i)
             {
                 Vector3 position = player + Quaternion.AngleAxis(Random.Range(0f, 360f), Vector3.up) * Vector3.forward * Random.Range(C_MIN_DISTANCE, C_MAX_DISTANCE);
-                position.y = Mathf.FloorToInt(player.y + C_SEARCH_HEIGHT);
-                game.npcManager.GenerateRandomNPC(ENpcCategory.Enemy, position, true, true, true);
+                CBlock top = game.world.GetHighestBlock(Mathf.FloorToInt(position.x), Mathf.FloorToInt(position.z));
+                if (top != null)
+                {
+                    position.y = top.globalPosition.y + 1;
+                    game.npcManager.GenerateRandomNPC(ENpcCategory.Enemy, position, true, true, true);
+                }
             }
         }
 

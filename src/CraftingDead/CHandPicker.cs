@@ -97,7 +97,7 @@ namespace CraftingDead
 
         /// <summary>
         /// The block under the crosshair within reach and the ray's hit on it; an open door,
-        /// which lets the ray through, counts too.
+        /// a plant or an egg, which let the ray through, count too.
         /// </summary>
         private CBlock Target(out RaycastHit pHit)
         {
@@ -105,7 +105,7 @@ namespace CraftingDead
             for (float distance = 0f; distance < (hit ? pHit.distance : C_REACH); distance += 0.1f)
             {
                 CBlock door = world.GetBlock((CPosition3)(transform.position + transform.forward * distance));
-                if (door != null && world.IsDoorOpen(door.globalPosition))
+                if (door != null && (world.IsDoorOpen(door.globalPosition) || (!door.blockData.hasMeshCollider && CConfigBlocks.GetBlockCategory(door.type) != EBlockCategory.Block)))
                 {
                     return door;
                 }
