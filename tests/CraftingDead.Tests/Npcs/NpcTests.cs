@@ -91,6 +91,10 @@ namespace CraftingDead.Tests.Npcs
             Assert.Equal((short)90, Stats.Health);
             Assert.True(zombie.transform.position.z < 2f);
             Assert.True(game.hudMenu.GetComponentsInChildren<CPainHUD>().Single().GetComponent<Image>().color.a > 0f);
+
+            game.handPicker.InfoPlayerManager.PulseHealth(); // as hunger's hits pulse the heart
+            Do("wait 15");
+            Assert.Equal(Vector3.one, game.hudMenu.GetComponentsInChildren<Transform>().Single(t => t.name == "Health").localScale);
             Assert.Empty(Host.Exceptions);
         }
 
@@ -175,11 +179,25 @@ namespace CraftingDead.Tests.Npcs
         }
 
         [Fact]
-        public void NpcsAreSavedWithTheWorldAndComeBackOnLoad()
+        public void ASpawnThatLooksForItsGroundStandsOnItUnderATreesCrown()
         {
             Start();
             Flat();
-            CNpcBase chicken = Npc(ENpcType.Chicken, 4.5f);
+            world.CreateBlock(EBlockType.Leaves, new CPosition3(3, h + 4, 3), SDirectionInfo.defaultDirection, ESource.PlayerGod);
+            Do("wait 2");
+            CNpcBase zombie = game.npcManager.GenerateNPC(ENpcType.Zombie, new Vector3(3.5f, h + 5, 3.5f), false, true, true);
+            Assert.Equal(h + 1, zombie.transform.position.y); // not under the leaves, where it met them and was refused
+
+            Assert.Empty(Host.Exceptions);
+        }
+
+        [Fact]
+        public void NpcsAreSavedWithTheWorldAndComeBackOnLoadAndABeeComesThereFarFromTheMiddle()
+        {
+            Start();
+            body.position += new Vector3(200f, 0f, 0f);
+            Assert.True(Host.RunUntil(() => world.GetHighestBlockHeight(204, 0) >= 0, 600));
+            CNpcBase chicken = game.npcManager.GenerateNPC(ENpcType.Chicken, new Vector3(204.5f, world.GetHighestBlockHeight(204, 0) + 1, 0.5f), false, false);
             chicken.GetDamage(new DamageInfo(3, EWeaponType.Sword, 0));
             chicken.Pause(true);
             Vector3 where = chicken.transform.position;
@@ -188,12 +206,18 @@ namespace CraftingDead.Tests.Npcs
             Host.Reset(dataFolder);
             CraftingDead.Player.Game.Start("Test", true, CCraftingDead.EGameMode.SurvivalMode);
             game = CGameController.Instance;
+            world = game.world;
             Assert.True(Host.RunUntil(() => !game.loadingScreen.gameObject.activeSelf, 600));
             CNpcBase back = Npcs.Single();
             Assert.Equal(ENpcType.Chicken, back.typeOfNpc);
             Assert.Equal((short)7, back.damageHandler.Health);
             Assert.Equal(where.x, back.transform.position.x, 1);
             Assert.Equal(where.z, back.transform.position.z, 1);
+
+            // The world's middle is not loaded now: a bee's check for ground is on its own column (not on 20, its chunk's index).
+            Assert.Equal(-1, world.GetHighestBlockHeight(20, 0));
+            CNpcBase bee = game.npcManager.GenerateNPC(ENpcType.Bee, new Vector3(205.5f, world.GetHighestBlockHeight(205, 0) + 3, 0.5f), false, false);
+            Assert.True(bee.isActive);
             Assert.Empty(Host.Exceptions);
         }
     }
