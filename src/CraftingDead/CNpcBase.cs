@@ -147,7 +147,8 @@ namespace CraftingDead
             armor = pArmor;
             climbing = pClimbing;
             alive = true;
-            paused = false;
+            // Loaded behind the paused loading screen, it waits for the game too.
+            Pause(CGameController.Instance.paused);
             attackingTarget = null;
             isPathFindingActive = false;
             SetMovingState(pMovingState);
