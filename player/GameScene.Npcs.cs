@@ -26,8 +26,8 @@ namespace CraftingDead.Player
                 .Select(t => Prefab(t.ToString(), typeof(CBloodParticlePoolId), typeof(ParticleSystem)).GetComponent<CBloodParticlePoolId>().Set("poolId", t)).ToArray()));
 
             GameObject arrow = Prefab("Arrow", typeof(CGameObjectArrow), typeof(BoxCollider), typeof(Rigidbody), typeof(MeshFilter));
-            arrow.GetComponent<BoxCollider>().size = new Vector3(0.05f, 0.05f, 0.6f); // a shaft along its flight
-            arrow.GetComponent<BoxCollider>().center = new Vector3(0f, 0f, -0.3f); // behind its tip, where its ray starts: the ray meets first what the box would
+            // Its tip, where its ray starts: the ray meets what it flies into before its box does, and a turned arrow's box does not lie in what it bounced off.
+            arrow.GetComponent<BoxCollider>().size = new Vector3(0.05f, 0.05f, 0.05f);
             arrow.GetComponent<CGameObjectArrow>().BloodParticleManager = blood;
             pGame.handPicker.Set("arrowPrefab", arrow.GetComponent<CGameObjectArrow>().Set("col", arrow.GetComponent<BoxCollider>()).Set("body", arrow.GetComponent<Rigidbody>())
                 .Set("meshFilter", arrow.GetComponent<MeshFilter>()));

@@ -117,7 +117,7 @@ namespace CraftingDead.Tests.Npcs
         }
 
         [Fact]
-        public void AnArrowSticksInTheBodyAndAHeadShotKills()
+        public void AnArrowSticksInTheBodyAHeadShotKillsAndOneBouncesOffTheBody()
         {
             Start(CCraftingDead.EGameMode.CreativeMode);
             Flat(10f);
@@ -131,6 +131,8 @@ namespace CraftingDead.Tests.Npcs
             game.handPicker.transform.localRotation = Quaternion.Euler(-1f, 0f, 0f);
             Do("mouse 0 30", "wait 10");
             Assert.False(zombie.alive); // 45 at the head
+            Do("mouse 0 30", "wait 2");
+            Assert.Single(Object.FindObjectsOfType<CGameObjectArrow>(), a => !a.body.isKinematic && a.body.velocity.z < 0f); // back off the body
             Assert.Empty(Host.Exceptions);
         }
 
