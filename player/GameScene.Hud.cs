@@ -23,10 +23,14 @@ namespace CraftingDead.Player
             pGame.handPicker.InfoPlayerManager = info;
 
             CCompass compass = Make<CCompass>("Compass", hud.transform, typeof(Image));
+            // The strip is 360 wide, a pixel a degree; the icons are their names.
+            ((RectTransform)compass.transform).sizeDelta = new Vector2(360, 16);
+            compass.Set("bedIcon", Label(compass.transform, "Bed", "Bed").gameObject).Set("flagIcon", Label(compass.transform, "Flag", "Flag").gameObject);
             compass.GetComponent<Image>().material = new Material(Shader.Find("UI/Compass")) { mainTexture = new Texture2D(360, 16) };
             Text time = Label(hud.transform, "DayTime", "");
-            pGame.dayController.Set("uiText", time)
-                .Set("nightBeginsFadeComponent", Make<CFadeImageComponent>("NightBegins", hud.transform, typeof(Image)).Set("fadeDuration", 1f).Hidden());
+            CFadeImageComponent night = Make<CFadeImageComponent>("NightBegins", hud.transform, typeof(Image)).Set("fadeDuration", 1f).Hidden();
+            Label(night.transform, "Text", "Night begins");
+            pGame.dayController.Set("uiText", time).Set("nightBeginsFadeComponent", night.Set("image", night.GetComponent<Image>()));
             Button pause = Button(hud.transform, "II", hud.ButtonPausaMenuAction);
             // Turns the held block before it is placed.
             Button rotate = Button(hud.transform, "SwitchAxisMode", "Rotate");

@@ -30,7 +30,8 @@ namespace CraftingDead.Player
             day.sun = sun;
             day.Set("skybox", new Material(Shader.Find("Skybox/CubeBlended"))).Set("chunkMaterial", chunkMaterial)
                 .Set("chunkTransparentMaterial", new Material(Shader.Find("ChunkTransparent")))
-                .Set("ambientDayIntensity", 1f).Set("ambientNightIntensity", 0.2f);
+                .Set("ambientDayIntensity", 0.8f).Set("ambientNightIntensity", 0.1f) // the lamps' full light at 0.1, none at 0.8 (CTorchLight)
+                .Set("FogColorDay", new Color(0.7f, 0.8f, 0.84f)).Set("FogColorNight", new Color(0.035f, 0.027f, 0.067f));
             pGame.dayController = day;
         }
     }

@@ -84,10 +84,12 @@ namespace CraftingDead.Player
             for (int i = 0; i < pFrames && Running; i++) Host.Frame();
         }
 
-        /// <summary>Each active UI Text as "path: text".</summary>
+        /// <summary>Each active UI Text as "path: text" (with its x when moved sideways, as the compass's icons), then the particles playing.</summary>
         private static string Screen()
         {
-            return string.Join("\n", Object.FindObjectsOfType<Text>().Where(t => t.enabled).Select(t => Path(t.transform) + ": " + t.text));
+            return string.Join("\n", Object.FindObjectsOfType<Text>().Where(t => t.enabled)
+                .Select(t => Path(t.transform) + ": " + t.text + (t.transform.localPosition.x == 0f ? "" : " (at x " + Mathf.RoundToInt(t.transform.localPosition.x) + ")"))
+                .Concat(Object.FindObjectsOfType<ParticleSystem>().Where(p => p.isPlaying).Select(p => Path(p.transform) + ": (particles)")));
         }
 
         private static string Path(Transform pTransform)

@@ -237,6 +237,8 @@ namespace CraftingDead
             seconds = pSeconds;
             isDay = pIsDay;
             dayCount = pDayCount;
+            // Mends the clock keeping the prefab's text until 07:01: no minute is shown yet.
+            lastUiTime = TimeSpan.FromMinutes(-1);
 
             if (pPlannedActions != null)
             {

@@ -37,8 +37,8 @@ namespace CraftingDead
 			Init();
 
 			OnAllMenusClosed += delegate {
-                // Pausing is tied to both menus and popups; closing either kind unpauses.
-                CSingleton<CGameController>.Instance.SetPause(false);
+                // Mends unpausing while a popup is still open: only when neither kind is.
+                if (!IsInAnyMenu) CSingleton<CGameController>.Instance.SetPause(false);
 			};
 
 			OnFirstMenuOpend += delegate {
@@ -46,8 +46,8 @@ namespace CraftingDead
 			};
 
 			OnAllPopupsClosed += delegate {
-                // Closing the last popup unpauses even if a menu is still open.
-                CSingleton<CGameController>.Instance.SetPause(false);
+                // Mends unpausing while the pause menu is still open: only when no menu is.
+                if (!IsInAnyMenu) CSingleton<CGameController>.Instance.SetPause(false);
 			};
 
 			OnFirstPopupsOpen += delegate {

@@ -112,6 +112,9 @@ namespace CraftingDead
             // Rotation is frozen so physics collisions never tip the player over; only the
             // controller turns it.
             this.GetComponent<Rigidbody>().freezeRotation = true;
+            // The weather of the player's biome, checked each second; it comes back once the
+            // particles are turned on again.
+            this.Timer(this.CheckWeatherParticles, 1f, 1f);
         }
 
         /// <summary>
