@@ -25,7 +25,9 @@ namespace CraftingDead.Player
 
             CDayController day = Make<CDayController>("DayNight", null);
             CSun sun = Make<CSun>("Sun", day.transform, typeof(Light)).Hidden();
-            sun.transform.position = new Vector3(0, 100, 0);
+            // At 07:00 15 degrees below the east horizon, shining at the player: it turns once a day, so it is highest at 14:00, the middle of the day.
+            sun.transform.position = Quaternion.Euler(0, 0, -15f) * new Vector3(100, 0, 0);
+            sun.transform.rotation = Quaternion.LookRotation(-sun.transform.position);
             sun.Set("sunLight", sun.GetComponent<Light>()).Set("intensity", 1f);
             day.sun = sun;
             day.Set("skybox", new Material(Shader.Find("Skybox/CubeBlended"))).Set("chunkMaterial", chunkMaterial)

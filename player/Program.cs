@@ -116,7 +116,7 @@ namespace CraftingDead.Player
                 && (pArg == null || s is Slider || c.Value[1] == pArg || s.name == pArg))).ToList();
             if (wired.Count == 0) return "refused: nothing on the scene is wired to " + pHandler;
             Selectable control = wired.FirstOrDefault(s => s.gameObject.activeInHierarchy && s.enabled && s.interactable);
-            if (control == null) return "refused: " + Path(wired[0].transform) + " is not shown";
+            if (control == null) return "refused: " + Path(wired[0].transform) + (wired[0].gameObject.activeInHierarchy ? " cannot be used" : " is not shown");
             try
             {
                 if (control is Button button) button.onClick.Invoke();

@@ -40,7 +40,7 @@ namespace CraftingDead.Tests.Hud
             Assert.DoesNotContain("HeartButton", Do("screen"));
             player.GetDamage(30);
             Assert.Contains("HeartButton/healthText: +50", Do("screen"));
-            Assert.StartsWith("refused", Do("click CAdHealthController.ButtonShowAdAction"));
+            Assert.Equal("refused: Canvas/Hud/HeartButton cannot be used", Do("click CAdHealthController.ButtonShowAdAction"));
             Assert.Equal(70, player.damageHandler.Health);
         }
 
