@@ -17,6 +17,8 @@ namespace CraftingDead.Tests.Day
             Fields.Set(Day, "<seconds>k__BackingField", Day.totalSeconds * pHours / 24f);
         }
 
+        private string Ambient() => player.gameObject.GetComponents<AudioSource>().Select(a => a.lastOneShotClip?.name).Last(n => n != null);
+
         [Fact]
         public void ADayPassesIntoNightAndBackWithTheClockLightMusicAndTheDayCount()
         {
@@ -37,6 +39,7 @@ namespace CraftingDead.Tests.Day
             Assert.Contains("Night 1", screen);
             Assert.Contains("NightBegins/Text: Night begins", screen);
             Assert.Equal("Night", music.clip.name);
+            Assert.Equal("NightStart", Ambient());
             Assert.Equal(0.067f, RenderSettings.fogColor.b, 3);
             Assert.Equal(0.1f, RenderSettings.ambientSkyColor.r, 3);
             Assert.False(Day.sun.GetComponent<Light>().enabled);
@@ -51,6 +54,7 @@ namespace CraftingDead.Tests.Day
             Assert.Contains("DayTime: 07:0", screen = Do("screen"));
             Assert.Contains("Day 2", screen);
             Assert.Equal("Day", music.clip.name);
+            Assert.Equal("DayStart", Ambient());
             Assert.Equal(0.8f, RenderSettings.ambientSkyColor.r, 3);
             Assert.True(Day.sun.GetComponent<Light>().enabled);
             Do("wait 20");
