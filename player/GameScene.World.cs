@@ -25,12 +25,15 @@ namespace CraftingDead.Player
 
             CDayController day = Make<CDayController>("DayNight", null);
             CSun sun = Make<CSun>("Sun", day.transform, typeof(Light)).Hidden();
-            sun.transform.position = new Vector3(0, 100, 0);
+            // At 07:00 15 degrees below the east horizon, shining at the player: it turns once a day, so it is highest at 14:00, the middle of the day.
+            sun.transform.position = Quaternion.Euler(0, 0, -15f) * new Vector3(100, 0, 0);
+            sun.transform.rotation = Quaternion.LookRotation(-sun.transform.position);
             sun.Set("sunLight", sun.GetComponent<Light>()).Set("intensity", 1f);
             day.sun = sun;
             day.Set("skybox", new Material(Shader.Find("Skybox/CubeBlended"))).Set("chunkMaterial", chunkMaterial)
                 .Set("chunkTransparentMaterial", new Material(Shader.Find("ChunkTransparent")))
-                .Set("ambientDayIntensity", 1f).Set("ambientNightIntensity", 0.2f);
+                .Set("ambientDayIntensity", 0.8f).Set("ambientNightIntensity", 0.1f) // the lamps' full light at 0.1, none at 0.8 (CTorchLight)
+                .Set("FogColorDay", new Color(0.7f, 0.8f, 0.84f)).Set("FogColorNight", new Color(0.035f, 0.027f, 0.067f));
             pGame.dayController = day;
         }
     }

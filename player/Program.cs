@@ -84,10 +84,12 @@ namespace CraftingDead.Player
             for (int i = 0; i < pFrames && Running; i++) Host.Frame();
         }
 
-        /// <summary>Each active UI Text as "path: text".</summary>
+        /// <summary>Each active UI Text as "path: text" (with its x when moved sideways, as the compass's icons), then the particles playing.</summary>
         private static string Screen()
         {
-            return string.Join("\n", Object.FindObjectsOfType<Text>().Where(t => t.enabled).Select(t => Path(t.transform) + ": " + t.text));
+            return string.Join("\n", Object.FindObjectsOfType<Text>().Where(t => t.enabled)
+                .Select(t => Path(t.transform) + ": " + t.text + (t.transform.localPosition.x == 0f ? "" : " (at x " + Mathf.RoundToInt(t.transform.localPosition.x) + ")"))
+                .Concat(Object.FindObjectsOfType<ParticleSystem>().Where(p => p.isPlaying).Select(p => Path(p.transform) + ": (particles)")));
         }
 
         private static string Path(Transform pTransform)
@@ -114,7 +116,7 @@ namespace CraftingDead.Player
                 && (pArg == null || s is Slider || c.Value[1] == pArg || s.name == pArg))).ToList();
             if (wired.Count == 0) return "refused: nothing on the scene is wired to " + pHandler;
             Selectable control = wired.FirstOrDefault(s => s.gameObject.activeInHierarchy && s.enabled && s.interactable);
-            if (control == null) return "refused: " + Path(wired[0].transform) + " is not shown";
+            if (control == null) return "refused: " + Path(wired[0].transform) + (wired[0].gameObject.activeInHierarchy ? " cannot be used" : " is not shown");
             try
             {
                 if (control is Button button) button.onClick.Invoke();
