@@ -43,7 +43,7 @@ namespace CraftingDead.Player
             CHealthSlider health = Make<CHealthSlider>("HealthSlider", hud.transform).Hidden();
             Slider healthBar = Make<Slider>("slider", health.transform);
             healthBar.maxValue = 100;
-            health.Set("slider", healthBar);
+            player.targetHealthSlider = health.Set("slider", healthBar).Set("text", Make<Text>("text", health.transform));
 
             pGame.uItemPickedManager = Make<CUIItemPickedManager>("Picked", hud.transform);
             pGame.uItemPickedManager.Set("uiItems", Enumerable.Range(0, 3).Select(i => Make<CUIItemPickedComponent>("Item" + i, pGame.uItemPickedManager.transform, typeof(Image))

@@ -206,9 +206,20 @@ namespace CraftingDead
                 return true;
             }
             ((CDamageEnemyHandler)damageHandler).Hit(pInstantKill ? damageHandler.Health : pDamageInfo.damage * (100 - armor) / 100);
+            // The player's hit shows the target's health bar, until the target dies.
+            CHealthSlider bar = pDamageInfo.source != null && pDamageInfo.source.owner != null ? pDamageInfo.source.owner.targetHealthSlider : null;
+            if (bar != null)
+            {
+                bar.ShowSlider(damageHandler);
+            }
             if (damageHandler.Health > 0)
             {
                 return false;
+            }
+
+            if (bar != null)
+            {
+                bar.HideSlider();
             }
 
             alive = false;

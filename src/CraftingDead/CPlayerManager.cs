@@ -24,6 +24,7 @@ namespace CraftingDead
         [SerializeField] private CPainHUD painHud;
         [SerializeField] private CFilterController hudFilterController;
         [Tooltip("")] public CAdHealthController healthAdButtonController;
+        [Tooltip("The health bar of the target the player hits")] public CHealthSlider targetHealthSlider;
         [SerializeField] public CLiveCoroutines liveCoroutines;
         private CDFpsController fpsController;
         private CHandPicker handPicker;

@@ -107,8 +107,10 @@ namespace CraftingDead.Tests.Npcs
             zombie.Pause(true);
             Do("click CBottomBarManager.ItemClick 5", "mouse 0 15"); // the sword, one swing
             Assert.Equal((short)20, zombie.damageHandler.Health);
+            Assert.Contains("HealthSlider/text: 20 / 40", Do("screen")); // the target's health bar
             Do("mouse 0 15");
             Assert.False(zombie.alive);
+            Assert.False(player.targetHealthSlider.gameObject.activeSelf);
             Do("wait 70");
             Assert.Empty(Npcs);
             Assert.False(zombie.gameObject.activeSelf);
