@@ -85,7 +85,7 @@ namespace CraftingDead
             float y = transform.position.y;
             if (gravity && controller.isGrounded && fallTop - y > C_SAFE_FALL)
             {
-                player.GetDamage((int)((fallTop - y - C_SAFE_FALL) * C_FALL_DAMAGE));
+                player.GetDamage(Mathf.RoundToInt((fallTop - y - C_SAFE_FALL) * C_FALL_DAMAGE));
             }
             fallTop = gravity && !controller.isGrounded ? Mathf.Max(fallTop, y) : y;
 

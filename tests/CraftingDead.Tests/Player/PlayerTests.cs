@@ -213,7 +213,7 @@ namespace CraftingDead.Tests.Players
             body.position = new Vector3(0.5f, h + 13.9f, 0.5f); // 12 blocks: 9 too many, 5 health each
             Do("wait 60");
             Assert.Equal(h + 1.9f, body.position.y, 1);
-            Assert.Equal((short)56, Stats.Health); // (11.97 - 3) x 5, rounded down
+            Assert.Equal((short)55, Stats.Health); // (11.97 - 3) x 5 = 44.85, rounded to 45
             Assert.Empty(Host.Exceptions);
         }
 
