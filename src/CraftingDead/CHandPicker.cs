@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 
 namespace CraftingDead
@@ -133,9 +134,13 @@ namespace CraftingDead
             }
             else if (pBlock != null && (CConfigBlocks.GetBlockCategory(HandedBlock) & (EBlockCategory.Block | EBlockCategory.Object | EBlockCategory.Plant)) != 0)
             {
-                // On the face looked at, not where the player stands.
+                // On the face looked at, in no cell where the player stands; an object's other cells
+                // (turned as CWorld turns them) must be empty, as the player's placing overwrites.
                 CPosition3 cell = (CPosition3)(pHit.point + pHit.normal * 0.5f);
-                if (!new Bounds(cell.ToVector3() + Vector3.one * 0.5f, Vector3.one * 0.99f).Intersects(body.bounds)
+                SDirectionInfo turn = new SDirectionInfo(direction.blockDirection, direction.textureDirection, ERotation.R0, ERotation.R0);
+                CPosition3[] parts = (CConfigBlocks.GetBlockData(HandedBlock) as CObjectBlockData)?.blockPositions ?? new CPosition3[1];
+                if (parts.All(p => (p == parts[0] || world.GetBlock(cell + CUtility.Rotate2(p, ref turn)) == null)
+                        && !new Bounds((cell + CUtility.Rotate2(p, ref turn)).ToVector3() + Vector3.one * 0.5f, Vector3.one * 0.99f).Intersects(body.bounds))
                     && world.CreateBlock(HandedBlock, cell, direction, ESource.PlayerGod) != null)
                 {
                     player.RemoveItem(HandedBlock);

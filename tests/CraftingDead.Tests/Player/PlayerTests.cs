@@ -139,6 +139,22 @@ namespace CraftingDead.Tests.Players
         }
 
         [Fact]
+        public void ABedWhoseOtherCellIsTakenOrWhereThePlayerStandsIsRefused()
+        {
+            Start();
+            Flat();
+            world.CreateBlock(EBlockType.Wood, P(0, 1, 2), SDirectionInfo.defaultDirection, ESource.PlayerGod); // where its foot goes
+            player.AddItem(EBlockType.Bed, 1, false);
+            Do("click CBottomBarManager.ItemClick 2", "click CBottomBarManager.ItemInventoryClick", "click CInventoryItemComponent.Select ItemBed",
+                "click CCrossMenuManager.ButtonBackToGameAction", "mouse 1", "wait 2");
+            Assert.Equal(EBlockType.Wood, At(0, 1, 2).type);
+            Do("click CPlayerManager.SwitchAxisMode True", "click CPlayerManager.SwitchAxisMode True", "mouse 1", "wait 2"); // its foot toward the player
+            Assert.Null(At(0, 1, 1));
+            Assert.Equal(1, Amount(EBlockType.Bed));
+            Assert.Empty(Host.Exceptions);
+        }
+
+        [Fact]
         public void SpikesHurtWhoWalksIntoThemOnceASecondAndThePainShows()
         {
             Start();
