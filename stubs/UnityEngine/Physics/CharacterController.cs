@@ -1,4 +1,4 @@
-// Stand-in for Unity's CharacterController: a capsule moved by Move, taken as its box, that stops at the solid colliders.
+// Stand-in for Unity's CharacterController: a capsule moved by Move, taken as its upright box, that stops at the solid colliders.
 namespace UnityEngine
 {
     public class CharacterController : Collider

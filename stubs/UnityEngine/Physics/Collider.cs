@@ -26,7 +26,8 @@ namespace UnityEngine
                 Bounds local = LocalBounds;
                 // Transform.TransformPoint, with the transform's world values read once (each read walks the parents).
                 Vector3 position = transform.position, scale = transform.lossyScale;
-                Quaternion rotation = transform.rotation;
+                // A CharacterController's capsule stands upright and does not grow as it turns: its box does not turn.
+                Quaternion rotation = this is CharacterController ? Quaternion.identity : transform.rotation;
                 var result = new Bounds(position + rotation * Vector3.Scale(scale, local.center), Vector3.zero);
                 Vector3 e = local.extents;
                 for (int i = 0; i < 8; i++)
