@@ -26,8 +26,11 @@ namespace CraftingDead.Player
                 .Select(t => Prefab(t.ToString(), typeof(CBloodParticlePoolId), typeof(ParticleSystem)).GetComponent<CBloodParticlePoolId>().Set("poolId", t)).ToArray()));
 
             GameObject arrow = Prefab("Arrow", typeof(CGameObjectArrow), typeof(BoxCollider), typeof(Rigidbody), typeof(MeshFilter));
-            // Its tip, where its ray starts: the ray meets what it flies into before its box does, and a turned arrow's box does not lie in what it bounced off.
+            // Its tip: its ray meets what it flies into before its box does, and a turned arrow's box does not lie in what it bounced off.
             arrow.GetComponent<BoxCollider>().size = new Vector3(0.05f, 0.05f, 0.05f);
+            // On a layer of its own, which arrows' rays do not meet and which the project's physics settings keep from colliding with the NPCs: only its ray meets them.
+            arrow.layer = 11;
+            Physics.IgnoreLayerCollision(arrow.layer, LayerMasks.NpcLayer);
             arrow.GetComponent<CGameObjectArrow>().BloodParticleManager = blood;
             pGame.handPicker.Set("arrowPrefab", arrow.GetComponent<CGameObjectArrow>().Set("col", arrow.GetComponent<BoxCollider>()).Set("body", arrow.GetComponent<Rigidbody>())
                 .Set("meshFilter", arrow.GetComponent<MeshFilter>()));

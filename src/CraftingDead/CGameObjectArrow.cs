@@ -26,6 +26,7 @@ namespace CraftingDead {
         IDamageable lastDamagedObject;
         DamageSource damageSource;
         bool hitted;
+        Vector3 lastPosition;
 
         WeaponInfo weaponInfo;
 
@@ -71,6 +72,7 @@ namespace CraftingDead {
 
             damageSource.attacker = pSource;
             hitted = false;
+            lastPosition = transform.position;
             col.enabled = true;
             body.isKinematic = false;
             body.velocity = CVector3.zero;
@@ -171,21 +173,23 @@ namespace CraftingDead {
         }
 
         /// <summary>
-        /// Raycasts over the distance of the next physics step, so a fast arrow cannot pass through
-        /// thin colliders between steps.
+        /// Raycasts from where the arrow was at the last step over the distance of the next one, so
+        /// a fast arrow cannot pass through thin colliders between steps, nor through a target that
+        /// stepped into its way since.
         /// </summary>
         void FixedUpdate() {
             if (!hitted) {
                 var pos = transform.position;
                 var delta = body.velocity * Time.fixedDeltaTime;
-                CDebug.DrawLine(pos, pos + delta);
+                CDebug.DrawLine(lastPosition, pos + delta);
 
-                if (Physics.Raycast(new Ray(pos, transform.forward), out var hit,
-                                    CVector3.Distance3D(pos, pos + delta),
+                if (Physics.Raycast(new Ray(lastPosition, transform.forward), out var hit,
+                                    CVector3.Distance3D(lastPosition, pos + delta),
                                     LayerMasks.ProjectileCollision, QueryTriggerInteraction.Ignore) &&
                     OnCollisionArrowEnter(hit, EBlockType.Empty)) {
                     hitted = true;
                 }
+                lastPosition = pos;
 
                 // While flying, the arrow points along its velocity; once frozen it keeps its hit
                 // orientation.

@@ -30,6 +30,15 @@ namespace UnityEngine
 
         internal static readonly List<Collider> colliders = new List<Collider>();
 
+        /// <summary>The layer collision matrix of the project's physics settings: a bit set for each pair of layers that do not collide.</summary>
+        private static readonly int[] ignoredLayers = new int[32];
+
+        public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true)
+        {
+            ignoredLayers[layer1] = ignore ? ignoredLayers[layer1] | 1 << layer2 : ignoredLayers[layer1] & ~(1 << layer2);
+            ignoredLayers[layer2] = ignore ? ignoredLayers[layer2] | 1 << layer1 : ignoredLayers[layer2] & ~(1 << layer1);
+        }
+
         internal static IEnumerable<Collider> Candidates(int layerMask, QueryTriggerInteraction triggers)
         {
             bool hitTriggers = triggers == QueryTriggerInteraction.Collide || (triggers == QueryTriggerInteraction.UseGlobal && queriesHitTriggers);
@@ -95,10 +104,10 @@ namespace UnityEngine
             return Candidates(layermask, queryTriggerInteraction).Any(c => c.Overlaps(box));
         }
 
-        /// <summary>Whether a box overlaps a solid collider other than those of the given object.</summary>
+        /// <summary>Whether a box overlaps a solid collider, other than those of the given object, that its layer collides with.</summary>
         internal static bool Blocked(Bounds box, GameObject self)
         {
-            foreach (Collider c in Candidates(AllLayers, QueryTriggerInteraction.Ignore))
+            foreach (Collider c in Candidates(~ignoredLayers[self.layer], QueryTriggerInteraction.Ignore))
                 if (c.gameObject != self && !c.transform.IsChildOf(self.transform) && c.Overlaps(box)) return true;
             return false;
         }

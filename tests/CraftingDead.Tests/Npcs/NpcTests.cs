@@ -139,6 +139,18 @@ namespace CraftingDead.Tests.Npcs
         }
 
         [Fact]
+        public void AnArrowHitsAZombieThatStepsIntoItsWay()
+        {
+            Start(CCraftingDead.EGameMode.CreativeMode);
+            Flat(-3f);
+            CNpcBase zombie = Npc(ENpcType.Zombie, 8.5f);
+            // Shot at the head of the zombie walking at the player: the arrow's ray for a step ends just short of its face, and it steps forward in that step.
+            Do("click CBottomBarManager.ItemClick 6", "wait 16", "mouse 0 30", "wait 10");
+            Assert.False(zombie.alive);
+            Assert.Empty(Host.Exceptions);
+        }
+
+        [Fact]
         public void BloodShowsWhereAnArrowHitsOnlyWithBloodOnInTheOptions()
         {
             Start(CCraftingDead.EGameMode.CreativeMode);
