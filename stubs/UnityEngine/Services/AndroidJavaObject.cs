@@ -1,4 +1,5 @@
-// Stand-in for Unity's AndroidJavaObject: there is no Android Java runtime here, so making one fails as it does off a device.
+// Stand-in for Unity's AndroidJavaObject: there is no Android Java runtime here, so making one fails as it does off a device
+// (AndroidJavaClass makes the Java classes that stubs/ stands in for).
 using System;
 
 namespace UnityEngine
@@ -11,7 +12,10 @@ namespace UnityEngine
         {
             throw new Exception(NotAvailable);
         }
-        public ReturnType CallStatic<ReturnType>(string methodName, params object[] args) { throw new Exception(NotAvailable); }
+
+        internal AndroidJavaObject() { }
+
+        public virtual ReturnType CallStatic<ReturnType>(string methodName, params object[] args) { throw new Exception(NotAvailable); }
 
         public void Dispose() { }
     }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using SolvoTix;
 using UnityEngine;
 using UnityEngine.UI;
@@ -52,10 +53,18 @@ namespace CraftingDead.Tests.SolvoTix
         }
 
         [Fact]
-        public void RootCheckFailsHereAsOffAnAndroidDevice()
+        public void RootCheckAnswersWhatTheDevicesJavaSideFinds()
         {
-            Exception e = Assert.ThrowsAny<Exception>(() => CHacker.IsDeviceHacked());
-            Assert.Equal("Android Java classes are available only on an Android device", e.Message);
+            string path = Environment.GetEnvironmentVariable("PATH");
+            try
+            {
+                Environment.SetEnvironmentVariable("PATH", dataFolder);
+                Assert.False(CHacker.IsDeviceHacked());
+                File.WriteAllText(Path.Combine(dataFolder, "su"), "");
+                Assert.True(CHacker.IsDeviceHacked());
+                Assert.True(CAndroidRoot.CheckRootMethod2());
+            }
+            finally { Environment.SetEnvironmentVariable("PATH", path); }
             Assert.False(CJBDetect.hasJailbreak);
         }
     }
