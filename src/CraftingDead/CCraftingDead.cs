@@ -63,6 +63,7 @@ namespace CraftingDead
             DontDestroyOnLoad(gameObject);
 
             settings = new CGameSettings();
+            firstStartHelpShown = PlayerPrefs.GetInt(nameof(firstStartHelpShown), 0) != 0;
             adController = new CAdController();
             ga = new CAnalytics();
             storage = new CStorage();

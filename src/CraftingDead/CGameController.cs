@@ -282,6 +282,9 @@ namespace CraftingDead {
 
             if (world.GameMode == CCraftingDead.EGameMode.Game && !CConfigDebug.Instance.noShowHelp && !CCraftingDead.Instance.firstStartHelpShown) {
                 menuManager.OpenMenu(15);
+                // Shown once: the next start reads it back from the kept settings.
+                PlayerPrefs.SetInt(nameof(CCraftingDead.firstStartHelpShown), 1);
+                CCraftingDead.Instance.firstStartHelpShown = true;
             }
 
             CCraftingDead.Instance.adController.SetInGame();

@@ -37,6 +37,16 @@ namespace CraftingDead.Tests.Game
         }
 
         [Fact]
+        public void TheHelpShowsAtTheFirstStartOnly()
+        {
+            Start(); // the help shown and closed
+            Host.Reset(dataFolder);
+            Load("Other", false);
+            Assert.Equal(EGameMenuId.None, Menu);
+            Assert.False(game.paused);
+        }
+
+        [Fact]
         public void EscapeOpensThePauseMenuAndPausesAndAgainCloses()
         {
             Start();
