@@ -355,7 +355,10 @@ namespace CraftingDead {
             CCraftingDead.Instance.threadManager.asyncThread.ResetStats();
             autosaveController.StartTimer();
 
-            SetPause(false);
+            // Unpauses only if no menu holds the pause (the first-start help over a load).
+            if (!menuManager.IsInAnyMenu) {
+                SetPause(false);
+            }
         }
 
         /// <summary>

@@ -47,6 +47,27 @@ namespace CraftingDead.Tests.Game
         }
 
         [Fact]
+        public void APlayerSavedDeadLoadsRespawnedUnderTheHelpAndStandsAndWalksOnceItIsClosed()
+        {
+            CConfigDebug.Instance.noShowHelp = true; // the help first shows over the load
+            Start();
+            player.GetDamage(1000);
+            Do("wait 1", "click CUIDeathMenu.ButtonBackToMainMenuAction");
+            Assert.True(Host.RunUntil(() => !CraftingDead.Player.Game.Running, 600));
+
+            Host.Reset(dataFolder);
+            Load("Test", true); // and respawned
+            Assert.True(game.playerManager.alive);
+            Assert.Equal(EGameMenuId.InGame_Help, Menu);
+            Do("click CMenuBaseCD.buton_CloseActualMenu", "wait 10");
+            Vector3 start = game.playerTransform.position;
+            Assert.True(game.playerTransform.GetComponent<CharacterController>().isGrounded);
+            Assert.Equal(start.y - 0.9f, Mathf.Round(start.y - 0.9f), 2); // the feet on a block
+            Do("axis Vertical 1 10");
+            Assert.NotEqual(start.z, game.playerTransform.position.z, 1);
+        }
+
+        [Fact]
         public void EscapeOpensThePauseMenuAndPausesAndAgainCloses()
         {
             Start();
