@@ -50,18 +50,20 @@ namespace CraftingDead
 
         /// <summary>
         /// Renames the current world on disk: its folder moves once the writes already asked for
-        /// are done, and later saves go to the new one.
+        /// are done, and later saves go to the new one. The same name, an empty one or one whose
+        /// folder exists (another world's) is refused: false, and the world keeps its name.
         /// </summary>
-        public void SetNewWorldName(string pWorldName)
+        public bool SetNewWorldName(string pWorldName)
         {
-            if (pWorldName == worldName)
+            string from = GetWorldFolder(worldName, fromSave), to = GetWorldFolder(pWorldName, fromSave);
+            if (pWorldName == worldName || pWorldName == "" || Directory.Exists(to))
             {
-                return;
+                return false;
             }
 
-            string from = GetWorldFolder(worldName, fromSave), to = GetWorldFolder(pWorldName, fromSave);
             worldName = pWorldName;
             CCraftingDead.Instance.threadManager.asyncThread.Add(() => Directory.Move(from, to));
+            return true;
         }
 
         public void CreateWorldFolder(string pWorldName, bool pFromSave)

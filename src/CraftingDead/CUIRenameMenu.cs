@@ -33,10 +33,10 @@ namespace CraftingDead
 		/// </summary>
 		public void ButtonRenameGameAction()
 		{
-            // The name is set on both the live world and the storage to keep them in step; the
-            // text is passed on as entered.
-            CSingleton<CGameController>.Instance.world.SetName(inputField.text);
-            CSingleton<CCraftingDead>.Instance.storage.SetNewWorldName(inputField.text);
+            // The name is set on both the live world and the storage to keep them in step, only if
+            // the storage takes it.
+            if (CSingleton<CCraftingDead>.Instance.storage.SetNewWorldName(inputField.text))
+                CSingleton<CGameController>.Instance.world.SetName(inputField.text);
 
 			// Both buttons close the menu through the manager, so the pause handling there runs.
 			CloseMenu();

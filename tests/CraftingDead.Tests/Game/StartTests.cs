@@ -1,3 +1,4 @@
+using System.IO;
 using CraftingDead.Tests.Players;
 using UnityEngine;
 using UnityEngine.UI;
@@ -122,6 +123,23 @@ namespace CraftingDead.Tests.Game
             Host.Reset(dataFolder);
             Load("Renamed", true);
             Assert.Equal(where, game.playerTransform.position);
+        }
+
+        [Fact]
+        public void ARenameToAnEmptyNameOrToAnotherSavedWorldsIsRefused()
+        {
+            string saves = Path.Combine(Application.persistentDataPath, "saves");
+            Directory.CreateDirectory(Path.Combine(saves, "Other"));
+            Start();
+            Do("key Escape", "wait 2");
+            foreach (string name in new[] { "", "Other" })
+                Do("click CUIPausaMenu.ButtonRenameGameMenuAction", "type " + name, "click CUIRenameMenu.ButtonRenameGameAction");
+            Assert.Equal("Test", world.worldName);
+            Do("click CUIPausaMenu.ButtonBackToMainMenuAction");
+            Assert.True(Host.RunUntil(() => !CraftingDead.Player.Game.Running, 600));
+            Assert.Empty(Directory.GetFiles(saves));
+            Assert.Empty(Directory.GetFiles(Path.Combine(saves, "Other")));
+            Assert.Empty(Host.Exceptions);
         }
 
         [Fact]
