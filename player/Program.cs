@@ -161,6 +161,12 @@ namespace CraftingDead.Player
                 return 1;
             }
             Host.DataFolder = Arg("--data") ?? "data";
+            // The main menu offers only saved worlds to load.
+            if (pArgs.Contains("--load") && !CStorage.WorldExistOnDisk(world, true))
+            {
+                Console.Error.WriteLine("there is no saved world named " + world);
+                return 1;
+            }
             Game.Start(world, pArgs.Contains("--load"), mode);
             string line;
             while (Game.Running && (line = Console.ReadLine()) != null)
