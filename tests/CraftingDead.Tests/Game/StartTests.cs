@@ -1,3 +1,4 @@
+using System.IO;
 using CraftingDead.Tests.Players;
 using UnityEngine;
 using UnityEngine.UI;
@@ -34,6 +35,37 @@ namespace CraftingDead.Tests.Game
             Assert.Equal(EGameMenuId.None, Menu);
             Assert.False(game.paused);
             Assert.Empty(Host.Exceptions);
+        }
+
+        [Fact]
+        public void TheHelpShowsAtTheFirstStartOnly()
+        {
+            Start(); // the help shown and closed
+            Host.Reset(dataFolder);
+            Load("Other", false);
+            Assert.Equal(EGameMenuId.None, Menu);
+            Assert.False(game.paused);
+        }
+
+        [Fact]
+        public void APlayerSavedDeadLoadsRespawnedUnderTheHelpAndStandsAndWalksOnceItIsClosed()
+        {
+            CConfigDebug.Instance.noShowHelp = true; // the help first shows over the load
+            Start();
+            player.GetDamage(1000);
+            Do("wait 1", "click CUIDeathMenu.ButtonBackToMainMenuAction");
+            Assert.True(Host.RunUntil(() => !CraftingDead.Player.Game.Running, 600));
+
+            Host.Reset(dataFolder);
+            Load("Test", true); // and respawned
+            Assert.True(game.playerManager.alive);
+            Assert.Equal(EGameMenuId.InGame_Help, Menu);
+            Do("click CMenuBaseCD.buton_CloseActualMenu", "wait 10");
+            Vector3 start = game.playerTransform.position;
+            Assert.True(game.playerTransform.GetComponent<CharacterController>().isGrounded);
+            Assert.Equal(start.y - 0.9f, Mathf.Round(start.y - 0.9f), 2); // the feet on a block
+            Do("axis Vertical 1 10");
+            Assert.NotEqual(start.z, game.playerTransform.position.z, 1);
         }
 
         [Fact]
@@ -91,6 +123,23 @@ namespace CraftingDead.Tests.Game
             Host.Reset(dataFolder);
             Load("Renamed", true);
             Assert.Equal(where, game.playerTransform.position);
+        }
+
+        [Fact]
+        public void ARenameToAnEmptyNameOrToAnotherSavedWorldsIsRefused()
+        {
+            string saves = Path.Combine(Application.persistentDataPath, "saves");
+            Directory.CreateDirectory(Path.Combine(saves, "Other"));
+            Start();
+            Do("key Escape", "wait 2");
+            foreach (string name in new[] { "", "Other" })
+                Do("click CUIPausaMenu.ButtonRenameGameMenuAction", "type " + name, "click CUIRenameMenu.ButtonRenameGameAction");
+            Assert.Equal("Test", world.worldName);
+            Do("click CUIPausaMenu.ButtonBackToMainMenuAction");
+            Assert.True(Host.RunUntil(() => !CraftingDead.Player.Game.Running, 600));
+            Assert.Empty(Directory.GetFiles(saves));
+            Assert.Empty(Directory.GetFiles(Path.Combine(saves, "Other")));
+            Assert.Empty(Host.Exceptions);
         }
 
         [Fact]
