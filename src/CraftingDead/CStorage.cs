@@ -23,6 +23,7 @@ namespace CraftingDead
         private const string C_NPCS = "npcs.json";
         private const string C_MAP = "map";
         private const string C_CHUNK = ".chunk";
+        private const string C_TEMP = ".tmp";
 
         private string worldName;
         private bool fromSave;
@@ -211,9 +212,12 @@ namespace CraftingDead
             return Path.Combine(GetMapFolder(pWorldName), pChunkPosition.x + "_" + pChunkPosition.y + "_" + pChunkPosition.z + C_CHUNK);
         }
 
+        /// <summary>
+        /// Written beside the file and moved into its place, so that a read never meets it half written.
+        /// </summary>
         private static void Write(string pFile, byte[] pBytes, bool pAsync)
         {
-            CCraftingDead.Instance.threadManager.asyncThread.Add(() => File.WriteAllBytes(pFile, pBytes), !pAsync);
+            CCraftingDead.Instance.threadManager.asyncThread.Add(() => { File.WriteAllBytes(pFile + C_TEMP, pBytes); File.Move(pFile + C_TEMP, pFile, true); }, !pAsync);
         }
 
         private Dictionary<CPosition3, CSerializedChunk> ReadChunks(string pWorldName, string pPattern, bool pBinary, CompressionMethod pCompression)

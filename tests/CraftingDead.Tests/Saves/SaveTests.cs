@@ -113,6 +113,19 @@ namespace CraftingDead.Tests.Saves
         }
 
         [Fact]
+        public void AChunkSavedAgainIsNeverReadHalfWritten()
+        {
+            Start("Race", false);
+            CChunk chunk = world.GetChunkByWorldPosition(Top(0, 0));
+            for (int i = 0; i < 200; i++)
+            {
+                chunk.Save(true); // written on the save thread while the main thread reads the column, as a load does
+                Assert.Contains(chunk.position, world.GetSavedChunks(new CPosition2(0, 0)).Keys);
+            }
+            Save();
+        }
+
+        [Fact]
         public void ARenameMovesTheSaveAndANewWorldWithATakenNameReplacesIt()
         {
             Start("Old", false);
