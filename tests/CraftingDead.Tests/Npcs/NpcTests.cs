@@ -205,7 +205,8 @@ namespace CraftingDead.Tests.Npcs
             chicken.GetDamage(new DamageInfo(3, EWeaponType.Sword, 0));
             chicken.Pause(true);
             Vector3 where = chicken.transform.position;
-            Do("key Escape", "wait 1", "click CUIPausaMenu.ButtonBackToMainMenuAction", "wait 100");
+            Do("key Escape", "wait 1", "click CUIPausaMenu.ButtonBackToMainMenuAction");
+            Assert.True(Host.RunUntil(() => !CraftingDead.Player.Game.Running, 600)); // the scene leaves once the save thread is done
 
             Host.Reset(dataFolder);
             CraftingDead.Player.Game.Start("Test", true, CCraftingDead.EGameMode.SurvivalMode);
