@@ -1,13 +1,11 @@
-// Stand-in for Unity's UnityEngine.Random: the members the game calls, seedable and deterministic (not Unity's generator).
+// Stand-in for Unity's UnityEngine.Random: the members the game calls, seedable (not Unity's generator); as Unity's, it starts from a new seed at each start of the app.
 using System;
 
 namespace UnityEngine
 {
     public static class Random
     {
-        private const int DefaultSeed = 0;
-
-        private static System.Random s_Rng = new System.Random(DefaultSeed);
+        private static System.Random s_Rng = new System.Random();
 
         /// <summary>Restarts the sequence from the given seed.</summary>
         public static void InitState(int seed)
@@ -15,10 +13,10 @@ namespace UnityEngine
             s_Rng = new System.Random(seed);
         }
 
-        /// <summary>Reseeds with the default seed, so every run draws the same numbers (called by the host between runs).</summary>
+        /// <summary>Reseeds with a new seed, as a new start of the app does (called by the host between runs).</summary>
         internal static void Reset()
         {
-            InitState(DefaultSeed);
+            s_Rng = new System.Random();
         }
 
         /// <summary>Uniform in 0..1, both ends included (24-bit resolution).</summary>

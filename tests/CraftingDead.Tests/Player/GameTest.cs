@@ -17,6 +17,7 @@ namespace CraftingDead.Tests.Players
         protected void Start(CCraftingDead.EGameMode pMode = CCraftingDead.EGameMode.SurvivalMode)
         {
             new CGameSettings().RenderDistance = 30f; // two chunks each way
+            Random.InitState(0); // a known world
             CraftingDead.Player.Game.Start("Test", false, pMode);
             game = CGameController.Instance;
             player = game.playerManager;
