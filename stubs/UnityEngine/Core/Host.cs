@@ -407,6 +407,7 @@ namespace UnityEngine
             Time.time = Time.unscaledTime = Time.fixedTime = Time.levelLoadTime = 0f;
             Time.scaledDelta = Time.frameTime = 0f;
             Time.frameCount = 0;
+            UnbiasedTime.start = DateTime.Now;
             Time.timeScale = 1f;
             Time.fixedDeltaTime = 0.02f;
             FrameTime = 1f / 30f;

@@ -1,5 +1,4 @@
 using System;
-using System.Threading;
 using SolvoTix;
 using UnityEngine;
 using UnityEngine.UI;
@@ -14,7 +13,7 @@ namespace CraftingDead.Tests.SolvoTix
     }
 
     /// <summary>
-    /// The timers count real time (UnbiasedTime) but wait in simulated frames; where real time must pass, the test sleeps.
+    /// The timers count the device's clock (UnbiasedTime), which runs with the simulated frames.
     /// </summary>
     public class TimedEventTests : EngineTest
     {
@@ -118,12 +117,11 @@ namespace CraftingDead.Tests.SolvoTix
                 Fields.Set(bonus, "timeBetweenEvent", 2L);
             }
             Assert.False(button.interactable);
-            Assert.Equal("00:00:01", time.text);
+            Assert.Equal("00:00:02", time.text);
             Host.Run(20);
             Assert.False(button.interactable);
             Assert.False(pulse.IsPulsing);
-            Thread.Sleep(1100);
-            Host.Run(31);
+            Host.Run(50);
             Assert.True(button.interactable);
             Assert.True(pulse.IsPulsing);
             Assert.Equal("Bonus.Ready", time.text);
@@ -131,7 +129,7 @@ namespace CraftingDead.Tests.SolvoTix
             bonus.ResetClickAction();
             Assert.False(button.interactable);
             Assert.False(pulse.IsPulsing);
-            Assert.Equal("00:00:01", time.text);
+            Assert.Equal("00:00:02", time.text);
         }
 
         [Fact]
@@ -156,7 +154,6 @@ namespace CraftingDead.Tests.SolvoTix
             Assert.InRange(again.GetTimeRemaining().TotalSeconds, 98, 100);
             again.ResetTimer();
             Assert.False(again.CountdownFinished());
-            Thread.Sleep(1100);
             Host.Run(35);
             Assert.True(again.CountdownFinished());
             Assert.Equal(1, again.finished);
