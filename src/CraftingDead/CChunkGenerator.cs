@@ -30,8 +30,8 @@ namespace CraftingDead
         }
 
         /// <summary>
-        /// Generates the chunk at pChunkPosition; true when it did work this call. A chunk that
-        /// would hold only air is not made (a tree reaching into it makes it); blocks already in
+        /// Generates the chunk at pChunkPosition; true when it did work this call. A chunk above
+        /// the column's top chunk is not made (a tree reaching into it makes it); blocks already in
         /// the chunk stay.
         /// </summary>
         public bool CreateChunkContent(CPosition3 pChunkPosition, ESource pSource, GeneratorStatus pGeneratorStatus)
@@ -83,8 +83,9 @@ namespace CraftingDead
         }
 
         /// <summary>
-        /// The y of the highest chunk of the column at pX, pZ (a chunk's world position) that
-        /// holds ground or water.
+        /// The y of the highest chunk of the column at pX, pZ (a chunk's world position): the one
+        /// above the highest that holds ground or water, so that the first free cell of each
+        /// column, over the ground, the water or a tree, lies in a chunk (empty where only air).
         /// </summary>
         public int GetTopChunk(int pX, int pZ)
         {
@@ -97,7 +98,7 @@ namespace CraftingDead
                 }
             }
 
-            return CWorld.GetClosestChunkCoord(top);
+            return CWorld.GetClosestChunkCoord(top) + 10;
         }
 
         /// <summary>

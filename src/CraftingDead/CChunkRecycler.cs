@@ -134,9 +134,9 @@ namespace CraftingDead
         }
 
         /// <summary>
-        /// The column's chunks from the bottom up to its ground that are not generated yet. A
-        /// chunk of a loaded world that is not in memory yet comes from the save, which queues
-        /// it for generation if it still needs it.
+        /// The column's chunks from the bottom up to the one above its ground that are not
+        /// generated yet. A chunk of a loaded world that is not in memory yet comes from the save,
+        /// which queues it for generation if it still needs it.
         /// </summary>
         private void QueueColumn(int pX, int pZ)
         {

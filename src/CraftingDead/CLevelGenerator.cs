@@ -6,8 +6,8 @@ namespace CraftingDead
 {
     /// <summary>
     /// Builds the level around the player when a game starts or the player respawns: every
-    /// chunk column within the visible range, from the bottom up to its ground. The world then
-    /// streams further chunks as the player moves (CChunkRecycler, dynamic worlds).
+    /// chunk column within the visible range, from the bottom up to the chunk above its ground.
+    /// The world then streams further chunks as the player moves (CChunkRecycler, dynamic worlds).
     /// </summary>
     public class CLevelGenerator : CMonoBehaviour
     {

@@ -110,6 +110,16 @@ namespace CraftingDead.Tests.World
         }
 
         [Fact]
+        public void EachColumnsFirstFreeCellLiesInAChunkForTheSpawnToTakeItsBiomeFrom()
+        {
+            Build(30f);
+            // Where CWorld.randomExistingPositionOnTop puts the regular spawn, over the ground, the water or a tree.
+            for (int x = -20; x < 30; x++)
+                for (int z = -20; z < 30; z++)
+                    Assert.NotNull(world.GetChunkByWorldPosition(new CPosition3(x, world.GetLowestEmptyBlockHeight(x, z), z)));
+        }
+
+        [Fact]
         public void PlacingAndRemovingABlockUpdatesTheChunkItsMeshTheLightAndTheWorld()
         {
             Build(10f);
