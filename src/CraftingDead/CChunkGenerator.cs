@@ -62,11 +62,12 @@ namespace CraftingDead
                         world.CreateBlock(BlockAt(x, y, z, ground, water), x, y, z, SDirectionInfo.defaultDirection, pSource, handle);
                     }
 
-                    // What grows on the grass: the chunk holding the grass plants it.
+                    // What grows on the grass: the chunk holding the grass plants it. A tree's crown
+                    // (radius 2) stays in its column, so no tree makes a chunk in a column not generated.
                     if (ground >= water && ground >= pChunkPosition.y && ground < pChunkPosition.y + 10)
                     {
                         int roll = Hash(x, -1, z) % 1000;
-                        if (roll < (forest ? 25 : 3))
+                        if (roll < (forest ? 25 : 3) && Mathf.Abs(x - pChunkPosition.x - 4.5f) < 3 && Mathf.Abs(z - pChunkPosition.z - 4.5f) < 3)
                         {
                             world.treeGenerator.GenerateTree(x, ground + 1, z, pSource);
                         }

@@ -113,10 +113,11 @@ namespace CraftingDead.Tests.World
         public void EachColumnsFirstFreeCellLiesInAChunkForTheSpawnToTakeItsBiomeFrom()
         {
             Build(30f);
-            // Where CWorld.randomExistingPositionOnTop puts the regular spawn, over the ground, the water or a tree.
-            for (int x = -20; x < 30; x++)
-                for (int z = -20; z < 30; z++)
-                    Assert.NotNull(world.GetChunkByWorldPosition(new CPosition3(x, world.GetLowestEmptyBlockHeight(x, z), z)));
+            // Where CWorld.randomExistingPositionOnTop puts the regular spawn, over the ground, the water or a tree, in each column that holds a chunk.
+            foreach (CPosition3 chunk in world.currentChunks.Keys.ToList())
+                for (int x = chunk.x * 10; x < chunk.x * 10 + 10; x++)
+                    for (int z = chunk.z * 10; z < chunk.z * 10 + 10; z++)
+                        Assert.NotNull(world.GetChunkByWorldPosition(new CPosition3(x, world.GetLowestEmptyBlockHeight(x, z), z)));
         }
 
         [Fact]
