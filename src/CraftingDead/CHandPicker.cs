@@ -138,9 +138,9 @@ namespace CraftingDead
                 // (turned as CWorld turns them) must be empty, as the player's placing overwrites.
                 CPosition3 cell = (CPosition3)(pHit.point + pHit.normal * 0.5f);
                 SDirectionInfo turn = new SDirectionInfo(direction.blockDirection, direction.textureDirection, ERotation.R0, ERotation.R0);
-                CPosition3[] parts = (CConfigBlocks.GetBlockData(HandedBlock) as CObjectBlockData)?.blockPositions ?? new CPosition3[1];
-                if (parts.All(p => (p == parts[0] || world.GetBlock(cell + CUtility.Rotate2(p, ref turn)) == null)
-                        && !new Bounds((cell + CUtility.Rotate2(p, ref turn)).ToVector3() + Vector3.one * 0.5f, Vector3.one * 0.99f).Intersects(body.bounds))
+                CPosition3[] cells = ((CConfigBlocks.GetBlockData(HandedBlock) as CObjectBlockData)?.blockPositions ?? new CPosition3[1]).Select(p => cell + CUtility.Rotate2(p, ref turn)).ToArray();
+                if (cells.All(c => (c == cells[0] || world.GetBlock(c) == null)
+                        && !new Bounds(c.ToVector3() + Vector3.one * 0.5f, Vector3.one * 0.99f).Intersects(body.bounds))
                     && world.CreateBlock(HandedBlock, cell, direction, ESource.PlayerGod) != null)
                 {
                     player.RemoveItem(HandedBlock);
