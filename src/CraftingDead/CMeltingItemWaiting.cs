@@ -33,6 +33,7 @@ namespace CraftingDead
 
 		public void SetItem(CMeltingItemWaiting item) {
 			this.actualUsingEnergy = item.actualUsingEnergy;
+			this.neededEnergyOnPiece = item.neededEnergyOnPiece;
 			// Walking from Last and adding each entry at the front keeps the source order while
 			// placing the copied fuel ahead of anything this slot already held.
 			var iter = item.InsertedEnergy.Last;
