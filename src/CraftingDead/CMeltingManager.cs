@@ -529,6 +529,7 @@ namespace CraftingDead {
 						CMeltingItemWaiting item = this.productList[i].GetComponent<CMeltingItemWaiting>();
 						var timer = this.playerManager.StartCoroutine(MeltingCoroutine(item.ProduceTime), false);
 						item.SetTimer(timer);
+						item.MeltItem(); // its first piece's fuel, as StartCreating takes it (it was never drawn, and refunded at the end)
 					}
 				} else { break; }
 			}
