@@ -372,8 +372,11 @@ namespace CraftingDead {
 			return true;
 		}
 		private void ShowTooltipHelp() {
-			if(!IsNearFurnace && CSingleton<CGameController>.Instance.tooltipController.QueueSize < 2) {
-				CSingleton<CGameController>.Instance.tooltipController.AddTooltip(CSingleton<CTranslation>.Instance.GetText("Tooltip.AwayFromFurnace"), 2);
+			if(!IsNearFurnace) {
+				// A full queue only holds the message back (it showed the resources' one instead).
+				if(CSingleton<CGameController>.Instance.tooltipController.QueueSize < 2) {
+					CSingleton<CGameController>.Instance.tooltipController.AddTooltip(CSingleton<CTranslation>.Instance.GetText("Tooltip.AwayFromFurnace"), 2);
+				}
 			} else {
 				CSingleton<CGameController>.Instance.tooltipController.AddTooltip(CSingleton<CTranslation>.Instance.GetText("Tooltip.NotEnoughResources"), 2);
 			}
