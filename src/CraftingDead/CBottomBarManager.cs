@@ -321,8 +321,8 @@ namespace CraftingDead
                 return;
             }
 
-            // Drops the held item when the last piece is gone; LoadGuiItem then clears the slot.
-            if (this.inventoryManager.GetItemAmount(pType) == 0)
+            // Drops the held item when its last piece is gone; LoadGuiItem then clears the slot.
+            if (this.inventoryManager.GetItemAmount(pType) == 0 && this.SelectedItemType == pType)
             {
                 this.playerManager.SelectItem(EBlockType.None);
             }

@@ -93,6 +93,18 @@ namespace CraftingDead.Tests.Players
         }
 
         [Fact]
+        public void UsingUpTheLastPieceOfAnotherBarItemKeepsTheHeldOne()
+        {
+            Start();
+            Do("click CBottomBarManager.ItemClick 1", "click CBottomBarManager.ItemInventoryClick", "click CCrossMenuManager.CraftClick",
+                "click CCraftingManager.CraftingMenuClick 1", "click CCraftingItemComponent.Select ItemCraftingTable",
+                "click CCraftingManager.CraftingButtonClick", "click CCrossMenuManager.ButtonBackToGameAction");
+            Assert.Equal(0, Amount(EBlockType.Wood)); // slot 0's last wood went into the table
+            Assert.Equal(EBlockType.Egg, game.handPicker.HandedBlock); // slot 1, still selected
+            Assert.Empty(Host.Exceptions);
+        }
+
+        [Fact]
         public void RotatingTheHeldBlockTurnsTheBlockPlacedAndWeaponsShowTheirModel()
         {
             Start(CCraftingDead.EGameMode.CreativeMode);
