@@ -24,6 +24,10 @@ namespace CraftingDead
 		/// Fade-in target; white with full alpha, so the image ends untinted.
 		/// </summary>
 		private static readonly Color	whiteColor = new Color(1, 1, 1, 1);
+		/// <summary>
+		/// The running fade-out, cancelled when the image is shown again.
+		/// </summary>
+		private LTDescr hideTween;
 
 		#endregion
 
@@ -43,6 +47,8 @@ namespace CraftingDead
 		/// </summary>
 		public void Show()
 		{
+			// A fade-out still running would fade and hide it again.
+			if (hideTween != null) hideTween.cancel();
 			// Alpha is reset here because an earlier HideFade leaves the image at alpha 0.
 			SetImageAlpha(1f);
 
@@ -62,6 +68,8 @@ namespace CraftingDead
 		/// </summary>
 		public void ShowFade(float pSeconds)
 		{
+			// A fade-out still running would fade and hide it again.
+			if (hideTween != null) hideTween.cancel();
 			// Alpha is forced to 0 before activating, so the object never flashes at its previous
 			// opacity for one frame before the tween starts.
 			SetImageAlpha(0f);
@@ -89,7 +97,8 @@ namespace CraftingDead
 			
 			// The object is deactivated only after the tween finishes; calling Hide directly would
 			// cut the fade short.
-			LeanTween.color(image.rectTransform, imgColor, pSeconds).onComplete = Hide;
+			hideTween = LeanTween.color(image.rectTransform, imgColor, pSeconds);
+			hideTween.onComplete = Hide;
 		}
 		
 		/// <summary>

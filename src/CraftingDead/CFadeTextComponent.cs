@@ -20,6 +20,10 @@ namespace CraftingDead
 		[SerializeField ]
 		[Tooltip("Jak dlouho bude trvat fadovani")]
 		private float fadeDuration = 0;
+		/// <summary>
+		/// The running fade-out, cancelled when the text is shown again.
+		/// </summary>
+		private LTDescr hideTween;
 
 		#endregion
 
@@ -30,6 +34,8 @@ namespace CraftingDead
 		/// </summary>
 		public void Show()
 		{
+			// A fade-out still running would fade and hide it again.
+			if (hideTween != null) hideTween.cancel();
 			// Restores full alpha, which a previous HideFade leaves at 0.
 			SetTextAlpha(1f);
 
@@ -49,6 +55,8 @@ namespace CraftingDead
 		/// </summary>
 		public void ShowFade(float pSeconds)
 		{
+			// A fade-out still running would fade and hide it again.
+			if (hideTween != null) hideTween.cancel();
 			// Starts fully transparent so the fade-in always runs from 0 whatever alpha the text
 			// was left at.
 			SetTextAlpha(0f);
@@ -73,7 +81,8 @@ namespace CraftingDead
 		public void HideFade(float pSeconds)
 		{
 			// Hide runs from onComplete so the text stays active until the fade-out has finished.
-			LeanTween.textColor(text.rectTransform, new Color(1f, 1f, 1f, 0f), pSeconds).onComplete = Hide;
+			hideTween = LeanTween.textColor(text.rectTransform, new Color(1f, 1f, 1f, 0f), pSeconds);
+			hideTween.onComplete = Hide;
 		}
 		
 		/// <summary>

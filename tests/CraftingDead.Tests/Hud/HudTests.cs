@@ -1,5 +1,8 @@
+using System.Linq;
 using CraftingDead.Tests.Players;
+using CraftingDead.Tests.SolvoTix;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 namespace CraftingDead.Tests.Hud
@@ -53,6 +56,29 @@ namespace CraftingDead.Tests.Hud
             Assert.Null(Do("click CAdHealthController.ButtonShowAdAction"));
             Assert.Equal(90, player.damageHandler.Health);
             Assert.StartsWith("refused", Do("click CAdHealthController.ButtonShowAdAction")); // the video is used up
+        }
+
+        [Fact]
+        public void AFadedImageOrTextShownAgainDuringItsFadeOutStaysShown()
+        {
+            Start();
+            CFadeImageComponent night = game.hudMenu.GetComponentsInChildren<CFadeImageComponent>(true).Single();
+            CFadeTextComponent text = Make<Text>().gameObject.AddComponent<CFadeTextComponent>();
+            Fields.Set(text, "text", text.GetComponent<Text>());
+            Fields.Set(text, "fadeDuration", 1f);
+            night.ShowFade();
+            text.ShowFade();
+            Do("wait 40");
+            night.HideFade();
+            text.HideFade();
+            Do("wait 10");
+            night.ShowFade();
+            text.Show();
+            Do("wait 40");
+            Assert.Contains("NightBegins/Text: Night begins", Do("screen"));
+            Assert.Equal(1f, night.GetComponent<Image>().color.a);
+            Assert.True(text.gameObject.activeSelf);
+            Assert.Equal(1f, text.GetComponent<Text>().color.a);
         }
 
         [Fact]
