@@ -31,8 +31,8 @@ namespace CraftingDead
 
 	    public void ShowSlider(CDamageHandlerBase pTargetObject)
 		{
-			// Skips when values equal the cached ones, even for a different target.
-			if (this.health == pTargetObject.Health && this.maxHealth == pTargetObject.MaxHealth)
+			// Skips when the same target's values equal the cached ones.
+			if (this.lastTarget == pTargetObject && this.health == pTargetObject.Health && this.maxHealth == pTargetObject.MaxHealth)
 			{
 			    return;
 			}
