@@ -43,15 +43,15 @@ namespace CraftingDead
 
         private void OnDestroy()
         {
-            // sharedMesh is the asset itself, so the active offset is removed on destroy to leave
-            // the mesh in its starting layout.
+            // sharedMesh is the asset itself, so the offset Init added (relative to material 0) is
+            // removed on destroy to leave the mesh in its starting layout.
             if (this.meshRenderer != null)
             {
                 var uvs = meshRenderer.sharedMesh.uv;
 
                 for (int i = uvs.Length; --i >= 0;)
                 {
-                    uvs[i] -= this.offsetUV[this.activeMaterial];
+                    uvs[i] -= this.offsetUV[this.activeMaterial] - this.offsetUV[0];
                 }
                 this.meshRenderer.sharedMesh.uv = uvs;            // Textura zustane, jen se preusporada puvodni rozlozeni trojuhelniku
             }
