@@ -145,8 +145,7 @@ namespace CraftingDead {
             // nacteni zvoleneho world name
             world.SetName(CCraftingDead.Instance.worldName, CCraftingDead.Instance.gameMode, CCraftingDead.Instance.selectedTexturePack);
 
-            // The rate timer stays paused here when the debug no-ads flag is on, but
-            // SetRateCoroutine in Start clears the pause again.
+            // The rate timer stays paused when the debug no-ads flag is on.
             rateController.IsPaused = CConfigDebug.Instance.noShowAds;
             rateController.MaxMenuShow = 7;
             // One hour, in seconds.
@@ -166,7 +165,7 @@ namespace CraftingDead {
         /// popup 26 is opened again.
         /// </summary>
         void SetRateCoroutine() {
-            rateController.IsPaused = false;
+            rateController.IsPaused = CConfigDebug.Instance.noShowAds;
             rateController.StartTimer(() => {
                 // show menu
                 var cMenu = menuManager.OpenPopup(26, playSound: false, disableControlls: true);
