@@ -468,7 +468,7 @@ namespace CraftingDead {
 
             // Fog changes
             RenderSettings.fogStartDistance = renderDistance * 0.5f;
-            RenderSettings.fogEndDistance = RenderSettings.fogStartDistance + 3;
+            RenderSettings.fogEndDistance = renderDistance;
         }
 
         public void ApplySensitivity() {
