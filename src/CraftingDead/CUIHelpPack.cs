@@ -101,11 +101,8 @@ namespace CraftingDead
 				items[i].blockType	=	itemsBlockType[i] == 0 ? CConfigBlocks.GetRandomBlock(itemsBlockCategory[i])
                                                    : itemsBlockType[i];
                 
-				// Floors a random value in [min, max]; for min 2 and max 5, a value of 0.5 gives 2
-				// + 1.5, which becomes 3. The max only lands in exactly when the random value is
-				// 1.
-				items[i].amount		= Mathf.Max((int)(UnityEngine.Random.value * (itemsMaxAmount[i] - itemsMinAmount[i]) 
-				                                    + itemsMinAmount[i]), itemsMinAmount[i]);
+				// A whole number from min to max, both included.
+				items[i].amount		= Mathf.Max(UnityEngine.Random.Range(itemsMinAmount[i], itemsMaxAmount[i] + 1), itemsMinAmount[i]);
 				
 				itemsImage[i].sprite	= CConfigBlocks.GetBlockSprite(items[i].blockType);
 				// Shows the amount as, for example, "3x".
