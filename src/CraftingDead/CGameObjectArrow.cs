@@ -168,6 +168,8 @@ namespace CraftingDead {
                 return true;
             }
 
+            // Bounced off, so it is not stuck there.
+            lastDamagedObject = null;
             body.velocity = Vector3.Reflect(body.velocity, pHit.normal) * reflectedPower;
             return false;
         }
