@@ -622,7 +622,7 @@ namespace CraftingDead
         }
         public void CheckHeartButton()
         {
-            // Always shows the heart ad button, whatever the health.
+            // Shows the heart ad button; ShowButton shows it only when the player is hurt.
             healthAdButtonController.ShowButton();
         }
 
