@@ -75,7 +75,10 @@ namespace SolvoTix
             {
                 this.CurrentActive.SetActivaState(false);
             }
-            this.CurrentActive.SetMinSpread(this.min);
+            if (this.CurrentActive)
+            {
+                this.CurrentActive.SetMinSpread(this.min);
+            }
         }
 
         public float? GetCrosshairSpread(int pCrosshairId)
@@ -120,7 +123,11 @@ namespace SolvoTix
         public void SetMinimumSpread(float pMin)
         {
             this.min = pMin;
-            this.CurrentActive.SetMinSpread(pMin);
+            // Before any crosshair is enabled, EnableCrosshair applies the minimum later.
+            if (this.CurrentActive)
+            {
+                this.CurrentActive.SetMinSpread(pMin);
+            }
         }
 
         public CCrosshairBase CurrentActive { get; private set; }

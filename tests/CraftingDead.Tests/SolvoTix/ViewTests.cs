@@ -71,6 +71,27 @@ namespace CraftingDead.Tests.SolvoTix
         }
 
         [Fact]
+        public void MinimumSpreadAndAnUnknownIdBeforeAnyCrosshairIsShownDoNotThrow()
+        {
+            CCrosshairController controller;
+            TestCrosshair dot;
+            Transform part;
+            using (Host.DeferMessages())
+            {
+                controller = Make<CCrosshairController>();
+                dot = Crosshair(1, out part);
+                Fields.Set(controller, "crosshairs", new CCrosshairBase[] { dot });
+            }
+            controller.SetMinimumSpread(0.2f);
+            controller.EnableCrosshair(9);
+            Assert.Null(controller.CurrentActive);
+            controller.EnableCrosshair(1);
+            Assert.True(dot.gameObject.activeSelf);
+            Host.Frame();
+            Assert.Equal(10f, part.localPosition.x, 1);
+        }
+
+        [Fact]
         public void MouseLookTurnsThePlayerKeepsPitchWithinVerticalAndKicksWithRecoil()
         {
             TestLook look;
