@@ -296,7 +296,15 @@ namespace SolvoTix
             if (File.Exists(pathToConfigFile))
             {
                 string json = File.ReadAllText(pathToConfigFile);
-                TSerializer serializer = JsonUtility.FromJson<TSerializer>(json);
+                TSerializer serializer = null;
+                try
+                {
+                    serializer = JsonUtility.FromJson<TSerializer>(json);
+                }
+                catch (ArgumentException)
+                {
+                    // Malformed JSON is handled as an unreadable file below.
+                }
                 if (serializer == null)
                 {
                     UnityEngine.Debug.LogError("Nepodařilo se načíst config");

@@ -65,11 +65,13 @@ namespace CraftingDead.Tests.SolvoTix
             Assert.False(Cursor.visible);
         }
 
-        [Fact]
-        public void AnUnreadableFileGivesDefaultsThatChangesAreDiscardedTo()
+        [Theory]
+        [InlineData("")]
+        [InlineData("{\"Buttons\":[")]
+        public void AnUnreadableFileGivesDefaultsThatChangesAreDiscardedTo(string content)
         {
             Directory.CreateDirectory(Path.GetDirectoryName(InputFile));
-            File.WriteAllText(InputFile, "");
+            File.WriteAllText(InputFile, content);
             var input = new TestInput();
             input.Init();
             Assert.Equal(KeyCode.Space, input.GetKeyCode(TestInput.Jump));
