@@ -85,7 +85,11 @@ namespace SolvoTix
                     // On a parse failure the catch branch loads defaults and writes them to the
                     // file, replacing the old content.
                     TData loadedData = JsonUtility.FromJson<TData>(jsonStr);
-                    settingsData = loadedData;
+                    // An empty file gives null, handled as a parse failure.
+                    if (loadedData != null)
+                        settingsData = loadedData;
+                    else
+                        InitDefaults();
                 }
                 catch (System.Exception e)
                 {

@@ -51,5 +51,15 @@ namespace CraftingDead.Tests.SolvoTix
             Assert.Equal(0, reloaded.SettingsData.quality);
             Assert.False(reloaded.CurrentChanges.shadows);
         }
+
+        [Fact]
+        public void AnEmptyFileGivesTheDefaults()
+        {
+            File.WriteAllText(Path.Combine(Application.persistentDataPath, "Graphics.json"), "");
+            var settings = new CSettings<TestGraphics>();
+            settings.Init();
+            Assert.Equal(2, settings.SettingsData.quality);
+            Assert.Equal(2, settings.CurrentChanges.quality);
+        }
     }
 }
