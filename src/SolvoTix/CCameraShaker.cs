@@ -24,6 +24,8 @@ namespace SolvoTix
         CFireInfo fireInfo;
 
         Vector3 originalPosition;
+        // The fire offset added last frame, taken off before easing back.
+        Vector2 fireMove;
 
         void Awake()
         {
@@ -46,10 +48,10 @@ namespace SolvoTix
             {
                 // With no active shakes, eases back toward the rest position, covering about
                 // deltaTime*10 of the gap each frame, so it settles instead of snapping.
-                targetPosition = Vector3.Lerp(trans.localPosition, originalPosition, Time.deltaTime * 10);
+                targetPosition = Vector3.Lerp(trans.localPosition - (Vector3)fireMove, originalPosition, Time.deltaTime * 10);
             }
 
-            Vector2 fireMove = GetFireShake();
+            fireMove = GetFireShake();
             targetPosition.x += fireMove.x;
             targetPosition.y += fireMove.y;
 
@@ -60,7 +62,7 @@ namespace SolvoTix
                 Vector3 rot = trans.localEulerAngles;
                 // The roll follows the horizontal offset. For example, x = 0.3 with
                 // rotationModificator 0.1 aims at 0.03 degrees.
-                rot.z = Mathf.LerpAngle(rot.z, targetPosition.x * rotationModificator, Time.deltaTime * 10);
+                rot.z = Mathf.LerpAngle(rot.z, (targetPosition.x - originalPosition.x) * rotationModificator, Time.deltaTime * 10);
                 trans.localEulerAngles = rot;
             }
         }

@@ -91,6 +91,20 @@ namespace CraftingDead.Tests.SolvoTix
         }
 
         [Fact]
+        public void CameraFireShakeStaysWithinItsMagnitude()
+        {
+            var shaker = Make<CCameraShaker>("Camera");
+            Random.InitState(4);
+            shaker.StartFire(2f, 0.3f, 1f);
+            for (int i = 0; i < 60; i++)
+            {
+                Host.Frame();
+                Assert.InRange(shaker.transform.localPosition.x, -0.3f, 0.3f);
+                Assert.InRange(shaker.transform.localPosition.y, -0.3f, 0.3f);
+            }
+        }
+
+        [Fact]
         public void SingletonIsFoundInOtherAwakesAndForgottenWhenDestroyed()
         {
             SingletonReader reader;
