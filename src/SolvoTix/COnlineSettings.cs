@@ -105,9 +105,8 @@ namespace SolvoTix
             bool success = StringSetting(key, out temp);
             if (success)
             {
-                // int.TryParse and float.TryParse use the current culture, so "1.5" can fail where
-                // a comma is the decimal separator.
-                return int.TryParse(temp, out value);
+                // Parsed with the invariant culture, as StringSetting gives invariant text.
+                return int.TryParse(temp, System.Globalization.NumberStyles.Integer, System.Globalization.CultureInfo.InvariantCulture, out value);
             }
 
             value = 0;
@@ -120,7 +119,7 @@ namespace SolvoTix
             bool success = StringSetting(key, out temp);
             if (success)
             {
-                return float.TryParse(temp, out value);
+                return float.TryParse(temp, System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, System.Globalization.CultureInfo.InvariantCulture, out value);
             }
 
             value = 0;

@@ -102,7 +102,12 @@ namespace CraftingDead.Tests.SolvoTix
             Assert.Equal("Craft", title);
             Assert.True(settings.IntSetting("level", out int level));
             Assert.Equal(8, level);
-            Assert.True(settings.FloatSetting("ratio", out float ratio));
+            // A device whose decimal separator is a comma reads the dot-separated number alike.
+            var culture = System.Globalization.CultureInfo.CurrentCulture;
+            System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            bool found = settings.FloatSetting("ratio", out float ratio);
+            System.Globalization.CultureInfo.CurrentCulture = culture;
+            Assert.True(found);
             Assert.Equal(0.5f, ratio);
             Assert.True(settings.BoolSetting("ads", out bool ads));
             Assert.True(ads);
