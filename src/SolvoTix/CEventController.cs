@@ -92,6 +92,9 @@ namespace SolvoTix
         /// <param name="pResetTime"></param>
         public void StartEventTimer(Action pUserFunc, bool pResetTime = true)
         {
+            // A timer still running is replaced, not left to fire too.
+            StopEventTimer();
+
             // pokud je pozadovano, resetnu se timer
             if (pResetTime)
                 ResetEventTime();
