@@ -261,6 +261,7 @@ namespace SolvoTix
                 //v pripade chyby zkontroluji za hodinu
                 nextHitTime = DateTime.Now.AddHours(1);
                 SetDateTimePref(prefsNextHitTime, nextHitTime);
+                www.Dispose();
 
                 yield break;
             }
@@ -271,6 +272,7 @@ namespace SolvoTix
 
             //parsuji odpoved
             var response = responseParser.ParseResponse(www.text);
+            www.Dispose();
             //ulozim online nastaveni
             if (response.settingsJson != null)
                 CSingleton<COnlineSettings>.Instance.SaveSettings(response.settingsJson);
@@ -333,9 +335,9 @@ namespace SolvoTix
             AndroidJavaObject launchIntent = null;
             try
             {
-                AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-                AndroidJavaObject activity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
-                AndroidJavaObject packageManager = activity.Call<AndroidJavaObject>("getPackageManager");
+                using AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+                using AndroidJavaObject activity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
+                using AndroidJavaObject packageManager = activity.Call<AndroidJavaObject>("getPackageManager");
                 Debug.Log(" ********LaunchOtherApp ");
                 launchIntent = packageManager.Call<AndroidJavaObject>("getLaunchIntentForPackage", bundleId);
             }
@@ -346,6 +348,7 @@ namespace SolvoTix
             if (launchIntent == null)
                 return false;
 
+            launchIntent.Dispose();
             return true;
 #else
 			return false;
