@@ -427,6 +427,11 @@ namespace SolvoTix
                             if (OnInfoRefreshed != null)
                                 OnInfoRefreshed();
                         }
+                        else if (OnInfoRefreshed != null)
+                        {
+                            // The image could not be stored; the info stays as it was.
+                            OnInfoRefreshed();
+                        }
                     }));
                 }
                 else
