@@ -83,7 +83,7 @@ namespace CraftingDead
 			// maxHeight.
 			if (velocity.y > 0 && GetHeight() > maxHeight)
 			{
-				velocity = -velocity;
+				velocity = new Vector3(velocity.x, -velocity.y, velocity.z);
 			}
 		}
 

@@ -208,6 +208,20 @@ namespace CraftingDead.Tests.Npcs
         }
 
         [Fact]
+        public void ABeeRisingOverItsHeightTurnsDownAndKeepsOnAhead()
+        {
+            Start();
+            Flat();
+            CNpcBase bee = Npc(ENpcType.Bee, 3.5f);
+            bee.transform.position += Vector3.up * 25f; // over its maxHeight (20), out of the player's reach
+            bee.transform.rotation = Quaternion.Euler(-30f, 0f, 0f); // up and ahead (+z)
+            bee.SetMovingState(EMovingState.Walking);
+            Do("wait 1");
+            Assert.True(bee.velocity.y < 0f && bee.velocity.z > 0f, bee.velocity.ToString());
+            Assert.Empty(Host.Exceptions);
+        }
+
+        [Fact]
         public void NpcsAreSavedWithTheWorldAndComeBackOnLoadAndABeeComesThereFarFromTheMiddle()
         {
             Start();
