@@ -283,9 +283,9 @@ namespace CraftingDead
                 
             }
 				
-            // midnightPassed counts cycle wraps. A day belongs after dayCount - 1 midnights, and a
-            // restored night is counted as already past its midnight.
-            if(isDay)
+            // midnightPassed counts cycle wraps. A day, and its night before midnight, belong after
+            // dayCount - 1 midnights; a night after midnight is past one more.
+            if(isDay || seconds > nightStartSeconds)
                 midnightPassed = dayCount - 1;
             else
                 midnightPassed = dayCount;                

@@ -83,6 +83,20 @@ namespace CraftingDead.Tests.Day
         }
 
         [Fact]
+        public void ANightLoadedBeforeMidnightHasNoDayOfTimedActionsToCatchUp()
+        {
+            CConfigDebug.Instance.noGenerateEnemies = true;
+            Start();
+            At(21.9f);
+            Do("wait 40"); // night, and the food due since 07:00, one a frame
+            int food = player.damageHandler.Food;
+            Day.Init(Day.seconds, false, Day.dayCount, Day.plannedActions); // as the save of this moment loads
+            Do("wait 40");
+            Assert.Contains("Night 1", Do("screen"));
+            Assert.Equal(food, player.damageHandler.Food);
+        }
+
+        [Fact]
         public void WithAVideoReadyTheHelpPackOpensAt9AndItsVideoGivesItsItems()
         {
             CConfigDebug.Instance.noGenerateEnemies = true;
