@@ -53,11 +53,11 @@ namespace CraftingDead
 
         [Tooltip("Koncova barva mlhy pres den")]
         [SerializeField]
-        Color FogColorDay = new Color(178, 205, 215);
+        Color FogColorDay = new Color(178 / 255f, 205 / 255f, 215 / 255f);
 
         [Tooltip("Koncova barva mlhy v noci")]
         [SerializeField]
-        Color FogColorNight = new Color(9, 7, 17);
+        Color FogColorNight = new Color(9 / 255f, 7 / 255f, 17 / 255f);
 
         [Tooltip("Slnko")]
         [SerializeField]
