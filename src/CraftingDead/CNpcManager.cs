@@ -394,7 +394,7 @@ namespace CraftingDead
 			{
 				CNpcBase npc = npcList[i];
 				Vector3 pos = npc.transform.position;
-				if (pos.x >= pChunkPos.x && pos.x < limit.x && pos.z > pChunkPos.z && pos.z < limit.z && pos.y >= pChunkPos.y)
+				if (pos.x >= pChunkPos.x && pos.x < limit.x && pos.z >= pChunkPos.z && pos.z < limit.z && pos.y >= pChunkPos.y)
 				{
 					npc.Remove();
 				}
