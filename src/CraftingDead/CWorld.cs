@@ -836,6 +836,10 @@ namespace CraftingDead
                         {
                             chunk.RemoveBlock(localPos, pSource);
                         }
+                        else
+                        {
+                            return null;
+                        }
                         break;
                     default:
                         return null;

@@ -162,6 +162,7 @@ namespace CraftingDead.Tests.World
             world.poiGenerator.Place(structure, poi);
             Assert.Equal(EBlockType.Wood, world.GetBlock(poi).type);
             for (int y = poi.y - 1; y > poi.y - 3; y--) Assert.Equal(EBlockType.Dirt, world.GetBlock(new CPosition3(6, y, 6)).type);
+            Assert.NotEqual(EBlockType.Dirt, world.GetBlock(new CPosition3(6, 0, 6)).type); // the fill stops at the ground, which it keeps
             world.poiGenerator.Place(structure, new CPosition3(100, 40, 100));
             Assert.Null(world.GetChunkByWorldPosition(new CPosition3(100, 39, 100)));
             Assert.Empty(Host.Exceptions);
