@@ -607,6 +607,11 @@ namespace CraftingDead
         public void CreateEmptyChunk(CPosition3 position)
         {
             var chunk = chunkRecycler.ReceiveNewChunk(position);
+            if (chunk == null)
+            {
+                return;
+            }
+
             chunk.SetEmptyWithBoxCollider();
         }
 
