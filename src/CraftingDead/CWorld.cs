@@ -490,7 +490,8 @@ namespace CraftingDead
 
         /// <summary>
         /// Loads the queued chunk whose centre (origin + 5) is nearest the player. On an exception
-        /// the entry stays queued and is retried on a later frame.
+        /// (logged) the entry leaves the queue too, so a chunk that cannot be read does not hold up
+        /// the queue and the generation every frame.
         /// </summary>
         private void LoadClosestChunkFromQueue()
         {
@@ -513,10 +514,10 @@ namespace CraftingDead
             if (closestGenerator == null)
                 return;
 
+            chunksToLoad.Remove(closestGenerator);
             try
             {
                 CCraftingDead.Instance.storage.LoadChunkFromSave(this, closestGenerator.Item1, closestGenerator.Item2, SupportBinnarySave, CompressionMethod);
-                chunksToLoad.Remove(closestGenerator);
             }
             catch (Exception e)
             {

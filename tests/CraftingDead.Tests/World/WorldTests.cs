@@ -1,5 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Text;
 using UnityEngine;
@@ -272,6 +273,19 @@ namespace CraftingDead.Tests.World
             while (level.MoveNext()) Assert.IsType<float>(level.Current);
             Assert.Equal(100f, (float)level.Current);
             Assert.NotNull(world.GetHighestBlock(-85, 5));
+            Assert.Empty(Host.Exceptions);
+        }
+
+        [Fact]
+        public void AChunkFileThatCannotBeReadHoldsUpNoStreamingAndIsKept()
+        {
+            Build(10f);
+            world.SetChunkGeneratorStatus(new CPosition3(40, 0, 0), GeneratorStatus.Generated); // saved, as by an earlier game
+            string file = Path.Combine(Application.persistentDataPath, "saves", "World", "map", "40_0_0.chunk");
+            File.WriteAllText(file, "not a chunk");
+            player.position = new Vector3(45f, 40f, 5f);
+            Assert.True(Host.RunUntil(() => world.GetHighestBlock(55, 15) != null, 3000));
+            Assert.Equal("not a chunk", File.ReadAllText(file));
             Assert.Empty(Host.Exceptions);
         }
     }
