@@ -279,7 +279,8 @@ namespace CraftingDead
 
         /// <summary>
         /// Shows the loaded chunks within pChunksVisibility chunks of the player's (in x and z)
-        /// and hides the rest; the recycler calls it again as the player moves on.
+        /// and hides the rest; the recycler calls it again as the player moves on. The NPCs waiting
+        /// for a shown chunk's column come to life (CNpcManager.OnChunkLoaded).
         /// </summary>
         public void SetChunkVisibility(int pChunksVisibility)
         {
@@ -293,6 +294,10 @@ namespace CraftingDead
             foreach (CChunk chunk in currentChunks.Values)
             {
                 chunk.SetVisible(playerTransform.position, range);
+                if (chunk.visible)
+                {
+                    CGameController.Instance.npcManager.OnChunkLoaded(chunk.position);
+                }
             }
         }
 

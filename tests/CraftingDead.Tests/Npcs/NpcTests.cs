@@ -222,6 +222,22 @@ namespace CraftingDead.Tests.Npcs
         }
 
         [Fact]
+        public void AnNpcSpawnedInAHiddenChunkComesToLifeWhenItIsShownAndIsSaved()
+        {
+            Start();
+            h = world.GetHighestBlockHeight(4, 4);
+            body.position += new Vector3(200f, 0f, 0f);
+            Assert.True(Host.RunUntil(() => world.GetHighestBlockHeight(204, 0) >= 0, 600));
+            CNpcBase chicken = game.npcManager.GenerateNPC(ENpcType.Chicken, new Vector3(4.5f, h + 1, 4.5f), false, false);
+            Assert.False(chicken.isActive); // the middle is hidden: it waits for its chunk
+            body.position = new Vector3(0.5f, world.GetHighestBlockHeight(0, 0) + 2, 0.5f);
+            Do("wait 30");
+            Assert.True(chicken.isActive);
+            Assert.Single(game.npcManager.Save().npcs);
+            Assert.Empty(Host.Exceptions);
+        }
+
+        [Fact]
         public void NpcsAreSavedWithTheWorldAndComeBackOnLoadAndABeeComesThereFarFromTheMiddle()
         {
             Start();
