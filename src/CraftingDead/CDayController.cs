@@ -53,11 +53,11 @@ namespace CraftingDead
 
         [Tooltip("Koncova barva mlhy pres den")]
         [SerializeField]
-        Color FogColorDay = new Color(178, 205, 215);
+        Color FogColorDay = new Color(178 / 255f, 205 / 255f, 215 / 255f);
 
         [Tooltip("Koncova barva mlhy v noci")]
         [SerializeField]
-        Color FogColorNight = new Color(9, 7, 17);
+        Color FogColorNight = new Color(9 / 255f, 7 / 255f, 17 / 255f);
 
         [Tooltip("Slnko")]
         [SerializeField]
@@ -283,9 +283,9 @@ namespace CraftingDead
                 
             }
 				
-            // midnightPassed counts cycle wraps. A day belongs after dayCount - 1 midnights, and a
-            // restored night is counted as already past its midnight.
-            if(isDay)
+            // midnightPassed counts cycle wraps. A day, and its night before midnight, belong after
+            // dayCount - 1 midnights; a night after midnight is past one more.
+            if(isDay || seconds > nightStartSeconds)
                 midnightPassed = dayCount - 1;
             else
                 midnightPassed = dayCount;                

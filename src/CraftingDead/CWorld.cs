@@ -279,7 +279,8 @@ namespace CraftingDead
 
         /// <summary>
         /// Shows the loaded chunks within pChunksVisibility chunks of the player's (in x and z)
-        /// and hides the rest; the recycler calls it again as the player moves on.
+        /// and hides the rest; the recycler calls it again as the player moves on. The NPCs waiting
+        /// for a shown chunk's column come to life (CNpcManager.OnChunkLoaded).
         /// </summary>
         public void SetChunkVisibility(int pChunksVisibility)
         {
@@ -293,6 +294,10 @@ namespace CraftingDead
             foreach (CChunk chunk in currentChunks.Values)
             {
                 chunk.SetVisible(playerTransform.position, range);
+                if (chunk.visible)
+                {
+                    CGameController.Instance.npcManager.OnChunkLoaded(chunk.position);
+                }
             }
         }
 
@@ -490,7 +495,8 @@ namespace CraftingDead
 
         /// <summary>
         /// Loads the queued chunk whose centre (origin + 5) is nearest the player. On an exception
-        /// the entry stays queued and is retried on a later frame.
+        /// (logged) the entry leaves the queue too, so a chunk that cannot be read does not hold up
+        /// the queue and the generation every frame.
         /// </summary>
         private void LoadClosestChunkFromQueue()
         {
@@ -513,10 +519,10 @@ namespace CraftingDead
             if (closestGenerator == null)
                 return;
 
+            chunksToLoad.Remove(closestGenerator);
             try
             {
                 CCraftingDead.Instance.storage.LoadChunkFromSave(this, closestGenerator.Item1, closestGenerator.Item2, SupportBinnarySave, CompressionMethod);
-                chunksToLoad.Remove(closestGenerator);
             }
             catch (Exception e)
             {
@@ -607,6 +613,11 @@ namespace CraftingDead
         public void CreateEmptyChunk(CPosition3 position)
         {
             var chunk = chunkRecycler.ReceiveNewChunk(position);
+            if (chunk == null)
+            {
+                return;
+            }
+
             chunk.SetEmptyWithBoxCollider();
         }
 
@@ -835,6 +846,10 @@ namespace CraftingDead
                         if (CConfigBlocks.IsBlockPlantOrMushroom(chunk.GetBlock(localPos, false, false).type) == true)
                         {
                             chunk.RemoveBlock(localPos, pSource);
+                        }
+                        else
+                        {
+                            return null;
                         }
                         break;
                     default:
