@@ -348,7 +348,7 @@ namespace CraftingDead {
 					Vector3 lTableSize = itemsTableTransform.sizeDelta;
 					// The height grows with the number of rows, so the scrollable area fits every
 					// item.
-					lTableSize.y = ( ( float ) armorItems.Count / columns + 1 ) * 74 + ( ( RectTransform ) itemsTableTransform.parent.As<RectTransform>() ).rect.y + 25;
+					lTableSize.y = ( ( float ) armorItems.Count / columns + 1 ) * 74 + itemsTableTransform.parent.As<RectTransform>().rect.y + 25;
 					itemsTableTransform.sizeDelta = lTableSize;
 					needToReloadGUI = false;
 				}
