@@ -25,8 +25,8 @@ namespace CraftingDead
             if (CSingleton<CCraftingDead>.Instance.settings.BloodEnabled)
             {
                 CBloodParticlePoolId blood;
-                const int particleType = 1;
-                const int smallType = 2;
+                const int particleType = (int)EParticleType.Blood;
+                const int smallType = (int)EParticleType.BloodSmall;
 
                 if (pIsSmall)
                 {
