@@ -139,13 +139,13 @@ namespace CraftingDead {
 
 		private bool CheckNonEquipedItems( EBlockType pArmor ) {
 			for( int i = armorItems.Count, j = 0; j < i; j++ ) {
-				CArmorItemComponent lEquipedItem = armorItems[ j ];
-				if( lEquipedItem.Type == pArmor ) {
+				CArmorItemComponent lItem = armorItems[ j ];
+				if( lItem.Type == pArmor ) {
 					int lItemAmountInInventory = blockManager.GetItemAmount( pArmor );
 					if( lItemAmountInInventory <= 0 ) {
 						return false;
 					}
-					lEquipedItem.ChangeAmountText( lItemAmountInInventory );
+					lItem.ChangeAmountText( lItemAmountInInventory );
 					return true;
 				}
 			}
@@ -283,13 +283,13 @@ namespace CraftingDead {
 			} else {
 				// For a swap, the old slot's type and amount are saved before Init overwrites the
 				// slot.
-				EBlockType lSelectedType = pEquipedArmorItem.Type;
+				EBlockType lOldType = pEquipedArmorItem.Type;
 				int lOldItemAmount = blockManager.GetItemAmount( pEquipedArmorItem.Type );
 				
 				blockManager.EquipItem( pEquipedArmorItem.Type, false );
 				blockManager.EquipItem( selectedItem.Type, true );
 				pEquipedArmorItem.Init( this, selectedItem.Type, lItemAmount );
-				selectedItem.Init( this, lSelectedType, lOldItemAmount );
+				selectedItem.Init( this, lOldType, lOldItemAmount );
 			}
 			RecalculateArmor( true );
 			ReloadGUI( false );
