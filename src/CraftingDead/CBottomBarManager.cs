@@ -146,7 +146,7 @@ namespace CraftingDead
             var blockType = this.barItems[pItemIndex];
             // Color is a struct copy; alpha changes only take effect on the write-back after the
             // branches.
-            var image = this.barItemImages[pItemIndex].color;
+            var imageColor = this.barItemImages[pItemIndex].color;
 
             if (blockType == EBlockType.None)
             {
@@ -154,14 +154,14 @@ namespace CraftingDead
                 this.barItemCounters[pItemIndex].text = string.Empty;
 
                 // Alpha 0 hides the empty slot image instead of disabling it.
-                image.a = 0;
+                imageColor.a = 0;
             }
             else if (CSingleton<CGameController>.Instance.gameMode == CCraftingDead.EGameMode.CreativeMode)
             {
                 this.barItemImages[pItemIndex].sprite = CConfigBlocks.GetBlockSprite(blockType);
                 this.barItemCounters[pItemIndex].text = string.Empty;
 
-                image.a = 1;
+                imageColor.a = 1;
             }
             else
             {
@@ -172,7 +172,7 @@ namespace CraftingDead
                     this.barItemImages[pItemIndex].sprite = CConfigBlocks.GetBlockSprite(blockType);
                     this.barItemCounters[pItemIndex].text = count.ToString();
 
-                    image.a = 1;
+                    imageColor.a = 1;
                 }
                 else
                 {
@@ -180,11 +180,11 @@ namespace CraftingDead
                     this.barItemImages[pItemIndex].sprite = null;
                     this.barItemCounters[pItemIndex].text = string.Empty;
 
-                    image.a = 0;
+                    imageColor.a = 0;
                 }
             }
 
-            this.barItemImages[pItemIndex].color = image;
+            this.barItemImages[pItemIndex].color = imageColor;
             this.barItemFrames[pItemIndex].sprite = (pItemIndex == this.SelectedIndex) ? this.selectedBarItemImage : this.defaultBarItemImage;
         }
 
