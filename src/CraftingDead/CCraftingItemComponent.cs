@@ -58,7 +58,7 @@ namespace CraftingDead
 		public  EBlockType   Type       { get; private set; }
 		public  float     ProductTime    { get; private set; }
 		private Image     image;
-		private static Vector3 timeVector1 = new Vector3(0, 20, 0);
+		private static Vector3 noSourceTimeShift = new Vector3(0, 20, 0);
 
 
 		public bool IsActive { get; private set; }
@@ -104,8 +104,8 @@ namespace CraftingDead
 			CConfigCrafting.craftingCombosProducts.TryGetValue(pCraftCombo, out var product);
 			this.ProductTime = product.produceTime;
 
-			var number2 = (int)((product.produceTime - (int)product.produceTime) * 100);
-			this.productTime.text = ((int)product.produceTime).ToString("00") + ":" + number2.ToString("00");
+			var hundredths = (int)((product.produceTime - (int)product.produceTime) * 100);
+			this.productTime.text = ((int)product.produceTime).ToString("00") + ":" + hundredths.ToString("00");
 
 			switch (CConfigCrafting.GetComboSource(pCraftCombo)) {
 				case ECraftingSource.CraftingTable:
@@ -120,7 +120,7 @@ namespace CraftingDead
 				// Init again on the same card moves it again.
 				default:
 					this.sourceIcon.enabled =  false;
-					this.timeTransform.localPosition += CCraftingItemComponent.timeVector1;
+					this.timeTransform.localPosition += CCraftingItemComponent.noSourceTimeShift;
 					break;
 			}
 
@@ -153,17 +153,17 @@ namespace CraftingDead
 				return;
 			}
 
-			var pColor = this.image.color;
-			pColor.a    = pIntensity;
-			this.image.color = pColor;
+			var color = this.image.color;
+			color.a    = pIntensity;
+			this.image.color = color;
 
-			pColor                = this.itemImage.color;
-			pColor.a               = pIntensity;
-			this.itemImage.color = pColor;
+			color                = this.itemImage.color;
+			color.a               = pIntensity;
+			this.itemImage.color = color;
 
-			pColor                  = this.abilityIcon.color;
-			pColor.a                 = pIntensity;
-			this.abilityIcon.color = pColor;
+			color                  = this.abilityIcon.color;
+			color.a                 = pIntensity;
+			this.abilityIcon.color = color;
 		}
 	}
 }
