@@ -281,26 +281,26 @@ namespace CraftingDead {
         /// </summary>
         /// <param name="items">List crafting id itemu</param>
         private void LoadCraftItems( List<ECraftingCombo> items ) {
-            List<ECraftingCombo> activeItemCombos = new List<ECraftingCombo>();
-            List<EBlockType> activeItemProducts = new List<EBlockType>();
+            List<ECraftingCombo> inactiveItemCombos = new List<ECraftingCombo>();
+            List<EBlockType> inactiveItemProducts = new List<EBlockType>();
             for( int i = 0, _count = items.Count; i < _count; i++ ) {
-                CConfigCrafting.craftingCombosProducts.TryGetValue( items[i], out var pProduct );
+                CConfigCrafting.craftingCombosProducts.TryGetValue( items[i], out var product );
                 // Recipes that have no product entry, or whose product is Null, get no row.
-                if( pProduct.product.blockType == EBlockType.Null ) {
+                if( product.product.blockType == EBlockType.Null ) {
                     continue;
                 }
                 // Recipes makeable at start are created first, so they come first in the list
                 // order; the rest follow.
                 if( this.CheckCraftItem( items[i] ) ) {
-                    this.LoadCraftItem( items[i], pProduct.product.blockType );
+                    this.LoadCraftItem( items[i], product.product.blockType );
                 } else {
-                    // Despite its name, this list holds the recipes that cannot be made yet.
-                    activeItemCombos.Add( items[i] );
-                    activeItemProducts.Add( pProduct.product.blockType );
+                    // This list holds the recipes that cannot be made yet.
+                    inactiveItemCombos.Add( items[i] );
+                    inactiveItemProducts.Add( product.product.blockType );
                 }
             }
-            for( int i = 0, _count = activeItemCombos.Count; i < _count; i++ ) {
-                this.LoadCraftItem( activeItemCombos[i], activeItemProducts[i] );
+            for( int i = 0, _count = inactiveItemCombos.Count; i < _count; i++ ) {
+                this.LoadCraftItem( inactiveItemCombos[i], inactiveItemProducts[i] );
             }
         }
 
@@ -343,11 +343,11 @@ namespace CraftingDead {
         /// <summary>
         /// Zjisti jestli je ItemType dostatek materialu k vyrobe
         /// </summary>
-        /// <param name="pBlockType"></param>
+        /// <param name="pCombo"></param>
         /// <returns></returns>
-        private bool CheckCraftItem( ECraftingCombo pBlockType ) {
+        private bool CheckCraftItem( ECraftingCombo pCombo ) {
             SResource[] res;
-            CConfigCrafting.craftingCombosResources.TryGetValue(pBlockType, out res);
+            CConfigCrafting.craftingCombosResources.TryGetValue(pCombo, out res);
 
             // A recipe with no resource entry is never makeable.
             if( res == null ) {
