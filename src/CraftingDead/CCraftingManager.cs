@@ -608,8 +608,7 @@ namespace CraftingDead {
             // Moves each busy slot one place toward 0 and stops at the first empty one, so the
             // queue keeps no gaps.
             for( int i = pId; i < NUM_WAITLIST - 1; i++ ) {
-                bool pBool = this.MoveItem( i, i + 1 );
-                if(!pBool) {
+                if(!this.MoveItem( i, i + 1 )) {
                     break;
                 }
                 // Starts the timer only for the item that has just moved into slot 0.
@@ -767,7 +766,7 @@ namespace CraftingDead {
             // tab list has to be rebuilt.
             CConfigCrafting.SetCraftComboFavorite( this.selectedItem.CraftCombo, !( this.selectedIndex == ECraftingTab.Favorite ) );
             this.needToReloadGUI = true;
-            if( ( int ) this.selectedIndex == 0 ) {
+            if( this.selectedIndex == ECraftingTab.Favorite ) {
                 this.ReloadCraftMenu();
             }
             this.selectedItem.IsFavorite = !( this.selectedIndex == ECraftingTab.Favorite );
