@@ -115,7 +115,7 @@ namespace CraftingDead {
         /// One multiplier per ingredient, kept in step with craftingProductMultiplier; clicking a
         /// selected recipe again raises them all by one.
         /// </summary>
-        private int[] craftingBlocksMultiplier = { 1, 1, 1, 1 }; // one per ingredient (NUM_RESOURCES), created here (nothing created it)
+        private int[] craftingBlocksMultiplier = { 1, 1, 1, 1 }; // one per ingredient (NUM_RESOURCES)
 
         private SProduct craftingProduct;
 
