@@ -161,7 +161,7 @@ namespace CraftingDead
 
             // The 14 real minutes stand for the 14 game hours from 7am to 9pm, which leaves 10
             // game hours of night.
-            int dayGameHoursDuration = 24 - dayRealMinutesDuration;
+            int nightGameHoursDuration = 24 - dayRealMinutesDuration;
 
             dayRealSecondsDuration = 300f;
 
@@ -176,7 +176,7 @@ namespace CraftingDead
             // Gives night the same real-time rate per game hour as day. For example, 300 * 10 / 14
             // ≈ 214.29 s of night, so a full cycle is about 514.29 s. With the 10 s quick day,
             // night is about 7.14 s and the cycle about 17.14 s.
-            nightRealSecondsDuration = (dayRealSecondsDuration * dayGameHoursDuration) / dayRealMinutesDuration;
+            nightRealSecondsDuration = (dayRealSecondsDuration * nightGameHoursDuration) / dayRealMinutesDuration;
             totalSeconds = dayRealSecondsDuration + nightRealSecondsDuration;
             midnightPassed = 0;
         }
