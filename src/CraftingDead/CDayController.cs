@@ -260,11 +260,11 @@ namespace CraftingDead
                     // Times and intervals are in game seconds, the same scale as timeSpanAll. The
                     // help pack comes every 86400 (once per game day). Food loss comes every 2400
                     // (40 game minutes), and regeneration every 60 (one game minute).
-                    AddAction(new SDayAction(86400f * 9f / 24f, 86400f, 1, CSingleton<CGameController>.Instance.GetDayAction(CGameController.EDayAction.ShowHelpPack))); // at 9am
+                    AddAction(new SDayAction(86400f * 9f / 24f, 86400f, (int) CGameController.EDayAction.ShowHelpPack, CSingleton<CGameController>.Instance.GetDayAction(CGameController.EDayAction.ShowHelpPack))); // at 9am
                     // These actions are first due at the current clock time, so they fire on the
                     // first checked frame.
-                    AddAction(new SDayAction((float) timeSpan.TotalSeconds, 60f * 40, 2, CSingleton<CGameController>.Instance.GetDayAction(CGameController.EDayAction.DecreaseFoodHealth)));
-                    AddAction(new SDayAction((float) timeSpan.TotalSeconds, 60f, 3, CSingleton<CGameController>.Instance.GetDayAction(CGameController.EDayAction.RegenerationHealth)));
+                    AddAction(new SDayAction((float) timeSpan.TotalSeconds, 60f * 40, (int) CGameController.EDayAction.DecreaseFoodHealth, CSingleton<CGameController>.Instance.GetDayAction(CGameController.EDayAction.DecreaseFoodHealth)));
+                    AddAction(new SDayAction((float) timeSpan.TotalSeconds, 60f, (int) CGameController.EDayAction.RegenerationHealth, CSingleton<CGameController>.Instance.GetDayAction(CGameController.EDayAction.RegenerationHealth)));
                 }
             }
            
