@@ -115,7 +115,7 @@ namespace CraftingDead {
         /// One multiplier per ingredient, kept in step with craftingProductMultiplier; clicking a
         /// selected recipe again raises them all by one.
         /// </summary>
-        private int[] craftingBlocksMultiplier = { 1, 1, 1, 1 }; // one per ingredient (NUM_RESOURCES), created here (nothing created it)
+        private int[] craftingBlocksMultiplier = { 1, 1, 1, 1 }; // one per ingredient (NUM_RESOURCES)
 
         private SProduct craftingProduct;
 
@@ -281,26 +281,26 @@ namespace CraftingDead {
         /// </summary>
         /// <param name="items">List crafting id itemu</param>
         private void LoadCraftItems( List<ECraftingCombo> items ) {
-            List<ECraftingCombo> activeItemCombos = new List<ECraftingCombo>();
-            List<EBlockType> activeItemProducts = new List<EBlockType>();
+            List<ECraftingCombo> inactiveItemCombos = new List<ECraftingCombo>();
+            List<EBlockType> inactiveItemProducts = new List<EBlockType>();
             for( int i = 0, _count = items.Count; i < _count; i++ ) {
-                CConfigCrafting.craftingCombosProducts.TryGetValue( items[i], out var pProduct );
+                CConfigCrafting.craftingCombosProducts.TryGetValue( items[i], out var product );
                 // Recipes that have no product entry, or whose product is Null, get no row.
-                if( pProduct.product.blockType == EBlockType.Null ) {
+                if( product.product.blockType == EBlockType.Null ) {
                     continue;
                 }
                 // Recipes makeable at start are created first, so they come first in the list
                 // order; the rest follow.
                 if( this.CheckCraftItem( items[i] ) ) {
-                    this.LoadCraftItem( items[i], pProduct.product.blockType );
+                    this.LoadCraftItem( items[i], product.product.blockType );
                 } else {
-                    // Despite its name, this list holds the recipes that cannot be made yet.
-                    activeItemCombos.Add( items[i] );
-                    activeItemProducts.Add( pProduct.product.blockType );
+                    // This list holds the recipes that cannot be made yet.
+                    inactiveItemCombos.Add( items[i] );
+                    inactiveItemProducts.Add( product.product.blockType );
                 }
             }
-            for( int i = 0, _count = activeItemCombos.Count; i < _count; i++ ) {
-                this.LoadCraftItem( activeItemCombos[i], activeItemProducts[i] );
+            for( int i = 0, _count = inactiveItemCombos.Count; i < _count; i++ ) {
+                this.LoadCraftItem( inactiveItemCombos[i], inactiveItemProducts[i] );
             }
         }
 
@@ -343,11 +343,11 @@ namespace CraftingDead {
         /// <summary>
         /// Zjisti jestli je ItemType dostatek materialu k vyrobe
         /// </summary>
-        /// <param name="pBlockType"></param>
+        /// <param name="pCombo"></param>
         /// <returns></returns>
-        private bool CheckCraftItem( ECraftingCombo pBlockType ) {
+        private bool CheckCraftItem( ECraftingCombo pCombo ) {
             SResource[] res;
-            CConfigCrafting.craftingCombosResources.TryGetValue(pBlockType, out res);
+            CConfigCrafting.craftingCombosResources.TryGetValue(pCombo, out res);
 
             // A recipe with no resource entry is never makeable.
             if( res == null ) {
@@ -608,8 +608,7 @@ namespace CraftingDead {
             // Moves each busy slot one place toward 0 and stops at the first empty one, so the
             // queue keeps no gaps.
             for( int i = pId; i < NUM_WAITLIST - 1; i++ ) {
-                bool pBool = this.MoveItem( i, i + 1 );
-                if(!pBool) {
+                if(!this.MoveItem( i, i + 1 )) {
                     break;
                 }
                 // Starts the timer only for the item that has just moved into slot 0.
@@ -767,7 +766,7 @@ namespace CraftingDead {
             // tab list has to be rebuilt.
             CConfigCrafting.SetCraftComboFavorite( this.selectedItem.CraftCombo, !( this.selectedIndex == ECraftingTab.Favorite ) );
             this.needToReloadGUI = true;
-            if( ( int ) this.selectedIndex == 0 ) {
+            if( this.selectedIndex == ECraftingTab.Favorite ) {
                 this.ReloadCraftMenu();
             }
             this.selectedItem.IsFavorite = !( this.selectedIndex == ECraftingTab.Favorite );

@@ -161,7 +161,7 @@ namespace CraftingDead
 
             // The 14 real minutes stand for the 14 game hours from 7am to 9pm, which leaves 10
             // game hours of night.
-            int dayGameHoursDuration = 24 - dayRealMinutesDuration;
+            int nightGameHoursDuration = 24 - dayRealMinutesDuration;
 
             dayRealSecondsDuration = 300f;
 
@@ -176,7 +176,7 @@ namespace CraftingDead
             // Gives night the same real-time rate per game hour as day. For example, 300 * 10 / 14
             // ≈ 214.29 s of night, so a full cycle is about 514.29 s. With the 10 s quick day,
             // night is about 7.14 s and the cycle about 17.14 s.
-            nightRealSecondsDuration = (dayRealSecondsDuration * dayGameHoursDuration) / dayRealMinutesDuration;
+            nightRealSecondsDuration = (dayRealSecondsDuration * nightGameHoursDuration) / dayRealMinutesDuration;
             totalSeconds = dayRealSecondsDuration + nightRealSecondsDuration;
             midnightPassed = 0;
         }
@@ -260,11 +260,11 @@ namespace CraftingDead
                     // Times and intervals are in game seconds, the same scale as timeSpanAll. The
                     // help pack comes every 86400 (once per game day). Food loss comes every 2400
                     // (40 game minutes), and regeneration every 60 (one game minute).
-                    AddAction(new SDayAction(86400f * 9f / 24f, 86400f, 1, CSingleton<CGameController>.Instance.GetDayAction(CGameController.EDayAction.ShowHelpPack))); // at 9am
+                    AddAction(new SDayAction(86400f * 9f / 24f, 86400f, (int) CGameController.EDayAction.ShowHelpPack, CSingleton<CGameController>.Instance.GetDayAction(CGameController.EDayAction.ShowHelpPack))); // at 9am
                     // These actions are first due at the current clock time, so they fire on the
                     // first checked frame.
-                    AddAction(new SDayAction((float) timeSpan.TotalSeconds, 60f * 40, 2, CSingleton<CGameController>.Instance.GetDayAction(CGameController.EDayAction.DecreaseFoodHealth)));
-                    AddAction(new SDayAction((float) timeSpan.TotalSeconds, 60f, 3, CSingleton<CGameController>.Instance.GetDayAction(CGameController.EDayAction.RegenerationHealth)));
+                    AddAction(new SDayAction((float) timeSpan.TotalSeconds, 60f * 40, (int) CGameController.EDayAction.DecreaseFoodHealth, CSingleton<CGameController>.Instance.GetDayAction(CGameController.EDayAction.DecreaseFoodHealth)));
+                    AddAction(new SDayAction((float) timeSpan.TotalSeconds, 60f, (int) CGameController.EDayAction.RegenerationHealth, CSingleton<CGameController>.Instance.GetDayAction(CGameController.EDayAction.RegenerationHealth)));
                 }
             }
            
