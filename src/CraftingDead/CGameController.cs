@@ -168,7 +168,7 @@ namespace CraftingDead {
             rateController.IsPaused = CConfigDebug.Instance.noShowAds;
             rateController.StartTimer(() => {
                 // show menu
-                var cMenu = menuManager.OpenPopup(26, playSound: false, disableControlls: true);
+                var cMenu = menuManager.OpenPopup((int)EGameMenuId.InGame_RateUs, playSound: false, disableControlls: true);
                 cMenu.OnMenuClose -= rateController.OnMenuAction;
                 cMenu.OnMenuClose += rateController.OnMenuAction;
             });
@@ -280,7 +280,7 @@ namespace CraftingDead {
             SetPause(false);
 
             if (world.GameMode == CCraftingDead.EGameMode.Game && !CConfigDebug.Instance.noShowHelp && !CCraftingDead.Instance.firstStartHelpShown) {
-                menuManager.OpenMenu(15);
+                menuManager.OpenMenu((int)EGameMenuId.InGame_Help);
                 // Shown once: the next start reads it back from the kept settings.
                 PlayerPrefs.SetInt(nameof(CCraftingDead.firstStartHelpShown), 1);
                 CCraftingDead.Instance.firstStartHelpShown = true;
@@ -306,7 +306,7 @@ namespace CraftingDead {
         /// order is the same as in InitCoroutine.
         /// </summary>
         IEnumerator RestartCoroutine() {
-            menuManager.CloseMenu(14);
+            menuManager.CloseMenu((int)EGameMenuId.InGame_Death);
             dayController.StopTimer();
 
             var playerPos = world.GetRespawnPosition();
@@ -438,7 +438,7 @@ namespace CraftingDead {
             chestMenu.Close();
 
             OnWorldEnding();
-            menuManager.OpenMenu(14);
+            menuManager.OpenMenu((int)EGameMenuId.InGame_Death);
         }
 
         /// <summary>
@@ -559,7 +559,7 @@ namespace CraftingDead {
                         // The help popup opens only in Game mode and only when a reward video is
                         // ready.
                         if (CCraftingDead.Instance.adController.isAdForRewardVideoRdy && (int)CCraftingDead.Instance.gameMode == (int)CCraftingDead.EGameMode.SurvivalMode) {
-                            CGameController.Instance.menuManager.OpenPopup(27, playSound: false, disableControlls: true);
+                            CGameController.Instance.menuManager.OpenPopup((int)EGameMenuId.InGame_HelpPack, playSound: false, disableControlls: true);
                         }
                     };
 

@@ -105,7 +105,7 @@ namespace CraftingDead {
         /// <returns></returns>
         public bool OnCollisionArrowEnter(RaycastHit pHit, EBlockType pArrowType) {
             // Empty (0) keeps the weapon stats set by Shoot; FixedUpdate passes Empty.
-            if (pArrowType != 0) {
+            if (pArrowType != EBlockType.Empty) {
                 weaponInfo = CConfigWeapons.GetWeaponInfo(pArrowType);
             }
             

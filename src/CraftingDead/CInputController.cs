@@ -49,7 +49,7 @@ namespace CraftingDead {
                         }
                     }
                     else {
-                        CGameController.Instance.menuManager.OpenMenu(7);
+                        CGameController.Instance.menuManager.OpenMenu((int)EGameMenuId.InGame_Pausa);
                     }
                 }
             }
