@@ -558,7 +558,7 @@ namespace CraftingDead {
                     return () => {
                         // The help popup opens only in Game mode and only when a reward video is
                         // ready.
-                        if (CCraftingDead.Instance.adController.isAdForRewardVideoRdy && (int)CCraftingDead.Instance.gameMode == (int)CCraftingDead.EGameMode.SurvivalMode) {
+                        if (CCraftingDead.Instance.adController.isAdForRewardVideoRdy && CCraftingDead.Instance.gameMode == CCraftingDead.EGameMode.SurvivalMode) {
                             CGameController.Instance.menuManager.OpenPopup((int)EGameMenuId.InGame_HelpPack, playSound: false, disableControlls: true);
                         }
                     };
