@@ -158,21 +158,21 @@ namespace CraftingDead {
 		}
 
 		private void LoadMeltingItems(List<EBlockType> items) {
-			List<EBlockType> energyItems = new List<EBlockType>();
+			List<EBlockType> unavailableItems = new List<EBlockType>();
 			// Items whose raw material is not in the inventory are appended after the available
 			// ones, so craftable entries come first in the list.
 			for(int i = 0; i < items.Count; i++) {
-				SProduct p;
-				CConfigMelting.meltingCombosProduct.TryGetValue(items[i], out p);
-				if(p.product.blockType == EBlockType.None) { continue;}
+				SProduct product;
+				CConfigMelting.meltingCombosProduct.TryGetValue(items[i], out product);
+				if(product.product.blockType == EBlockType.None) { continue;}
 				if(!CheckMeltingItem(items[i])) {
-					energyItems.Add(items[i]);
+					unavailableItems.Add(items[i]);
 				} else {
 					LoadMeltingItem(items[i]);
 				}
 			}
-			for(int i = 0; i < energyItems.Count; i++) {
-				LoadMeltingItem(energyItems[i]);
+			for(int i = 0; i < unavailableItems.Count; i++) {
+				LoadMeltingItem(unavailableItems[i]);
 			}
 		}
 		/// <summary>
@@ -187,16 +187,16 @@ namespace CraftingDead {
 			}
 		}
 		private void LoadMeltingItem(EBlockType pMeltingItem, bool pIsEnergyItem = false) {
-			var obj = Instantiate(this.meltingItemPrefab);
-			var comp =	obj.GetComponent<CMeltingItemComponent>();
-			obj.name = "Item" + pMeltingItem;
-			obj.SetActive(true);
-			comp.Init(pMeltingItem, pIsEnergyItem);
-			this.meltingItemList.Add(comp);
+			var itemGO = Instantiate(this.meltingItemPrefab);
+			var meltingItem =	itemGO.GetComponent<CMeltingItemComponent>();
+			itemGO.name = "Item" + pMeltingItem;
+			itemGO.SetActive(true);
+			meltingItem.Init(pMeltingItem, pIsEnergyItem);
+			this.meltingItemList.Add(meltingItem);
 			// A smeltable item that can also serve as fuel switches its displayed info when the
 			// tab changes.
 			if(!pIsEnergyItem && CConfigMelting.meltingEnergy.ContainsKey(pMeltingItem)) {
-				this.multipleStateItems.Add(comp);
+				this.multipleStateItems.Add(meltingItem);
 			}
 			this.needToReloadGUI = true;
 		}
@@ -268,11 +268,11 @@ namespace CraftingDead {
 		}
 		private bool CheckMeltingItem(EBlockType pMeltingItem, EMeltingTab pMeltingTab = EMeltingTab.Resource) {
 			if(pMeltingTab == EMeltingTab.Resource) {
-				SResource r;	bool contains =	CConfigMelting.meltingCombosResource.TryGetValue(pMeltingItem, out r);
-				if(contains && this.blockManager.IsInInventoryAmount(r.blockType, r.amount)) { return true; }
+				SResource resource;	bool contains =	CConfigMelting.meltingCombosResource.TryGetValue(pMeltingItem, out resource);
+				if(contains && this.blockManager.IsInInventoryAmount(resource.blockType, resource.amount)) { return true; }
 			} else {
-				var e = CConfigMelting.meltingEnergy.ContainsKey(pMeltingItem);
-				if(e && this.blockManager.IsInInventory(pMeltingItem)) { return true; }
+				var isEnergy = CConfigMelting.meltingEnergy.ContainsKey(pMeltingItem);
+				if(isEnergy && this.blockManager.IsInInventory(pMeltingItem)) { return true; }
 			} return false;
 		}
 		private void ReloadMeltingPanel() {
@@ -335,9 +335,9 @@ namespace CraftingDead {
 		/// </summary>
 		private void RecomputeEnergy() {
 			if(this.meltingEnergyResource.blockType == EBlockType.None) { return; }
-			int pEnergyNeeded = this.meltingEnergy * this.meltingProductMultiplier;
-			this.meltingEnergyResource.amount = pEnergyNeeded / this.meltingEnergyMultiplier;
-			if((pEnergyNeeded % this.meltingEnergyMultiplier) > 0) {
+			int energyNeeded = this.meltingEnergy * this.meltingProductMultiplier;
+			this.meltingEnergyResource.amount = energyNeeded / this.meltingEnergyMultiplier;
+			if((energyNeeded % this.meltingEnergyMultiplier) > 0) {
 				++this.meltingEnergyResource.amount;
 			}
 		}
