@@ -105,10 +105,10 @@ namespace CraftingDead
             bool hit = Physics.Raycast(new Ray(transform.position, transform.forward), out pHit, C_REACH, C_MASK, QueryTriggerInteraction.Ignore);
             for (float distance = 0f; distance < (hit ? pHit.distance : C_REACH); distance += 0.1f)
             {
-                CBlock door = world.GetBlock((CPosition3)(transform.position + transform.forward * distance));
-                if (door != null && (world.IsDoorOpen(door.globalPosition) || (!door.blockData.hasMeshCollider && CConfigBlocks.GetBlockCategory(door.type) != EBlockCategory.Block)))
+                CBlock block = world.GetBlock((CPosition3)(transform.position + transform.forward * distance));
+                if (block != null && (world.IsDoorOpen(block.globalPosition) || (!block.blockData.hasMeshCollider && CConfigBlocks.GetBlockCategory(block.type) != EBlockCategory.Block)))
                 {
-                    return door;
+                    return block;
                 }
             }
             return hit ? world.GetBlock((CPosition3)(pHit.point - pHit.normal * 0.5f)) : null;

@@ -58,16 +58,16 @@ namespace CraftingDead
       bottomBarManager = CSingleton<CGameController>.Instance.bottomBar;
       armorManager = CSingleton<CGameController>.Instance.crossMenu.GetArmorManager();
       
-      foreach (KeyValuePair<EBlockType, SInventoryItem> i in pInventoryItems)
+      foreach (KeyValuePair<EBlockType, SInventoryItem> itemPair in pInventoryItems)
       {
-        SInventoryItem item = i.Value;
+        SInventoryItem item = itemPair.Value;
         
         if (pBackpackItems != null)
         {
-          item.inBottomBar = pBackpackItems.Contains(i.Key);
+          item.inBottomBar = pBackpackItems.Contains(itemPair.Key);
         }
         
-        inventoryItems[i.Key] = item;
+        inventoryItems[itemPair.Key] = item;
       }
       
       inventoryMenuScript.Init();

@@ -52,8 +52,8 @@ namespace CraftingDead
 				if (this.RestTime > 0) {
 					// The part after the colon is hundredths of a second, not seconds: 3.25 left
 					// shows "03:25".
-					var number = (int) ((this.RestTime - (int) this.RestTime) * 100);
-					this.timeText.text = ((int) this.RestTime).ToString("00") + ":" + number.ToString("00");
+					var decimals = (int) ((this.RestTime - (int) this.RestTime) * 100);
+					this.timeText.text = ((int) this.RestTime).ToString("00") + ":" + decimals.ToString("00");
 				}
 			}
 		}
@@ -69,8 +69,8 @@ namespace CraftingDead
 			this.ProduceTime = pProduct.produceTime;
 			this.itemIcon.sprite = CConfigBlocks.GetBlockSprite(pProduct.product.blockType);
 
-			var number = (int) ((this.ProduceTime - (int) this.ProduceTime) * 100);
-			this.timeText.text = ((int) this.ProduceTime).ToString("00") + ":" + number.ToString("00");
+			var decimals = (int) ((this.ProduceTime - (int) this.ProduceTime) * 100);
+			this.timeText.text = ((int) this.ProduceTime).ToString("00") + ":" + decimals.ToString("00");
 
 			// The count is written only on an empty slot, so setting the same slot again keeps its
 			// count; use AddMultiplier to change it.
