@@ -283,9 +283,9 @@ namespace CraftingDead
 			// The pool is indexed by the enum value, so pool entries must line up with ENpcType
 			// numbering.
 			CNpcPoolId newNpc = poolManager.Get<CNpcPoolId>((int)pNpcType);
-			Transform transform = newNpc.transform;
-			transform.position = pPosition;
-			transform.rotation = pRotation;
+			Transform npcTransform = newNpc.transform;
+			npcTransform.position = pPosition;
+			npcTransform.rotation = pRotation;
 
 			CNpcBase newNpcScript = newNpc.GetComponent<CNpcBase>();
 			newNpcScript.Spawn(pMovingState, pVelocity, pHealth, pArmor, pClimbing);
