@@ -759,13 +759,13 @@ namespace CraftingDead
 
             // Scans a cube of side 2 * pRange, from -pRange up to pRange - 1 on each axis, so it
             // is off-centre by one cell; a range of 0 or less never finds anything.
-            for (int i = -pRange; i < pRange; i++)
+            for (int x = -pRange; x < pRange; x++)
             {
                 for (int y = -pRange; y < pRange; y++)
                 {
-                    for (int k = -pRange; k < pRange; k++)
+                    for (int z = -pRange; z < pRange; z++)
                     {
-                        CBlock block = this.world.GetBlock(playerPosition - new CPosition3(i, y, k));
+                        CBlock block = this.world.GetBlock(playerPosition - new CPosition3(x, y, z));
 
                         if (block != null && block.type == pBlockType)
                         {
