@@ -740,8 +740,7 @@ namespace CraftingDead
             if (pBlock != null && pBlock.isSpikes)
             {
                 this.audioHandle.PlaySound(EOthersSound.Spikes);
-                var weaponInfo = pBlock.weaponInfo;
-                this.GetDamage(weaponInfo.CreateDamageInfo(), false);
+                this.GetDamage(pBlock.weaponInfo.CreateDamageInfo(), false);
                 pBlock.GetDamage(spikesDamageInfo);
                 this.canGetDamage = false;
                 this.Timer(() => this.canGetDamage = true, 1f);
