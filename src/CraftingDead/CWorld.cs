@@ -501,28 +501,28 @@ namespace CraftingDead
         private void LoadClosestChunkFromQueue()
         {
             Vector3 playerPos = playerTransform.position;
-            SolvoTix.Tuple<CPosition3, ESource> closestGenerator = null;
+            SolvoTix.Tuple<CPosition3, ESource> closestEntry = null;
             float closestDist = float.MaxValue;
 
             foreach (var item in chunksToLoad)
             {
                 Vector3 a = playerPos;
-                Vector3 b = new Vector3(item.Item1.x + 5, item.Item1.y + 5, item.Item1.z + 5);
-                float currentDist = CVector3.Distance3D(a, b);
+                Vector3 chunkCenter = new Vector3(item.Item1.x + 5, item.Item1.y + 5, item.Item1.z + 5);
+                float currentDist = CVector3.Distance3D(a, chunkCenter);
                 if (currentDist < closestDist)
                 {
                     closestDist = currentDist;
-                    closestGenerator = item;
+                    closestEntry = item;
                 }
             }
 
-            if (closestGenerator == null)
+            if (closestEntry == null)
                 return;
 
-            chunksToLoad.Remove(closestGenerator);
+            chunksToLoad.Remove(closestEntry);
             try
             {
-                CCraftingDead.Instance.storage.LoadChunkFromSave(this, closestGenerator.Item1, closestGenerator.Item2, SupportBinnarySave, CompressionMethod);
+                CCraftingDead.Instance.storage.LoadChunkFromSave(this, closestEntry.Item1, closestEntry.Item2, SupportBinnarySave, CompressionMethod);
             }
             catch (Exception e)
             {
@@ -539,7 +539,7 @@ namespace CraftingDead
             Vector3 playerPos = playerTransform.position;
             int closestGeneratorIndex = -1;
             float closestDist = float.MaxValue;
-            Vector3 vector3Tmp;
+            Vector3 chunkCenter;
             CChunk chunk;
             RaycastHit rayCastHit;
             bool nextChunkFound = false;
@@ -550,13 +550,13 @@ namespace CraftingDead
             for (int i = 0; i < listCountLocal; i++)
             {
                 GenerateQueueData generator = chunksToGenerateList[i];
-                vector3Tmp.x = generator.position.x + 5;
-                vector3Tmp.y = generator.position.y + 5;
-                vector3Tmp.z = generator.position.z + 5;
+                chunkCenter.x = generator.position.x + 5;
+                chunkCenter.y = generator.position.y + 5;
+                chunkCenter.z = generator.position.z + 5;
                 // Horizontal distance plus 1.5 times the height difference. Chunks below the
                 // player get a bonus and chunks above a penalty. For example, 20 blocks away and
                 // 10 below scores 20 + 15 = 35.
-                float currentDist = CVector3.Distance2D(playerPos, vector3Tmp) + 1.5f * (playerPos.y - vector3Tmp.y);
+                float currentDist = CVector3.Distance2D(playerPos, chunkCenter) + 1.5f * (playerPos.y - chunkCenter.y);
 
                 if (currentDist < closestDist)
                 {
@@ -564,7 +564,7 @@ namespace CraftingDead
                     // may be hidden. A ray from its centre toward the player checks this.
                     if (currentDist > 10 && GetChunkByChunkPosition(generator.position, CPosition3.up, out chunk) && (chunk.full || chunk.notCreated))
                     {
-                        if (Physics.Raycast(vector3Tmp, playerPos - vector3Tmp, out rayCastHit, 2.0f * currentDist, LayerMasks.Chunk, QueryTriggerInteraction.Collide))
+                        if (Physics.Raycast(chunkCenter, playerPos - chunkCenter, out rayCastHit, 2.0f * currentDist, LayerMasks.Chunk, QueryTriggerInteraction.Collide))
                         {
                             chunk = rayCastHit.transform.gameObject.GetComponent<CChunk>();
                             // The ray hit a full or uncreated chunk, so this one can't be seen. It
@@ -589,7 +589,7 @@ namespace CraftingDead
                     closestDist = currentDist;
                     closestGeneratorIndex = i;
                 }
-                else if (vector3Tmp.x - playerPos.x > chunkRecycler.lastVisibleChunkPos || vector3Tmp.x - playerPos.x < -chunkRecycler.lastVisibleChunkPos || vector3Tmp.z - playerPos.z > chunkRecycler.lastVisibleChunkPos || vector3Tmp.z - playerPos.z < -chunkRecycler.lastVisibleChunkPos)
+                else if (chunkCenter.x - playerPos.x > chunkRecycler.lastVisibleChunkPos || chunkCenter.x - playerPos.x < -chunkRecycler.lastVisibleChunkPos || chunkCenter.z - playerPos.z > chunkRecycler.lastVisibleChunkPos || chunkCenter.z - playerPos.z < -chunkRecycler.lastVisibleChunkPos)
                 {
                     // Entries outside the recycler's visible range on x or z are discarded, not
                     // kept for later.
@@ -805,8 +805,8 @@ namespace CraftingDead
                         chunk.SetStatus(chunkStatus);
                         try
                         {
-                            CSerializedChunk pSerializedChunk = CCraftingDead.Instance.storage.LoadChunkFromDisk(chunkPos, SupportBinnarySave, CompressionMethod);
-                            CreateBlocksFromSave(pSerializedChunk, chunkPos, pSource, chunk);
+                            CSerializedChunk serializedChunk = CCraftingDead.Instance.storage.LoadChunkFromDisk(chunkPos, SupportBinnarySave, CompressionMethod);
+                            CreateBlocksFromSave(serializedChunk, chunkPos, pSource, chunk);
                         }
                         catch
                         {
@@ -881,11 +881,11 @@ namespace CraftingDead
 
         public GeneratorStatus GetChunkGeneratorStatus(CPosition3 pChunkPos)
         {
-            var p2 = new CPosition2(pChunkPos.x / 10, pChunkPos.z / 10);
+            var column = new CPosition2(pChunkPos.x / 10, pChunkPos.z / 10);
             // Index into the column's status list. An index past its end reads as NotGenerated.
             int y = pChunkPos.y / 10;
 
-            if (allChunks2D.TryGetValue(p2, out List<GeneratorStatus> chunkStatuses) && y < chunkStatuses.Count)
+            if (allChunks2D.TryGetValue(column, out List<GeneratorStatus> chunkStatuses) && y < chunkStatuses.Count)
             {
                 return CUtility.SafeGet(chunkStatuses, y);
             }
@@ -895,10 +895,10 @@ namespace CraftingDead
 
         public void SetChunkGeneratorStatus(CPosition3 pChunkPos, GeneratorStatus pValue)
         {
-            var p2 = new CPosition2(pChunkPos.x / 10, pChunkPos.z / 10);
+            var column = new CPosition2(pChunkPos.x / 10, pChunkPos.z / 10);
             int y = pChunkPos.y / 10;
 
-            if (allChunks2D.TryGetValue(p2, out List<GeneratorStatus> chunkStatuses))
+            if (allChunks2D.TryGetValue(column, out List<GeneratorStatus> chunkStatuses))
             {
                 CUtility.SafeSet(chunkStatuses, y, pValue);
             }
@@ -906,7 +906,7 @@ namespace CraftingDead
             {
                 chunkStatuses = new List<GeneratorStatus>();
                 CUtility.SafeSet(chunkStatuses, y, pValue);
-                allChunks2D.Add(p2, chunkStatuses);
+                allChunks2D.Add(column, chunkStatuses);
             }
         }
 
@@ -916,9 +916,9 @@ namespace CraftingDead
         /// </summary>
         public bool TryRemoveChunkGeneratorStatus(CPosition3 pChunkPos)
         {
-            var p2 = new CPosition2(pChunkPos.x / 10, pChunkPos.z / 10);
+            var column = new CPosition2(pChunkPos.x / 10, pChunkPos.z / 10);
 
-            if (allChunks2D.TryGetValue(p2, out var chunkStatuses))
+            if (allChunks2D.TryGetValue(column, out var chunkStatuses))
             {
                 int max = chunkStatuses.Count - 1;
                 int posY = pChunkPos.y / 10;
@@ -1090,9 +1090,9 @@ namespace CraftingDead
 
         public GameObject CreateLight(Vector3 pPosition)
         {
-            var pool = poolManager.Get<CObjectsPoolId>((int)CObjectsPoolCG.Lamp, !CProperties.runningInEditMode);
-            pool.transform.position = pPosition;
-            return pool.gameObject;
+            var lamp = poolManager.Get<CObjectsPoolId>((int)CObjectsPoolCG.Lamp, !CProperties.runningInEditMode);
+            lamp.transform.position = pPosition;
+            return lamp.gameObject;
         }
 
         public void ReturnObjectToPool(GameObject pLight)
@@ -1249,13 +1249,13 @@ namespace CraftingDead
             pPos.y /= 10;
             pPos.z /= 10;
 
-            if (currentChunks.TryGetValue(pPos, out CChunk pChunk))
+            if (currentChunks.TryGetValue(pPos, out CChunk chunk))
             {
                 lastFoundChunk.hasValue = true;
-                lastFoundChunk.chunk = pChunk;
+                lastFoundChunk.chunk = chunk;
             }
 
-            return pChunk;
+            return chunk;
         }
 
         public bool ExistsChunkByChunkPosition(CPosition3 pPos)
