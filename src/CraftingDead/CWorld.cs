@@ -506,9 +506,8 @@ namespace CraftingDead
 
             foreach (var item in chunksToLoad)
             {
-                Vector3 a = playerPos;
                 Vector3 chunkCenter = new Vector3(item.Item1.x + 5, item.Item1.y + 5, item.Item1.z + 5);
-                float currentDist = CVector3.Distance3D(a, chunkCenter);
+                float currentDist = CVector3.Distance3D(playerPos, chunkCenter);
                 if (currentDist < closestDist)
                 {
                     closestDist = currentDist;
