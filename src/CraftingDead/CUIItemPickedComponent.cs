@@ -37,15 +37,15 @@ namespace CraftingDead
 
         private void Update()
         {
-            var ttColor = this.image.color;
+            var color = this.image.color;
             // E.g. fadeSpeed 0.5 fades from 1 to 0 in 2 seconds.
-            ttColor.a -= this.fadeSpeed * Time.deltaTime;
+            color.a -= this.fadeSpeed * Time.deltaTime;
 
-            if (ttColor.a > 0)
+            if (color.a > 0)
             {
-                this.image.color = ttColor;
-                this.itemImage.color = ttColor;
-                this.itemText.color = ttColor;
+                this.image.color = color;
+                this.itemImage.color = color;
+                this.itemText.color = color;
     		}
 	    	else
 		    {
@@ -58,10 +58,10 @@ namespace CraftingDead
             this.itemImage.sprite = CConfigBlocks.GetBlockSprite(pType);
             this.itemText.text = "+" + pAmount;
 
-            var ttColor = Color.white;
-            this.image.color = ttColor;
-            this.itemImage.color = ttColor;
-            this.itemText.color = ttColor;
+            var color = Color.white;
+            this.image.color = color;
+            this.itemImage.color = color;
+            this.itemText.color = color;
 
             // Each new pickup restarts at the base height.
             this.transform.localPosition = new Vector3(this.transform.localPosition.x, this.defaultYPosition);
