@@ -35,9 +35,9 @@ namespace CraftingDead
 
         public void SwitchType(EBlockType pWeaponType)
         {
-            EWeaponMaterial newWeaponType = CConfigBlocks.GetWeaponType(pWeaponType);
+            EWeaponMaterial newWeaponMaterial = CConfigBlocks.GetWeaponType(pWeaponType);
             int newIndex;
-            indexTable.TryGetValue(newWeaponType, out newIndex);
+            indexTable.TryGetValue(newWeaponMaterial, out newIndex);
 
             if (actualIndex != newIndex)
             {
@@ -56,7 +56,7 @@ namespace CraftingDead
             // model did not change.
             if (CConfigWeapons.IsWeaponType(pWeaponType, EWeaponType.Bow))
             {
-                weapons[newIndex].GetComponent<CWeapon2>().Init(newWeaponType);
+                weapons[newIndex].GetComponent<CWeapon2>().Init(newWeaponMaterial);
             }
                 
         }
