@@ -98,7 +98,7 @@ namespace CraftingDead
 			for(int i = 0, length = itemsImage.Length; i < length; i++)
 			{
 				// A block type of 0 means a random block is picked from the category.
-				items[i].blockType	=	itemsBlockType[i] == 0 ? CConfigBlocks.GetRandomBlock(itemsBlockCategory[i])
+				items[i].blockType	=	itemsBlockType[i] == EBlockType.None ? CConfigBlocks.GetRandomBlock(itemsBlockCategory[i])
                                                    : itemsBlockType[i];
                 
 				// A whole number from min to max, both included.
