@@ -23,7 +23,7 @@ namespace SolvoTix
         public IEnumerator Shake(float pDuration = 1f, float pShakeSpeed = 20f, float pMagnitude = 0.3f)
         {
             // A random start point along the noise makes each shake look different.
-            float randomStart = UnityEngine.Random.Range((float) -1000f, (float) 1000f);
+            float randomStart = UnityEngine.Random.Range(-1000f, 1000f);
             float elapsed = 0f;
             while (elapsed < pDuration)
             {
@@ -31,12 +31,12 @@ namespace SolvoTix
                 float percentComplete = elapsed / pDuration;
                 // Full strength for the first half, then a linear fade to zero. At 75% of the
                 // duration the damper is 0.5.
-                float damper = 1f - Mathf.Clamp((float) ((2f * percentComplete) - 1f), 0f, 1f);
+                float damper = 1f - Mathf.Clamp((2f * percentComplete) - 1f, 0f, 1f);
                 float alpha = randomStart + (pShakeSpeed * percentComplete);
                 // Noise is sampled along different axes for x and y so the two do not move in
                 // step. The ×2−1 maps a 0..1 sample to the -1..1 range.
-                float x = (((float) CNoiseUtil.GetNoise((double) alpha, 0.0, 0.0)) * 2f) - 1f;
-                float y = (((float) CNoiseUtil.GetNoise(0.0, (double) alpha, 0.0)) * 2f) - 1f;
+                float x = (((float) CNoiseUtil.GetNoise(alpha, 0.0, 0.0)) * 2f) - 1f;
+                float y = (((float) CNoiseUtil.GetNoise(0.0, alpha, 0.0)) * 2f) - 1f;
                 x *= pMagnitude * damper;
                 y *= pMagnitude * damper;
                 this.shakeOffset = new Vector3(x, y, 0f);

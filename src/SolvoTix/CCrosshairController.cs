@@ -86,7 +86,7 @@ namespace SolvoTix
             CCrosshairBase crosshair;
             if (this.crosshairsDb.TryGetValue(pCrosshairId, out crosshair))
             {
-                return new float?(crosshair.GetSpread());
+                return crosshair.GetSpread();
             }
             return null;
         }

@@ -275,7 +275,7 @@ namespace SolvoTix
             KeyCode code;
             if (this.inputData.Buttons.TryGetValue(pButton, out code))
             {
-                return new KeyCode?(code);
+                return code;
             }
             UnityEngine.Debug.LogError($"Key s id {pButton} není definován!");
             return null;
