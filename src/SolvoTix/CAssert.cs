@@ -129,8 +129,7 @@ namespace SolvoTix
 
         static string StackTrace()
         {
-            string stackTrace = "Null reference in " + UnityEngine.StackTraceUtility.ExtractStackTrace();
-            return stackTrace;
+            return "Null reference in " + UnityEngine.StackTraceUtility.ExtractStackTrace();
         }
     }
 }

@@ -54,9 +54,7 @@ namespace SolvoTix
         {
             // The file lives under persistentDataPath, the folder the game may write on every
             // platform.
-            string result = Path.Combine(Application.persistentDataPath, configFileName);
-
-            return result;
+            return Path.Combine(Application.persistentDataPath, configFileName);
         }
 
         public void InitDefaults(CSettingsDataBase pDataSet)
