@@ -223,12 +223,12 @@ namespace SolvoTix
         private string GetPathToConfigFile()
         {
             string path = null;
-            path = Path.Combine(Application.persistentDataPath, "Input.json");
+            path = Path.Combine(Application.persistentDataPath, settingsFileName);
             if (!Directory.Exists(path))
             {
                 Directory.CreateDirectory(path);
             }
-            return Path.Combine(path, "Input.json");
+            return Path.Combine(path, settingsFileName);
         }
 
         /// <summary>

@@ -32,7 +32,7 @@ namespace SolvoTix
             pRotation.z /= pRotation.w;
             pRotation.w = 1f;
             float angleX = 114.59156f * Mathf.Atan(pRotation.x);
-            angleX = Mathf.Clamp(angleX, -90f, 90f);
+            angleX = Mathf.Clamp(angleX, minimumX, maximumX);
             pRotation.x = Mathf.Tan(0.008726646f * angleX);
             return pRotation;
         }
@@ -87,8 +87,8 @@ namespace SolvoTix
             {
                 Quaternion rotation = base.root.rotation;
                 this.UpdateRecoil();
-                float yawDelta = (input.MouseX * input.Sensitivity * 4f) * this.GetWeaponModificator();
-                float pitchDelta = (input.MouseY * input.Sensitivity * 4f) * this.GetWeaponModificator();
+                float yawDelta = (input.MouseX * input.Sensitivity * C_SENSITIVITY_MODIFICATOR) * this.GetWeaponModificator();
+                float pitchDelta = (input.MouseY * input.Sensitivity * C_SENSITIVITY_MODIFICATOR) * this.GetWeaponModificator();
                 rotation *= Quaternion.Euler(0f, yawDelta + this.recoil.y, 0f);
                 // Mouse up pitches the camera up unless the invert option is set.
                 this.cameraTargetRotation *= Quaternion.Euler(input.MouseInvert ? pitchDelta : -pitchDelta, 0f, 0f);
