@@ -151,15 +151,15 @@ namespace SolvoTix
                     this.inputData.Buttons[key] = KeyCode.None;
                 }
             }
-            foreach (KeyValuePair<int, CInputAxis> pair2 in this.inputData.Axis)
+            foreach (KeyValuePair<int, CInputAxis> pair in this.inputData.Axis)
             {
-                if (pair2.Value.Negative == pKey)
+                if (pair.Value.Negative == pKey)
                 {
-                    pair2.Value.Negative = KeyCode.None;
+                    pair.Value.Negative = KeyCode.None;
                 }
-                if (pair2.Value.Positive == pKey)
+                if (pair.Value.Positive == pKey)
                 {
-                    pair2.Value.Positive = KeyCode.None;
+                    pair.Value.Positive = KeyCode.None;
                 }
             }
         }
@@ -383,21 +383,21 @@ namespace SolvoTix
             helper.Axis = new CInputDataSerializer.SAxisSerializer[this.inputData.Axis.Count];
             helper.UnityAxis = new CInputDataSerializer.SUnityAxisSerializer[this.inputData.UnityAxis.Count];
             int index = 0;
-            foreach (KeyValuePair<int, KeyCode> pair in this.inputData.Buttons)
+            foreach (KeyValuePair<int, KeyCode> buttonPair in this.inputData.Buttons)
             {
-                helper.Buttons[index] = new CInputDataSerializer.SButtonSerializer { Key = pair.Key, Value = pair.Value };
+                helper.Buttons[index] = new CInputDataSerializer.SButtonSerializer { Key = buttonPair.Key, Value = buttonPair.Value };
                 index++;
             }
             index = 0;
-            foreach (KeyValuePair<int, CInputAxis> pair2 in this.inputData.Axis)
+            foreach (KeyValuePair<int, CInputAxis> axisPair in this.inputData.Axis)
             {
-                helper.Axis[index] = new CInputDataSerializer.SAxisSerializer { Key = pair2.Key, Value = pair2.Value };
+                helper.Axis[index] = new CInputDataSerializer.SAxisSerializer { Key = axisPair.Key, Value = axisPair.Value };
                 index++;
             }
             index = 0;
-            foreach (KeyValuePair<int, string> pair3 in this.inputData.UnityAxis)
+            foreach (KeyValuePair<int, string> unityAxisPair in this.inputData.UnityAxis)
             {
-                helper.UnityAxis[index] = new CInputDataSerializer.SUnityAxisSerializer { Key = pair3.Key, Value = pair3.Value };
+                helper.UnityAxis[index] = new CInputDataSerializer.SUnityAxisSerializer { Key = unityAxisPair.Key, Value = unityAxisPair.Value };
                 index++;
             }
             helper.MouseSensitivity = this.inputData.MouseSensitivity;
