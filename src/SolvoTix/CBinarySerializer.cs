@@ -75,10 +75,10 @@ namespace SolvoTix
             List<T> readed = new List<T>(size);
             for (int i = 0; i < size; i++)
             {
-                T newEnemy = new T();
-                newEnemy.Deserialize(reader);
+                T newItem = new T();
+                newItem.Deserialize(reader);
 
-                readed.Add(newEnemy);
+                readed.Add(newItem);
             }
 
             return readed;
@@ -89,10 +89,10 @@ namespace SolvoTix
             MemoryStream stream = new MemoryStream(pBytes);
             BinaryReader reader = new BinaryReader(stream);
 
-            T newEnemy = new T();
-            newEnemy.Deserialize(reader);
+            T newItem = new T();
+            newItem.Deserialize(reader);
 
-            return newEnemy;
+            return newItem;
         }
 
         public static List<int> ReadListFromStream(byte[] pBytes)
