@@ -124,8 +124,7 @@ namespace CraftingDead {
 				CArmorItemComponent lEquipedItem = playerArmor[j];
 				if( lEquipedItem.Type == pArmor ) {
 					int lItemAmountInInventory = blockManager.GetItemAmount( pArmor );
-					// When no items of this type remain, the slot is emptied (it stayed worn and
-					// counted) and the caller goes on to add or unload the item.
+					// When no items of this type remain, the slot is emptied and the caller goes on to add or unload the item.
 					if( lItemAmountInInventory <= 0 ) {
 						lEquipedItem.Reset();
 						return false;

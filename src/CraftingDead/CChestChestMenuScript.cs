@@ -21,8 +21,8 @@ namespace CraftingDead {
 		/// <summary>	Preuchovava GUI menu </summary>
 		/// <param name="pMenu">   Indikace ktere menu se bude kontrolovat zda je v nem chyba 	</param>
 		public void ReloadGUI( Menu pMenu = Menu.InventoryCross ) {
-				// The cells are made again from the open chest's stacks (nothing made them: the
-				// chest manager's own item list stays empty).
+				// The cells are made again from the open chest's stacks (the chest
+				// manager's own item list stays empty).
 				CObjectChest lChest = CSingleton<CGameController>.Instance.world.currentChest;
 				UnloadAllItemPrefabs();
 				for( int i = 0; lChest != null && i < lChest.items.Count; i++ ) {

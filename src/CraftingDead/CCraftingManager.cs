@@ -326,8 +326,8 @@ namespace CraftingDead {
         private void CheckCraftItems() {
             for( int i = 0; i < this.craftingItemList.Count; i++) {
                 CCraftingItemComponent itm = this.craftingItemList[i];
-                // Every shown entry is re-checked, stock and workstation (only makeable ones were,
-                // so a row that a refund made makeable stayed dimmed).
+                // Every shown entry is re-checked, stock and workstation, so a row that a
+                // refund made makeable is no longer dimmed.
                 if( itm.gameObject.activeSelf ) {
                     if( this.CheckCraftItem( itm.CraftCombo ) && this.CheckCraftComboSource( itm.CraftCombo ) ) {
                         itm.transform.GetComponent<Image>().sprite = this.itemActive;

@@ -33,7 +33,7 @@ namespace CraftingDead
 	    {
 	        CAssert.AutoCheck(this);
 	        // Absolute target scale, not relative to the current one.
-	        this.maxScaleVec = new Vector3(this.scaleFactor, this.scaleFactor, 1f); // z stays 1 (a Vector2 gave it 0)
+	        this.maxScaleVec = new Vector3(this.scaleFactor, this.scaleFactor, 1f); // z stays 1
 	        // Return scale is fixed at 1, whatever the icon's scale in the scene.
 	        this.origScaleVec = new Vector3(1f, 1f, 1f);
 	    }

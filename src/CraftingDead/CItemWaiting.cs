@@ -119,8 +119,7 @@ namespace CraftingDead
 		public void PauseTimer()
 		{
 			CSingleton<CGameController>.Instance.playerManager.StopCoroutine(this.coroutine, false);
-			// The time left is held here (Update reckoned it only while the slot was shown, and on
-			// through the pause).
+			// The time left is held here, as Update reckons it only while the slot is shown.
 			this.RestTime  = this.time + this.ProduceTime - Time.time;
 			this.coroutine = null;
 		}

@@ -69,7 +69,7 @@ namespace CraftingDead
 				// SResource is rewritten in the list because it is taken out as a copy, and
 				// decrementing that copy alone would not change the stored node.
 				if(storedEnergy.amount > 0) {
-					this.actualUsingEnergy += energy; // only a unit in stock gives energy (a spent entry gave it once more)
+					this.actualUsingEnergy += energy; // only a unit in stock gives energy
 					--storedEnergy.amount;
 					this.InsertedEnergy.RemoveFirst();
 					this.InsertedEnergy.AddFirst(storedEnergy);

@@ -240,7 +240,7 @@ namespace CraftingDead {
 						rectTransform.localPosition = this.startPos + new Vector2(0, -index*this.itemSpace);
 						rectTransform.sizeDelta = new Vector2(this.meltingTableTransform.rect.width, rectTransform.sizeDelta.y);
 						rectTransform.offsetMax = new Vector2(0, rectTransform.offsetMax.y);
-						item.SetActive(true, true); // marked makeable (SetActive's pActive defaults to false, so no row ever was)
+						item.SetActive(true, true); // marked makeable (SetActive's pActive defaults to false)
 					} else {
 						inactiveItems.Add(item);
 						continue;
@@ -373,7 +373,7 @@ namespace CraftingDead {
 		}
 		private void ShowTooltipHelp() {
 			if(!IsNearFurnace) {
-				// A full queue only holds the message back (it showed the resources' one instead).
+				// A full queue only holds the message back.
 				if(CSingleton<CGameController>.Instance.tooltipController.QueueSize < 2) {
 					CSingleton<CGameController>.Instance.tooltipController.AddTooltip(CSingleton<CTranslation>.Instance.GetText("Tooltip.AwayFromFurnace"), 2);
 				}
@@ -424,7 +424,7 @@ namespace CraftingDead {
 		private void CheckMeltingItems() {
 			for(int i = 0; i < this.meltingItemList.Count; ++i) {
 				CMeltingItemComponent meltingItem = this.meltingItemList[i];
-				// Only the rows of the shown tab, checked as it lays them out (every dimmed row was shown, a fuel among the products).
+				// Only the rows of the shown tab, checked as it lays them out.
 				if(!meltingItem.IsActive && CConfigMelting.CheckMeltingItemTab(meltingItem.Type, this.selectedIndex)) {
 					if(!CheckMeltingItem(meltingItem.Type, this.selectedIndex) || !this.IsNearFurnace) {
 						meltingItem.transform.GetComponent<Image>().sprite = this.itemInActive;
@@ -457,7 +457,7 @@ namespace CraftingDead {
 						this.productListItem.SetParams(this.meltingEnergyResource.blockType, this.meltingEnergyResource.amount, this.meltingProduct, this.meltingProductMultiplier);
 
 						if(i==0) {
-							var timer = this.playerManager.StartCoroutine(MeltingCoroutine(this.meltingProduct.produceTime), false); // on liveCoroutines, where CItemWaiting stops it (it ran on the player: cancel and pause did not stop it)
+							var timer = this.playerManager.StartCoroutine(MeltingCoroutine(this.meltingProduct.produceTime), false); // on liveCoroutines, where CItemWaiting stops it
 							this.productListItem.SetTimer(timer);
 							// The first piece's fuel is taken as soon as it starts, not when it
 							// finishes.
@@ -532,7 +532,7 @@ namespace CraftingDead {
 						CMeltingItemWaiting item = this.productList[i].GetComponent<CMeltingItemWaiting>();
 						var timer = this.playerManager.StartCoroutine(MeltingCoroutine(item.ProduceTime), false);
 						item.SetTimer(timer);
-						item.MeltItem(); // its first piece's fuel, as StartCreating takes it (it was never drawn, and refunded at the end)
+						item.MeltItem(); // its first piece's fuel, as StartCreating takes it
 					}
 				} else { break; }
 			}
