@@ -404,7 +404,6 @@ namespace CraftingDead {
         private void AddCraftProduct( ECraftingCombo pCraftCombo) {
             SResource[] res;
             CConfigCrafting.craftingCombosResources.TryGetValue( pCraftCombo, out res );
-            CConfigCrafting.craftingCombosProducts.TryGetValue( pCraftCombo, out SProduct pro );
             if( res != null ) {
                 for( int i = 0; i < res.Length; i++ ) {
                     // The recipe's ingredient array is assumed to be the same length as
@@ -572,7 +571,6 @@ namespace CraftingDead {
             if( item.GetMultiplier() > 1 ) {
                 Coroutine timer = this.playerManager.StartCoroutine( this.CraftingCoroutine( item.ProduceTime ), false );
                 item.SubMultiplier( 1 );
-                CConfigCrafting.craftingCombosProducts.TryGetValue( item.CraftCombo,out var pro );
                 item.SetTimer( timer );
             } else {
                 item.ResetTimer(true);
